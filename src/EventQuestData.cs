@@ -1,0 +1,115 @@
+// The game's event quest record (missing from the first commit), written from its callers: one quest of an event with the player's progress (clear, achievement).
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// イベントクエスト情報
+/// </summary>
+[Serializable]
+public class EventQuestData
+{
+	protected int questID;
+	protected bool isRelease;
+	protected bool isClear;
+	protected int needStamina;
+	protected QuestAchievementTypes achievement;
+	protected Entity_EventQuestMaster.Param questMasterData;
+
+	//==============================================================================
+	// プロパティ
+	//==============================================================================
+	public EventQuestData() { }
+
+	public EventQuestData(int questId, bool isRelease, bool isClear, int needStamina, QuestAchievementTypes achievement, Entity_EventQuestMaster.Param masterData)
+	{
+		questID = questId;
+		this.isRelease = isRelease;
+		this.isClear = isClear;
+		this.needStamina = needStamina;
+		this.achievement = achievement;
+		questMasterData = masterData;
+	}
+
+	/// <summary>
+	/// クエストID
+	/// </summary>
+	public int QuestID { get { return questID; } }
+
+	/// <summary>
+	/// 解放されているか
+	/// </summary>
+	public bool IsRelease { get { return isRelease; } }
+
+	/// <summary>
+	/// クリア済みか
+	/// </summary>
+	public bool IsClear { get { return isClear; } }
+
+	/// <summary>
+	/// 消費スタミナ
+	/// </summary>
+	public int NeedStamina { get { return needStamina; } }
+
+	/// <summary>
+	/// 達成度
+	/// </summary>
+	public QuestAchievementTypes Achievement { get { return achievement; } }
+
+	/// <summary>
+	/// イベントクエストマスタ
+	/// </summary>
+	public Entity_EventQuestMaster.Param QuestMasterData { get { return questMasterData; } }
+
+	//==============================================================================
+	// メソッド
+	//==============================================================================
+
+	/// <summary>
+	/// マスタ情報の設定
+	/// </summary>
+	public void SetMasterData(Entity_EventQuestMaster.Param masterData)
+	{
+		questMasterData = masterData;
+	}
+
+	/// <summary>
+	/// レスポンス解析
+	/// </summary>
+	public virtual bool DeserializeResponse(Dictionary<string, object> dic)
+	{
+		if (dic == null)
+		{
+			return false;
+		}
+		if (!JsonConverter.TryParseInt(dic, JsonKey.QUEST_ID, out questID))
+		{
+			return false;
+		}
+		// 任意: 解放フラグ (なければ解放済み)
+		if (!JsonConverter.TryParseBool(dic, JsonKey.RELEASE_FLG, out isRelease))
+		{
+			isRelease = true;
+		}
+		if (!JsonConverter.TryParseBool(dic, JsonKey.QUEST_CLEAR_FLG, out isClear))
+		{
+			return false;
+		}
+		if (!JsonConverter.TryParseInt(dic, JsonKey.QUEST_NEED_STAMINA, out needStamina))
+		{
+			return false;
+		}
+		int achieve;
+		if (!JsonConverter.TryParseInt(dic, JsonKey.QUEST_ACHIEVEMENT, out achieve))
+		{
+			return false;
+		}
+		achievement = Enum.IsDefined(typeof(QuestAchievementTypes), achieve) ? (QuestAchievementTypes)achieve : QuestAchievementTypes.None;
+		return true;
+	}
+
+	public virtual string OutputText()
+	{
+		return string.Format("{{{0}:{1},{2}:{3},{4}:{5},{6}:{7},{8}:{9}}}", JsonKey.QUEST_ID, questID, JsonKey.RELEASE_FLG, isRelease,
+			JsonKey.QUEST_CLEAR_FLG, isClear, JsonKey.QUEST_NEED_STAMINA, needStamina, JsonKey.QUEST_ACHIEVEMENT, achievement);
+	}
+}

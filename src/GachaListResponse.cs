@@ -1,0 +1,94 @@
+// The game's reply class GachaListResponse (missing from the first commit), written from its callers and the server stand-in's reply.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>
+/// ガチャ一覧のレスポンスデータ (gacha_list): the gachas open now.
+/// </summary>
+public class GachaListResponse : APIResponse
+{
+	protected List<GachaData> gachaList = new List<GachaData>();
+
+	//==============================================================================
+	// プロパティ
+	//==============================================================================
+
+	/// <summary>
+	/// ガチャリスト
+	/// </summary>
+	public List<GachaData> GachaList { get { return gachaList; } }
+
+	//==============================================================================
+	// メソッド
+	//==============================================================================
+
+	/// <summary>
+	/// レスポンス解析
+	/// </summary>
+	public override bool DeserializeResponse(Dictionary<string, object> dic)
+	{
+		bool success = base.DeserializeResponse(dic);
+		if (!success)
+		{
+			return success;
+		}
+
+		// An NG reply carries only result and error_cd.
+		if (ResultCode == APIResultCode.NG)
+		{
+			return true;
+		}
+
+		// ガチャリスト
+		gachaList = new List<GachaData>();
+		IList gachaListArray = dic.ContainsKey(JsonKey.GACHA_LIST) ? dic[JsonKey.GACHA_LIST] as IList : null;
+		if (gachaListArray == null)
+		{
+			return false;
+		}
+		foreach (object value in gachaListArray)
+		{
+			GachaData item = new GachaData();
+			if (!item.DeserializeResponse(value as Dictionary<string, object>))
+			{
+				return false;
+			}
+			gachaList.Add(item);
+		}
+
+		return true;
+	}
+
+	public override string OutputText()
+	{
+		StringBuilder sb = new StringBuilder();
+		sb.AppendLine(string.Format("{0}[", GetType().Name));
+		sb.AppendLine(base.OutputText());
+		if (ResultCode == APIResultCode.OK)
+		{
+			sb.AppendLine(string.Format("{0}:[", JsonKey.GACHA_LIST));
+			foreach (var item in gachaList)
+			{
+				sb.AppendLine(item.OutputText());
+			}
+			sb.AppendLine("]");
+		}
+		sb.AppendLine("]");
+		return sb.ToString();
+	}
+
+	/// <summary>
+	/// テスト用データの取得
+	/// </summary>
+	public override bool SetTestData()
+	{
+		base.SetTestData();
+		Dictionary<string, object> dic = new Dictionary<string, object>();
+		dic.Add("result", 0);
+		dic.Add("error_cd", string.Empty);
+		dic.Add(JsonKey.GACHA_LIST, new List<object> { new Dictionary<string, object> { { "gacha_id", 1 }, { "name", "Normal" }, { "gacha_type", 0 }, { "cost_type", 1 }, { "cost_num", 200 }, { "lottery_count", 1 }, { "banner_id", 1 }, { "gacha_group_id", 1 } } });
+		return DeserializeResponse(dic);
+	}
+}

@@ -1,0 +1,106 @@
+// The game's deck record (missing from the first commit), written from its callers: one deck of up to three owned units, resolved to UnitData by DataManager.
+using System.Collections.Generic;
+
+/// <summary>
+/// デッキ情報
+/// </summary>
+[System.Serializable]
+public class UnitDeckData
+{
+	protected int deckNo;
+	protected long? unit1UniqueId;
+	protected long? unit2UniqueId;
+	protected long? unit3UniqueId;
+	protected int leader;
+	protected UnitData unit1;
+	protected UnitData unit2;
+	protected UnitData unit3;
+
+	//==============================================================================
+	// プロパティ
+	//==============================================================================
+	public UnitDeckData() { }
+
+	/// <summary>
+	/// デッキ番号 (1 から)
+	/// </summary>
+	public int DeckNo { get { return deckNo; } }
+
+	/// <summary>
+	/// 各枠のユニークID (空き枠は null)
+	/// </summary>
+	public long? Unit1UniqueId { get { return unit1UniqueId; } }
+	public long? Unit2UniqueId { get { return unit2UniqueId; } }
+	public long? Unit3UniqueId { get { return unit3UniqueId; } }
+
+	/// <summary>
+	/// リーダー枠 (DeckLeaderTypes)
+	/// </summary>
+	public int Leader { get { return leader; } }
+
+	/// <summary>
+	/// 各枠のユニット (空き枠は null)
+	/// </summary>
+	public UnitData Unit1 { get { return unit1; } }
+	public UnitData Unit2 { get { return unit2; } }
+	public UnitData Unit3 { get { return unit3; } }
+
+	//==============================================================================
+	// メソッド
+	//==============================================================================
+
+	/// <summary>
+	/// 野心の合計
+	/// </summary>
+	public int TotalAmbition()
+	{
+		int total = 0;
+		foreach (UnitData unit in new UnitData[] { unit1, unit2, unit3 })
+		{
+			if (unit != null)
+			{
+				total += unit.Ambition;
+			}
+		}
+		return total;
+	}
+
+	/// <summary>
+	/// 所持ユニットから各枠のユニットを設定
+	/// </summary>
+	public void SetUnits(UnitData u1, UnitData u2, UnitData u3)
+	{
+		unit1 = u1;
+		unit2 = u2;
+		unit3 = u3;
+	}
+
+	/// <summary>
+	/// レスポンス解析
+	/// </summary>
+	public virtual bool DeserializeResponse(Dictionary<string, object> dic)
+	{
+		if (dic == null)
+		{
+			return false;
+		}
+		if (!JsonConverter.TryParseInt(dic, "deck_no", out deckNo))
+		{
+			return false;
+		}
+		// An empty slot is null or "".
+		if (dic.ContainsKey(JsonKey.DECK_UNIT1) && !JsonConverter.TryParseNullableLong(dic, JsonKey.DECK_UNIT1, out unit1UniqueId)) unit1UniqueId = null;
+		if (dic.ContainsKey(JsonKey.DECK_UNIT2) && !JsonConverter.TryParseNullableLong(dic, JsonKey.DECK_UNIT2, out unit2UniqueId)) unit2UniqueId = null;
+		if (dic.ContainsKey(JsonKey.DECK_UNIT3) && !JsonConverter.TryParseNullableLong(dic, JsonKey.DECK_UNIT3, out unit3UniqueId)) unit3UniqueId = null;
+		if (!JsonConverter.TryParseInt(dic, JsonKey.DECK_LEADER, out leader))
+		{
+			return false;
+		}
+		return true;
+	}
+
+	public virtual string OutputText()
+	{
+		return string.Format("{{deck_no:{0},{1}:{2},{3}:{4},{5}:{6},{7}:{8}}}", deckNo, JsonKey.DECK_UNIT1, unit1UniqueId, JsonKey.DECK_UNIT2, unit2UniqueId, JsonKey.DECK_UNIT3, unit3UniqueId, JsonKey.DECK_LEADER, leader);
+	}
+}

@@ -1,0 +1,94 @@
+// The game's reply class UnitListResponse (missing from the first commit), written from its callers and the server stand-in's reply.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>
+/// ユニット一覧のレスポンスデータ (unit_list): every unit the player owns.
+/// </summary>
+public class UnitListResponse : APIResponse
+{
+	protected List<UnitData> unitList = new List<UnitData>();
+
+	//==============================================================================
+	// プロパティ
+	//==============================================================================
+
+	/// <summary>
+	/// ユニットリスト
+	/// </summary>
+	public List<UnitData> UnitList { get { return unitList; } }
+
+	//==============================================================================
+	// メソッド
+	//==============================================================================
+
+	/// <summary>
+	/// レスポンス解析
+	/// </summary>
+	public override bool DeserializeResponse(Dictionary<string, object> dic)
+	{
+		bool success = base.DeserializeResponse(dic);
+		if (!success)
+		{
+			return success;
+		}
+
+		// An NG reply carries only result and error_cd.
+		if (ResultCode == APIResultCode.NG)
+		{
+			return true;
+		}
+
+		// ユニットリスト
+		unitList = new List<UnitData>();
+		IList unitListArray = dic.ContainsKey(JsonKey.UNIT) ? dic[JsonKey.UNIT] as IList : null;
+		if (unitListArray == null)
+		{
+			return false;
+		}
+		foreach (object value in unitListArray)
+		{
+			UnitData item = new UnitData();
+			if (!item.DeserializeResponse(value as Dictionary<string, object>))
+			{
+				return false;
+			}
+			unitList.Add(item);
+		}
+
+		return true;
+	}
+
+	public override string OutputText()
+	{
+		StringBuilder sb = new StringBuilder();
+		sb.AppendLine(string.Format("{0}[", GetType().Name));
+		sb.AppendLine(base.OutputText());
+		if (ResultCode == APIResultCode.OK)
+		{
+			sb.AppendLine(string.Format("{0}:[", JsonKey.UNIT));
+			foreach (var item in unitList)
+			{
+				sb.AppendLine(item.OutputText());
+			}
+			sb.AppendLine("]");
+		}
+		sb.AppendLine("]");
+		return sb.ToString();
+	}
+
+	/// <summary>
+	/// テスト用データの取得
+	/// </summary>
+	public override bool SetTestData()
+	{
+		base.SetTestData();
+		Dictionary<string, object> dic = new Dictionary<string, object>();
+		dic.Add("result", 0);
+		dic.Add("error_cd", string.Empty);
+		dic.Add(JsonKey.UNIT, new List<object> { new Dictionary<string, object> { { "unit_id", 1 }, { "mst_unit_id", 25 }, { "type_id", 1 }, { "level", 1 }, { "hp", 100 }, { "atk", 50 }, { "heal", 30 }, { "hp_add", 0 }, { "atk_add", 0 }, { "heal_add", 0 }, { "exp", 0 }, { "locked", 0 }, { "ambition", 1 } } });
+		return DeserializeResponse(dic);
+	}
+}
