@@ -38,7 +38,7 @@ namespace GameServer {
 
 	public sealed class Settings {
 		public int Port = 8080;
-		public string AppVersion = "1.0.0";
+		public string AppVersion = "1.9";
 		public string MaintenanceMessage;
 		public string AssetsDir;
 

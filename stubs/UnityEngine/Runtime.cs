@@ -38,7 +38,7 @@ namespace UnityEngine {
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = 30;
-		public static string version { get { return "1.0.0"; } }
+		public static string version { get { return "1.9"; } }
 		public static string persistentDataPath {
 			get {
 				string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
