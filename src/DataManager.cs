@@ -100,7 +100,7 @@ public class DataManager : Singleton<DataManager>
 	private Sprite sub2CharacterSprite;
 	private readonly Dictionary<int, Sprite> gachaBannerImages = new Dictionary<int, Sprite>();
 	private readonly Dictionary<int, Sprite> eventBannerImages = new Dictionary<int, Sprite>();
-	private readonly List<Sprite> pickUpBannerImages = new List<Sprite>();
+	private readonly List<PickUpBannerData> pickUpBannerList = new List<PickUpBannerData>();
 	private readonly Sprite[] battleDeckImages = new Sprite[4];
 
 	//==============================================================================
@@ -422,6 +422,62 @@ public class DataManager : Singleton<DataManager>
 		nextStaminaRepair = 0f;
 	}
 
+	/// <summary>
+	/// ダイヤを消費してスタミナを全回復する (サーバー stamina_repair)
+	/// After the version check, the server takes StaminaRepairPoint diamonds and refills the
+	/// stamina; the balances it answers replace the local ones and a dialog tells the player. A
+	/// refused request shows its error (a fatal one goes back to the title).
+	/// </summary>
+	public IEnumerator StaminaRepairEnumerator()
+	{
+		if (playerId.HasValue == false)
+		{
+			yield break;
+		}
+
+		IEnumerator versionRequest = Singleton<GameManager>.Instance.VersionMaintenance();
+		yield return StartCoroutine(versionRequest);
+		VersionMaintenanceResponse versionResponse = versionRequest.Current as VersionMaintenanceResponse;
+		if (versionResponse == null || versionResponse.ChangeTitleScene)
+		{
+			StartCoroutine(Singleton<GameManager>.Instance.ChangeScene(SceneName.TITLE));
+			yield break;
+		}
+		if (versionResponse.IsError)
+		{
+			yield break;
+		}
+
+		Singleton<UIModalManager>.Instance.StartLoadingAlpha(0.2f);
+		IEnumerator request = Singleton<HTTPConnection>.Instance.RetryRequestStaminaRepair(playerId.Value, 62f);
+		yield return StartCoroutine(request);
+		Singleton<UIModalManager>.Instance.StopLoading();
+		NLResponse<StaminaRepairResponse> response = request.Current as NLResponse<StaminaRepairResponse>;
+
+		if (response.IsError)
+		{
+			using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
+			{
+				yield return StartCoroutine(window.ShowApiErrorWindowEnumerator(response.ErrorCode, response.ResponseErrorCode, "StaminaRepair"));
+			}
+			if (response.IsFatalError)
+			{
+				StartCoroutine(Singleton<GameManager>.Instance.ChangeScene(SceneName.TITLE));
+			}
+			yield break;
+		}
+
+		SetDiamond(response.Data.Point, response.Data.FreePoint, response.Data.PaidPoint);
+		maxStamina = response.Data.MaxStamina;
+		stamina = response.Data.Stamina;
+		nextStaminaRepair = stamina >= maxStamina ? 0f : Mathf.Max(1, staminaRepairSeconds);
+
+		using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
+		{
+			yield return StartCoroutine(window.ShowSingleButtonWindowEnumerator("\nスタミナが全回復しました。\n", "OK"));
+		}
+	}
+
 	//==============================================================================
 	// チュートリアル
 	//==============================================================================
@@ -456,6 +512,14 @@ public class DataManager : Singleton<DataManager>
 			return;
 		}
 		presentList = new List<PresentData>(response.PresentList);
+	}
+
+	/// <summary>
+	/// 受け取っていないプレゼントの数
+	/// </summary>
+	public int GetPresentCount()
+	{
+		return presentList.Count;
 	}
 
 	public void SetGachaList(GachaListResponse response)
@@ -590,6 +654,14 @@ public class DataManager : Singleton<DataManager>
 	{
 		UnitDeckData deck = deckList.Find(x => x.DeckNo == selectDeckNo);
 		return deck ?? (deckList.Count > 0 ? deckList[0] : null);
+	}
+
+	/// <summary>
+	/// 選択中のデッキ (無ければ最初のデッキ、デッキが無ければ null)
+	/// </summary>
+	public UnitDeckData GetSelectedUnitDeck()
+	{
+		return SelectedDeck();
 	}
 
 	/// <summary>
@@ -840,9 +912,16 @@ public class DataManager : Singleton<DataManager>
 		mainHomeCharacterBackSprite = request.Image;
 	}
 
+	/// <summary>
+	/// ホームのピックアップバナー (イベントとダイヤガチャ)
+	/// Filled by LoadGachaBannerImage (one per diamond gacha group) and LoadEventBannerImage (one per
+	/// event), each once until ClearPickUpBanner.
+	/// </summary>
+	public List<PickUpBannerData> PickUpBannerList { get { return pickUpBannerList; } }
+
 	public void ClearPickUpBanner()
 	{
-		pickUpBannerImages.Clear();
+		pickUpBannerList.Clear();
 	}
 
 	public void ClearGachaBannerImage()
@@ -865,6 +944,19 @@ public class DataManager : Singleton<DataManager>
 			yield return StartCoroutine(LoadImage(Singleton<NLResourceManager>.Instance == null ? null : Singleton<NLResourceManager>.Instance.GetGachaBannerImage(gacha.BannerID), request));
 			gachaBannerImages[gacha.GachaID] = request.Image;
 		}
+		foreach (GachaData gacha in new List<GachaData>(gachaList))
+		{
+			if (gacha.IsDiaGacha == false || pickUpBannerList.Exists(x => x.IsRareGacha && x.Id == gacha.GachaGroupID))
+			{
+				continue;
+			}
+			ImageRequest request = new ImageRequest();
+			yield return StartCoroutine(LoadImage(Singleton<NLResourceManager>.Instance == null ? null : Singleton<NLResourceManager>.Instance.GetGachaPickUpBannerImage(gacha.GachaGroupID), request));
+			if (pickUpBannerList.Exists(x => x.IsRareGacha && x.Id == gacha.GachaGroupID) == false)
+			{
+				pickUpBannerList.Add(PickUpBannerData.CreatePickUpGachaBannerData(gacha.GachaGroupID, request.Image));
+			}
+		}
 	}
 
 	public void ClearEventBannerImage()
@@ -886,6 +978,14 @@ public class DataManager : Singleton<DataManager>
 			ImageRequest request = new ImageRequest();
 			yield return StartCoroutine(LoadImage(Singleton<NLResourceManager>.Instance == null ? null : Singleton<NLResourceManager>.Instance.GetEventBannerImage(eventData.EventID), request));
 			eventBannerImages[eventData.EventID] = request.Image;
+		}
+		foreach (EventData eventData in new List<EventData>(eventList))
+		{
+			Sprite image;
+			if (eventBannerImages.TryGetValue(eventData.EventID, out image) && pickUpBannerList.Exists(x => x.IsEventQuest && x.Id == eventData.EventID) == false)
+			{
+				pickUpBannerList.Add(PickUpBannerData.CreatePickUpEventBannerData(eventData.EventID, image));
+			}
 		}
 	}
 

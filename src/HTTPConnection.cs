@@ -261,6 +261,11 @@ public class HTTPConnection : Singleton<HTTPConnection>
 		return Retry<GetQuestFriendResponse>("get_quest_friend", Fields("player_id", playerId), timeout);
 	}
 
+	public IEnumerator RetryRequestStaminaRepair(int playerId, float timeout = 62f)
+	{
+		return Retry<StaminaRepairResponse>("stamina_repair", Fields("player_id", playerId), timeout);
+	}
+
 	//==============================================================================
 	// ガチャ・プレゼント
 	//==============================================================================

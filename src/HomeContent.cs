@@ -336,7 +336,7 @@ public class HomeContent : NLContents {
 
     //属性ごとの色
     switch (unit.UnitCharacter.CharacterParam.attribute) {
-      case CharacterParam.Attribute.Genbu:
+      case UnitAttribute.GENBU:
         MainCharacterPanelImage.sprite = CharacterPanelGenbuSprite;
         StatusPanelImage.sprite = StatusPanelGenbuSprite;
         MainCharacterFrameImage.color = Color.green;
@@ -344,19 +344,19 @@ public class HomeContent : NLContents {
         // color.
         BackGroundMaterial.SetColor("_EmisColor", Color.green);
         break;
-      case CharacterParam.Attribute.Byakko:
+      case UnitAttribute.BYAKKO:
         MainCharacterPanelImage.sprite = CharacterPanelByakkoSprite;
         StatusPanelImage.sprite = StatusPanelByakkoSprite;
         MainCharacterFrameImage.color = Color.yellow;
         BackGroundMaterial.SetColor("_EmisColor", Color.yellow);
         break;
-      case CharacterParam.Attribute.Seiryu:
+      case UnitAttribute.SEIRYU:
         MainCharacterPanelImage.sprite = CharacterPanelSeiryuSprite;
         StatusPanelImage.sprite = StatusPanelSeiryuSprite;
         MainCharacterFrameImage.color = buleColor;
         BackGroundMaterial.SetColor("_EmisColor", buleColor);
         break;
-      case CharacterParam.Attribute.Suzaku:
+      case UnitAttribute.SUZAKU:
         MainCharacterPanelImage.sprite = CharacterPanelSuzakuSprite;
         StatusPanelImage.sprite = StatusPanelSuzakuSprite;
         MainCharacterFrameImage.color = Color.red;

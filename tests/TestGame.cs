@@ -41,6 +41,21 @@ public sealed class TestGame {
 		Engine.LoadScene("Title");
 	}
 
+	/// <summary>A player who signed up and finished the tutorial, started again from the title into Main.</summary>
+	public static TestGame ReturningPlayer(string nickName) {
+		TestGame first = new TestGame();
+		first.Run("wait 1", "tap 300 500");
+		Assert.True(first.Until(() => Find<UserTermsWindow>() != null));
+		first.Run("click UserTermsWindow.AgreeButtonTapped", "wait 1", "click UserEntryWindow.NameInputEnded " + nickName, "click UserEntryWindow.OkButtonTapped");
+		Assert.True(first.Until(() => first.Scene == "Tutorial"));
+		Server.State.FindPlayer(DataManager.Instance.PlayerId.Value).TutorialStatus = 1;
+		TestGame game = new TestGame(first.DataDir);
+		game.Run("wait 1", "tap 300 500");
+		Assert.True(game.Until(() => game.Scene == "Main" && ContentsManager.Instance != null && ContentsManager.Instance.CurrentContent != null));
+		game.Run("wait 1", "click UIModalManager.InformationCloseButtonTapped");
+		return game;
+	}
+
 	/// <summary>Runs host commands, one a line; returns what they printed.</summary>
 	public string Run(params string[] lines) {
 		StringWriter output = new StringWriter();

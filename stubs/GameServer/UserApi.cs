@@ -1,5 +1,5 @@
 // Stand-in for the game server: the user APIs of the start flow (app info, sign-up, transfer, login, daily check,
-// user info and update, tutorial end, transfer password), answered from the players' state and the master data.
+// user info and update, tutorial end, transfer password, stamina repair), answered from the players' state and the master data.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -221,6 +221,27 @@ namespace GameServer {
 			Player p = request.Player;
 			p.TutorialStatus = request.Int("tutorial_status");
 			return new Dictionary<string, object> { { "tutorial_status", p.TutorialStatus } };
+		}
+
+		/// <summary>Refills the stamina to the max for master/setting stamina_repair_point diamonds (free ones first):
+		/// NG StaminaMax when it is full already, DiaShortage when the player has too few.</summary>
+		[Api("stamina_repair")]
+		static Dictionary<string, object> StaminaRepair(ApiRequest request) {
+			Player p = request.Player;
+			Master master = request.Master;
+			CountStamina(p, master);
+			if (p.Stamina >= p.MaxStamina) throw new ApiError(ErrorCode.StaminaMax);
+			int cost = SettingInt(master, "stamina_repair_point", DefaultStaminaRepairPoint);
+			if (p.Point < cost) throw new ApiError(ErrorCode.DiaShortage);
+			int fromFree = Math.Min(p.FreePoint, cost);
+			p.FreePoint -= fromFree;
+			p.PaidPoint -= cost - fromFree;
+			p.Stamina = p.MaxStamina;
+			p.StaminaAt = DateTime.UtcNow;
+			return new Dictionary<string, object> {
+				{ "point", p.Point }, { "free_point", p.FreePoint }, { "paid_point", p.PaidPoint },
+				{ "stamina", p.Stamina }, { "max_stamina", p.MaxStamina },
+			};
 		}
 
 		/// <summary>Issues a new password for the player (replacing any earlier one); with the user id it restores the player through transfer.</summary>

@@ -139,7 +139,7 @@ namespace UnityEngine {
 		static void FillPlaceholders(Behaviour owner) {
 			if (owner.GetType().Assembly == typeof(Engine).Assembly) return;
 			placeholderDepth.TryGetValue(owner, out int depth);
-			if (depth >= 3) return;
+			if (depth >= 5) return;
 			foreach (FieldInfo f in GameFields(owner.GetType())) {
 				if (!IsSerialized(f) || f.GetValue(owner) != null) continue;
 				object value = MakePlaceholder(f.FieldType, f.Name, owner, depth + 1);
