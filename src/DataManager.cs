@@ -741,6 +741,7 @@ public class DataManager : Singleton<DataManager>
 		setting.BGM = bgm;
 		setting.SE = se;
 		setting.Save();
+		ApplySetting();
 	}
 
 	//==============================================================================
@@ -959,6 +960,121 @@ public class DataManager : Singleton<DataManager>
 		}
 	}
 
+	#region gacha (ガチャ)
+	/// <summary>
+	/// ガチャ情報 (一覧に無ければ null)
+	/// </summary>
+	public GachaData GetGachaData(int gachaId)
+	{
+		return gachaList.Find(x => x.GachaID == gachaId);
+	}
+
+	/// <summary>
+	/// ガチャが一覧にあるか
+	/// </summary>
+	public bool ExitsGachaId(int gachaId)
+	{
+		return gachaList.Exists(x => x.GachaID == gachaId);
+	}
+
+	/// <summary>
+	/// 今の所持数で引ける回数 (無料は1回、費用0も1回)
+	/// </summary>
+	public int GetGachaBadgeCount(ServerDataDefine.CostType costType, int costNum)
+	{
+		switch (costType)
+		{
+			case ServerDataDefine.CostType.FreePoint:
+				return 1;
+			case ServerDataDefine.CostType.FriendPoint:
+				return costNum <= 0 ? 1 : friendPoint / costNum;
+			case ServerDataDefine.CostType.DiaPoint:
+				return costNum <= 0 ? 1 : dia / costNum;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// ガチャ一覧のバナー: バナーIDごとに1枚、そのガチャがボタン (2つまで、引く数の少ない順)。
+	/// ダイヤのガチャのバナーが先、あとはバナーID順。Id はボタン1のガチャID (バナーを押すとそのガチャ)
+	/// </summary>
+	public List<BannerListNodeData> GetGachaNodeDataList()
+	{
+		List<GachaData> ordered = new List<GachaData>(gachaList);
+		ordered.Sort((x, y) =>
+		{
+			if (x.IsDiaGacha != y.IsDiaGacha)
+			{
+				return x.IsDiaGacha ? -1 : 1;
+			}
+			if (x.BannerID != y.BannerID)
+			{
+				return x.BannerID.CompareTo(y.BannerID);
+			}
+			if (x.LotteryCount != y.LotteryCount)
+			{
+				return x.LotteryCount.CompareTo(y.LotteryCount);
+			}
+			return x.GachaID.CompareTo(y.GachaID);
+		});
+
+		List<BannerListNodeData> nodeList = new List<BannerListNodeData>();
+		foreach (GachaData gacha in ordered)
+		{
+			BannerListNodeData banner = nodeList.Find(x => x.button1GachaData.BannerID == gacha.BannerID);
+			if (banner == null)
+			{
+				Sprite image;
+				gachaBannerImages.TryGetValue(gacha.GachaID, out image);
+				nodeList.Add(new BannerListNodeData(nodeList.Count, gacha.GachaID, GetGachaBadgeCount(gacha.CostType, gacha.CostNum), image, gacha));
+			}
+			else if (banner.button2GachaData == null)
+			{
+				banner.SetButton2GachaData(gacha);
+			}
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// 所持ユニットが上限に達しているか
+	/// </summary>
+	public bool IsUnitCountOver()
+	{
+		return maxUnitCount > 0 && unitList.Count >= maxUnitCount;
+	}
+
+	/// <summary>
+	/// 引いたユニットを所持ユニットに加え、図鑑に登録する。図鑑に新しく載ったユニットのユニークIDを返す
+	/// </summary>
+	public List<long> AddUnits(List<UnitData> units)
+	{
+		List<long> newGetList = new List<long>();
+		if (units == null)
+		{
+			return newGetList;
+		}
+		bool collectionChanged = false;
+		foreach (UnitData unit in units)
+		{
+			unit.SetUnitCharacter(GetUnitCharacterDataOfId(unit.UnitID));
+			unit.Locked = lockData.IsLock(unit.UnitUniqueID);
+			unitList.RemoveAll(x => x.UnitUniqueID == unit.UnitUniqueID);
+			unitList.Add(unit);
+			if (collectionData.Add(unit.UnitID))
+			{
+				newGetList.Add(unit.UnitUniqueID);
+				collectionChanged = true;
+			}
+		}
+		if (collectionChanged)
+		{
+			SaveUnitCollection();
+		}
+		return newGetList;
+	}
+	#endregion
+
 	public void ClearEventBannerImage()
 	{
 		eventBannerImages.Clear();
@@ -1025,4 +1141,826 @@ public class DataManager : Singleton<DataManager>
 		}
 		result.Image = image;
 	}
+
+	#region other (設定の反映)
+	void Start()
+	{
+		// 保存されている設定を起動時にサウンドへ反映する (NLSoundManager はこの後の Awake で揃う)
+		ApplySetting();
+	}
+
+	/// <summary>
+	/// BGM / SE の設定を NLSoundManager に反映する (オフはミュート)
+	/// </summary>
+	public void ApplySetting()
+	{
+		NLSoundManager sound = Singleton<NLSoundManager>.Instance;
+		if (sound == null)
+		{
+			return;
+		}
+		sound.SetBGMVolume(!setting.BGM);
+		sound.SetSEVolume(!setting.SE);
+	}
+	#endregion
+
+	#region present and mission (プレゼント・ミッション)
+	private bool filterMissionListComplete;
+
+	/// <summary>
+	/// 受け取っていないプレゼント
+	/// </summary>
+	public List<PresentData> PresentList { get { return presentList; } }
+
+	/// <summary>
+	/// プレゼント一覧の行 (届いた順: 新しいものが先)
+	/// </summary>
+	public List<PresentPageListNodeData> GetPresentNodeList()
+	{
+		List<PresentData> ordered = new List<PresentData>(presentList);
+		ordered.Sort((x, y) =>
+		{
+			int byDate = Nullable.Compare(y.Date, x.Date);
+			return byDate != 0 ? byDate : y.PresentId.CompareTo(x.PresentId);
+		});
+		List<PresentPageListNodeData> nodeList = new List<PresentPageListNodeData>();
+		foreach (PresentData present in ordered)
+		{
+			string dateText = present.Date.HasValue ? present.Date.Value.ToString("yyyy/MM/dd HH:mm") : string.Empty;
+			nodeList.Add(new PresentPageListNodeData(nodeList.Count, present.PresentId, present.Title, GetRewardText(present.PresentType, present.ItemId, present.Count), dateText));
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// プレゼント (一覧に無ければ null)
+	/// </summary>
+	public PresentData GetPresentDataById(int presentId)
+	{
+		return presentList.Find(x => x.PresentId == presentId);
+	}
+
+	/// <summary>
+	/// 受け取ったプレゼントを反映する: 所持金・ダイヤ・フレンドポイントはサーバーの値に、ユニットは所持ユニットに加える
+	/// </summary>
+	public void ReceivePresent(PresentGetResponse response)
+	{
+		if (response == null)
+		{
+			return;
+		}
+		SetMoney(response.Money);
+		SetDiamond(response.Point, response.FreePoint, response.PaidPoint);
+		SetFriendPoint(response.FriendPoint);
+		AddUnits(response.UnitList);
+	}
+
+	public void RemovePresent(int presentId)
+	{
+		presentList.RemoveAll(x => x.PresentId == presentId);
+	}
+
+	public void RemoveAllPresent()
+	{
+		presentList.Clear();
+	}
+
+	/// <summary>
+	/// 報酬の表示 (ユニットはその名前)
+	/// </summary>
+	private string GetRewardText(PresentTypes type, int itemId, int count)
+	{
+		switch (type)
+		{
+			case PresentTypes.Unit:
+				UnitCharacterData character = GetUnitCharacterDataOfId(itemId);
+				string name = character == null ? "スラマー" : character.CharacterParam.name;
+				return count > 1 ? string.Format("{0} ×{1}", name, count) : name;
+			case PresentTypes.Money:
+				return string.Format("お金 {0}G", count);
+			case PresentTypes.Diamond:
+				return string.Format("ダイヤ {0}個", count);
+			case PresentTypes.FriendPoint:
+				return string.Format("フレンドP {0}P", count);
+		}
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// ミッション一覧の絞り込み (true: 達成済み, false: 未達成)
+	/// </summary>
+	public bool FilterMissionListComplete { get { return filterMissionListComplete; } }
+
+	public void UpdateMissionListFilter(bool isComplete)
+	{
+		filterMissionListComplete = isComplete;
+	}
+
+	/// <summary>
+	/// ミッション一覧の行: 達成済み (達成・受領済み) か未達成のものを、ミッションID順に。マスタに無いものは出さない
+	/// </summary>
+	public List<MissionPageListNodeData> GetMissionNodeList(bool isComplete)
+	{
+		List<MissionData> ordered = new List<MissionData>(missionList);
+		ordered.Sort((x, y) => x.MissionId.CompareTo(y.MissionId));
+		List<MissionPageListNodeData> nodeList = new List<MissionPageListNodeData>();
+		foreach (MissionData mission in ordered)
+		{
+			Entity_MissionMaster.Param master = FindParam<Entity_MissionMaster, Entity_MissionMaster.Param>(x => x.mission_id == mission.MissionId);
+			if (master == null)
+			{
+				continue;
+			}
+			MissionPageListNodeData node = new MissionPageListNodeData(nodeList.Count, mission.MissionId, master.name, mission.Count, master.count, mission.Status,
+				GetRewardText((PresentTypes)master.reward_type, master.reward_id, master.num));
+			if (node.IsComplete == isComplete)
+			{
+				nodeList.Add(node);
+			}
+		}
+		return nodeList;
+	}
+	#endregion
+
+	#region units (所持ユニット・図鑑・ロック・並び順)
+	/// <summary>
+	/// ユニット一覧の並び順 (初期値は取得順)
+	/// </summary>
+	private SortTypes sortType = SortTypes.Number;
+
+	/// <summary>
+	/// ユニット一覧の並び順 (SlammerSortWindow で変わる)
+	/// </summary>
+	public SortTypes SortType
+	{
+		get { return sortType; }
+		set { sortType = value; }
+	}
+
+	/// <summary>
+	/// 所持ユニット (無ければ null)
+	/// </summary>
+	public UnitData GetUnitDataOfId(long uniqueId)
+	{
+		return unitList.Find(x => x.UnitUniqueID == uniqueId);
+	}
+
+	/// <summary>
+	/// そのユニットIDの所持ユニットすべて
+	/// </summary>
+	public List<UnitData> GetUnitDataOfUnitId(int unitId)
+	{
+		return unitList.FindAll(x => x.UnitID == unitId);
+	}
+
+	/// <summary>
+	/// 所持ユニット数
+	/// </summary>
+	public int GetUnitCount()
+	{
+		return unitList.Count;
+	}
+
+	/// <summary>
+	/// どれかのデッキに入っているか
+	/// </summary>
+	public bool IsDeckMember(long uniqueId)
+	{
+		return deckList.Exists(x => x.Unit1UniqueId == uniqueId || x.Unit2UniqueId == uniqueId || x.Unit3UniqueId == uniqueId);
+	}
+
+	/// <summary>
+	/// ユニットを所持ユニットに加える (マスタ・ロック状態を付け、図鑑に登録する)
+	/// </summary>
+	public void AddUnit(UnitData unit)
+	{
+		if (unit == null)
+		{
+			return;
+		}
+		AddUnits(new List<UnitData> { unit });
+	}
+
+	/// <summary>
+	/// 所持ユニットから除く (ロックも外す)
+	/// </summary>
+	public void RemoveUnit(long uniqueId)
+	{
+		RemoveUnits(new List<long> { uniqueId });
+	}
+
+	/// <summary>
+	/// 所持ユニットから除く (ロックも外す)
+	/// </summary>
+	public void RemoveUnits(List<long> uniqueIdList)
+	{
+		if (uniqueIdList == null)
+		{
+			return;
+		}
+		bool lockChanged = false;
+		foreach (long uniqueId in uniqueIdList)
+		{
+			unitList.RemoveAll(x => x.UnitUniqueID == uniqueId);
+			if (lockData.Remove(uniqueId))
+			{
+				lockChanged = true;
+			}
+		}
+		if (lockChanged)
+		{
+			SaveLock();
+		}
+	}
+
+	/// <summary>
+	/// ロックする (ロックが変わったら true。保存は SaveLock)
+	/// </summary>
+	public bool LockUnit(long uniqueId)
+	{
+		UnitData unit = GetUnitDataOfId(uniqueId);
+		if (unit != null)
+		{
+			unit.Locked = true;
+		}
+		return lockData.Add(uniqueId);
+	}
+
+	/// <summary>
+	/// ロックを外す (ロックが変わったら true。保存は SaveLock)
+	/// </summary>
+	public bool UnlockUnit(long uniqueId)
+	{
+		UnitData unit = GetUnitDataOfId(uniqueId);
+		if (unit != null)
+		{
+			unit.Locked = false;
+		}
+		return lockData.Remove(uniqueId);
+	}
+
+	/// <summary>
+	/// 図鑑に登録する (新しく載ったら true。保存は SaveUnitCollection)
+	/// </summary>
+	public bool AddCollectionUnit(int unitId)
+	{
+		return collectionData.Add(unitId);
+	}
+
+	/// <summary>
+	/// アイコン一覧 (SortType の順。その画面で使えないユニットは Disable)
+	/// </summary>
+	public List<UnitIconData> GetUnitIconList(ContentTypes contentType)
+	{
+		List<UnitIconData> list = new List<UnitIconData>();
+		foreach (UnitData unit in unitList)
+		{
+			UnitIconData data = new UnitIconData(unit, IsDeckMember(unit.UnitUniqueID));
+			data.Disable = data.SetIconDisable(contentType);
+			data.IsUpdate = false;
+			list.Add(data);
+		}
+		list.Sort(CompareUnitIcon);
+		return list;
+	}
+
+	/// <summary>
+	/// 選択中のユニットを含むアイコン一覧 (並びは GetUnitIconList と同じ。番号は画面が付ける)
+	/// </summary>
+	public List<UnitIconData> GetUnitIconListWithSelect(ContentTypes contentType, List<long> selectList)
+	{
+		return GetUnitIconList(contentType);
+	}
+
+	/// <summary>
+	/// 合成素材のアイコン一覧: ベースのユニットは除く
+	/// </summary>
+	public List<UnitIconData> GetUnitIconListWithSelect(ContentTypes contentType, List<long> selectList, long baseUniqueId)
+	{
+		List<UnitIconData> list = GetUnitIconListWithSelect(contentType, selectList);
+		list.RemoveAll(x => x.Unit.UnitUniqueID == baseUniqueId);
+		return list;
+	}
+
+	/// <summary>
+	/// 並び順: 値の大きいものが先 (属性・タイプは番号順、取得順は古いものが先)。同じ値はユニットID、取得順
+	/// </summary>
+	private int CompareUnitIcon(UnitIconData x, UnitIconData y)
+	{
+		UnitData a = x.Unit;
+		UnitData b = y.Unit;
+		int result = 0;
+		switch (sortType)
+		{
+			case SortTypes.Attribute:
+				result = UnitAttributeOf(a).CompareTo(UnitAttributeOf(b));
+				break;
+			case SortTypes.Level:
+				result = b.Level.CompareTo(a.Level);
+				break;
+			case SortTypes.Rare:
+				result = RarityOf(b).CompareTo(RarityOf(a));
+				break;
+			case SortTypes.Hp:
+				result = b.TotalHp.CompareTo(a.TotalHp);
+				break;
+			case SortTypes.Attack:
+				result = b.TotalAttack.CompareTo(a.TotalAttack);
+				break;
+			case SortTypes.Heal:
+				result = b.TotalHeal.CompareTo(a.TotalHeal);
+				break;
+			case SortTypes.Ambition:
+				result = b.Ambition.CompareTo(a.Ambition);
+				break;
+			case SortTypes.Type:
+				result = a.TypeID.CompareTo(b.TypeID);
+				break;
+			case SortTypes.Number:
+				result = a.UnitUniqueID.CompareTo(b.UnitUniqueID);
+				break;
+		}
+		if (result == 0)
+		{
+			result = a.UnitID.CompareTo(b.UnitID);
+		}
+		if (result == 0)
+		{
+			result = a.UnitUniqueID.CompareTo(b.UnitUniqueID);
+		}
+		return result;
+	}
+
+	private static int UnitAttributeOf(UnitData unit)
+	{
+		return unit.UnitCharacter == null || unit.UnitCharacter.CharacterParam == null ? int.MaxValue : unit.UnitCharacter.CharacterParam.attribute;
+	}
+
+	private static int RarityOf(UnitData unit)
+	{
+		return unit.UnitCharacter == null || unit.UnitCharacter.CharacterParam == null ? 0 : unit.UnitCharacter.CharacterParam.rarity;
+	}
+	#endregion
+
+	#region shop (ショップ: ダイヤ商品・課金額・BOX拡張)
+	/// <summary>
+	/// BOX拡張: 消費するダイヤと増える枠 (サーバー add_unit_frame と同じ値)
+	/// </summary>
+	public const int UnitFrameExtensionPoint = 10;
+	public const int UnitFrameExtensionCount = 5;
+
+	/// <summary>
+	/// ダイヤ商品 (商品マスタの行、マスタの順)
+	/// </summary>
+	public List<Entity_ProductMaster.Param> GetProductList()
+	{
+		Entity_ProductMaster master = GetMaster<Entity_ProductMaster>();
+		return master == null ? new List<Entity_ProductMaster.Param>() : new List<Entity_ProductMaster.Param>(master.param);
+	}
+
+	/// <summary>
+	/// 商品一覧の版 (商品マスタを含むアセットバンドルの版: 変われば IAPManager は初期化し直す)
+	/// </summary>
+	public string ProductVersion { get { return assetVersion ?? string.Empty; } }
+
+	/// <summary>
+	/// 今月の課金額 (円)
+	/// </summary>
+	public int BillingAmount { get { return billingAmount; } }
+
+	public void SetBillingAmount(int value)
+	{
+		billingAmount = value;
+	}
+
+	/// <summary>
+	/// ダイヤを消費して所持ユニットの上限を増やす (サーバー add_unit_frame)
+	/// After the version check, the server takes UnitFrameExtensionPoint diamonds and raises the cap; the
+	/// balances and the cap it answers replace the local ones and a dialog tells the player. A refused
+	/// request shows its error (a fatal one goes back to the title).
+	/// </summary>
+	public IEnumerator AddUnitFrameEnumerator()
+	{
+		if (playerId.HasValue == false)
+		{
+			yield break;
+		}
+
+		IEnumerator versionRequest = Singleton<GameManager>.Instance.VersionMaintenance();
+		yield return StartCoroutine(versionRequest);
+		VersionMaintenanceResponse versionResponse = versionRequest.Current as VersionMaintenanceResponse;
+		if (versionResponse == null || versionResponse.ChangeTitleScene)
+		{
+			StartCoroutine(Singleton<GameManager>.Instance.ChangeScene(SceneName.TITLE));
+			yield break;
+		}
+		if (versionResponse.IsError)
+		{
+			yield break;
+		}
+
+		Singleton<UIModalManager>.Instance.StartLoadingAlpha(0.2f);
+		IEnumerator request = Singleton<HTTPConnection>.Instance.RetryRequestAddUnitFrame(playerId.Value, 62f);
+		yield return StartCoroutine(request);
+		Singleton<UIModalManager>.Instance.StopLoading();
+		NLResponse<AddUnitFrameResponse> response = request.Current as NLResponse<AddUnitFrameResponse>;
+
+		if (response.IsError)
+		{
+			using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
+			{
+				yield return StartCoroutine(window.ShowApiErrorWindowEnumerator(response.ErrorCode, response.ResponseErrorCode, "AddUnitFrame"));
+			}
+			if (response.IsFatalError)
+			{
+				StartCoroutine(Singleton<GameManager>.Instance.ChangeScene(SceneName.TITLE));
+			}
+			yield break;
+		}
+
+		SetDiamond(response.Data.Point, response.Data.FreePoint, response.Data.PaidPoint);
+		maxUnitCount = response.Data.MaxUnitCount;
+
+		using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
+		{
+			yield return StartCoroutine(window.ShowSingleButtonWindowEnumerator(string.Format("\nBOXを拡張しました。\n所持上限: {0}体\n", maxUnitCount), "OK"));
+		}
+	}
+	#endregion
+
+	#region quest (クエスト・エリア・学校・イベント・デッキ・助っ人・バトル受け渡し)
+	//----------------------------------------
+	// クエスト選択
+	//----------------------------------------
+	private QuestListArgument questDetail;
+
+	//----------------------------------------
+	// バトル受け渡し
+	//----------------------------------------
+	private QuestStartResponse battleData;
+	private QuestHelperData battleHelper;
+	private int battleDeckNo;
+	private int totalAmbition;
+	private bool isEventQuest;
+	private bool isNotClear;
+
+	/// <summary>
+	/// エリア一覧 (解放済み、CompareByIndex の順)
+	/// </summary>
+	public List<ListNodeData> GetAreaNodeList()
+	{
+		List<AreaData> areas = areaList.FindAll(x => x.IsRelease);
+		areas.Sort(AreaData.CompareByIndex);
+		List<ListNodeData> nodeList = new List<ListNodeData>();
+		foreach (AreaData area in areas)
+		{
+			nodeList.Add(new ListNodeData(nodeList.Count, area.AreaID, area.MasterData == null ? string.Empty : area.MasterData.name));
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// エリアの学校一覧 (解放済み、Index の順)
+	/// </summary>
+	public List<ListNodeData> GetSchoolNodeList(int areaId)
+	{
+		List<ListNodeData> nodeList = new List<ListNodeData>();
+		AreaData area = areaList.Find(x => x.AreaID == areaId);
+		if (area == null)
+		{
+			return nodeList;
+		}
+		List<SchoolData> schools = area.SchoolList.FindAll(x => x.IsRelease);
+		schools.Sort((x, y) => x.Index.CompareTo(y.Index));
+		foreach (SchoolData school in schools)
+		{
+			nodeList.Add(new ListNodeData(nodeList.Count, school.SchoolID, school.SchoolMasterData == null ? string.Empty : school.SchoolMasterData.name));
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// 学校のクエスト一覧 (解放済み)
+	/// </summary>
+	public List<QuestIndentListNodeData> GetQuestNodeList(int areaId, int schoolId)
+	{
+		List<QuestIndentListNodeData> nodeList = new List<QuestIndentListNodeData>();
+		AreaData area = areaList.Find(x => x.AreaID == areaId);
+		SchoolData school = area == null ? null : area.SchoolList.Find(x => x.SchoolID == schoolId);
+		if (school == null)
+		{
+			return nodeList;
+		}
+		foreach (QuestData quest in school.QuestList.FindAll(x => x.IsRelease))
+		{
+			nodeList.Add(new QuestIndentListNodeData(nodeList.Count, quest.QuestID, quest.QuestMasterData == null ? string.Empty : quest.QuestMasterData.name,
+				quest.NeedStamina, quest.IsClear, quest.Achievement));
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// 開催中のイベント一覧
+	/// </summary>
+	public List<ListNodeData> GetEventNodeList()
+	{
+		List<ListNodeData> nodeList = new List<ListNodeData>();
+		foreach (EventData eventData in eventList)
+		{
+			nodeList.Add(new ListNodeData(nodeList.Count, eventData.EventID, eventData.MasterData == null ? string.Empty : eventData.MasterData.name));
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// イベントのクエスト一覧 (解放済み)
+	/// </summary>
+	public List<QuestIndentListNodeData> GetEventQuestNodeList(int eventId)
+	{
+		List<QuestIndentListNodeData> nodeList = new List<QuestIndentListNodeData>();
+		EventData eventData = GetEventDataById(eventId);
+		if (eventData == null)
+		{
+			return nodeList;
+		}
+		foreach (EventQuestData quest in eventData.QuestList.FindAll(x => x.IsRelease))
+		{
+			nodeList.Add(new QuestIndentListNodeData(nodeList.Count, quest.QuestID, quest.QuestMasterData == null ? string.Empty : quest.QuestMasterData.name,
+				quest.NeedStamina, quest.IsClear, quest.Achievement));
+		}
+		return nodeList;
+	}
+
+	public SchoolData GetSchoolDataOfId(int schoolId)
+	{
+		foreach (AreaData area in areaList)
+		{
+			SchoolData school = area.SchoolList.Find(x => x.SchoolID == schoolId);
+			if (school != null)
+			{
+				return school;
+			}
+		}
+		return null;
+	}
+
+	public QuestData GetQuestDataOfId(int questId)
+	{
+		foreach (AreaData area in areaList)
+		{
+			foreach (SchoolData school in area.SchoolList)
+			{
+				QuestData quest = school.QuestList.Find(x => x.QuestID == questId);
+				if (quest != null)
+				{
+					return quest;
+				}
+			}
+		}
+		return null;
+	}
+
+	public EventData GetEventDataById(int eventId)
+	{
+		return eventList.Find(x => x.EventID == eventId);
+	}
+
+	public EventQuestData GetEventQuestDataOfId(int questId)
+	{
+		foreach (EventData eventData in eventList)
+		{
+			EventQuestData quest = eventData.QuestList.Find(x => x.QuestID == questId);
+			if (quest != null)
+			{
+				return quest;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// 出撃準備に渡すクエスト (助っ人選択で設定)
+	/// </summary>
+	public QuestListArgument QuestDetail { get { return questDetail; } }
+
+	public void SetQuestDetail(QuestListArgument arg)
+	{
+		questDetail = arg;
+	}
+
+	//----------------------------------------
+	// 助っ人
+	//----------------------------------------
+
+	/// <summary>
+	/// 助っ人一覧を取り直す必要があるか (ClearQuestHelper の後、まだ取っていない)
+	/// </summary>
+	public bool IsGetHelper()
+	{
+		return questHelperList == null;
+	}
+
+	/// <summary>
+	/// 助っ人一覧を保持する (リーダーにマスタを付ける)
+	/// </summary>
+	public void SetQuestHelper(GetQuestFriendResponse response)
+	{
+		if (response == null)
+		{
+			return;
+		}
+		List<QuestHelperData> list = new List<QuestHelperData>();
+		foreach (QuestHelperData helper in response.HelperList)
+		{
+			if (helper.LeaderUnit != null)
+			{
+				helper.LeaderUnit.SetUnitCharacter(GetUnitCharacterDataOfId(helper.LeaderUnit.UnitID));
+			}
+			list.Add(helper);
+		}
+		questHelperList = list;
+	}
+
+	public List<PlayerListNodeData> GetHelperNodeList()
+	{
+		List<PlayerListNodeData> nodeList = new List<PlayerListNodeData>();
+		if (questHelperList == null)
+		{
+			return nodeList;
+		}
+		foreach (QuestHelperData helper in questHelperList)
+		{
+			nodeList.Add(new PlayerListNodeData(helper));
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// プレイヤーIDの助っ人 (無ければ null)
+	/// </summary>
+	public QuestHelperData GetQuestHelper(int playerId)
+	{
+		return questHelperList == null ? null : questHelperList.Find(x => x.PlayerID == playerId);
+	}
+
+	//----------------------------------------
+	// デッキ
+	//----------------------------------------
+
+	/// <summary>
+	/// 選択中のデッキ番号 (1 から)
+	/// </summary>
+	public int SelectDeckNo { get { return selectDeckNo; } }
+
+	/// <summary>
+	/// デッキ番号のデッキ (無ければ null)
+	/// </summary>
+	public UnitDeckData GetUnitDeckOfNo(int deckNo)
+	{
+		return deckList.Find(x => x.DeckNo == deckNo);
+	}
+
+	/// <summary>
+	/// 出撃準備のページ: デッキごとに1ページ、同じ助っ人を付ける
+	/// </summary>
+	public List<DeckSelectListNodeData> GetDeckSelectNodeData(QuestHelperData helper)
+	{
+		List<DeckSelectListNodeData> nodeList = new List<DeckSelectListNodeData>();
+		foreach (UnitDeckData deck in deckList)
+		{
+			nodeList.Add(new DeckSelectListNodeData(nodeList.Count, deck, helper));
+		}
+		return nodeList;
+	}
+
+	/// <summary>
+	/// デッキ内のユニットを入れ替える (進化で新しいユニークIDになった時)
+	/// </summary>
+	public void ReplaceDeckUnit(long oldUniqueId, long newUniqueId)
+	{
+		UnitData unit = FindUnit(newUniqueId);
+		foreach (UnitDeckData deck in deckList)
+		{
+			deck.ReplaceUnit(oldUniqueId, newUniqueId, unit);
+		}
+	}
+
+	//----------------------------------------
+	// バトル受け渡し
+	//----------------------------------------
+
+	/// <summary>
+	/// クエスト開始の結果をバトルに渡す
+	/// </summary>
+	public void SetBattleParameter(bool isEventQuest, bool isNotClear, int questId, int totalAmbition, int deckNo, QuestHelperData helper, QuestStartResponse data)
+	{
+		this.isEventQuest = isEventQuest;
+		this.isNotClear = isNotClear;
+		this.totalAmbition = totalAmbition;
+		battleDeckNo = deckNo;
+		battleHelper = helper;
+		battleData = data;
+		if (data != null)
+		{
+			// The server answers the stamina left after the start.
+			StaminaConsumption(Mathf.Max(0, stamina - data.Stamina));
+			isUpdateUserInfo = true;
+		}
+	}
+
+	/// <summary>
+	/// バトル情報 (クエスト開始のレスポンス)
+	/// </summary>
+	public QuestStartResponse BattleData { get { return battleData; } }
+
+	/// <summary>
+	/// バトルの助っ人
+	/// </summary>
+	public QuestHelperData BattleHelper { get { return battleHelper; } }
+
+	/// <summary>
+	/// バトルで使うデッキ
+	/// </summary>
+	public UnitDeckData GetBattleDeck()
+	{
+		return GetUnitDeckOfNo(battleDeckNo);
+	}
+
+	public bool IsEventQuest { get { return isEventQuest; } }
+	public bool IsNotClear { get { return isNotClear; } }
+	public int TotalAmbition { get { return totalAmbition; } }
+	#endregion
+
+	#region friends (フレンド・申請・承認待ち)
+	//==============================================================================
+	// フレンド
+	// friendList: フレンド, requestFriendList: 自分が送った申請, confirmFriendList: 自分に届いた申請
+	// (SetFriendList で friend_list の内容に置き換わる。以下は画面の操作が成功した時の差分反映)
+	//==============================================================================
+
+	/// <summary>
+	/// フレンド一覧のノード
+	/// </summary>
+	public List<PlayerListNodeData> GetFriendPlayerNodeList()
+	{
+		return friendList.ConvertAll(x => new PlayerListNodeData(x));
+	}
+
+	/// <summary>
+	/// 申請中 (自分が送った申請) のノード
+	/// </summary>
+	public List<PlayerListNodeData> GetRequestFriendPlayerNodeList()
+	{
+		return requestFriendList.ConvertAll(x => new PlayerListNodeData(x));
+	}
+
+	/// <summary>
+	/// 承認待ち (自分に届いた申請) のノード
+	/// </summary>
+	public List<PlayerListNodeData> GetConfirmFriendPlayerNodeList()
+	{
+		return confirmFriendList.ConvertAll(x => new PlayerListNodeData(x));
+	}
+
+	/// <summary>
+	/// フレンドを追加 (同じプレイヤーは置き換え)
+	/// </summary>
+	public void AddFriend(FriendData friend)
+	{
+		AddOrReplaceFriendData(friendList, friend);
+	}
+
+	/// <summary>
+	/// 送った申請を追加 (同じプレイヤーは置き換え)
+	/// </summary>
+	public void AddRequestFriend(FriendData friend)
+	{
+		AddOrReplaceFriendData(requestFriendList, friend);
+	}
+
+	public void DeleteFriend(int playerId)
+	{
+		friendList.RemoveAll(x => x.PlayerId == playerId);
+	}
+
+	public void DeleteRequestFriend(int playerId)
+	{
+		requestFriendList.RemoveAll(x => x.PlayerId == playerId);
+	}
+
+	public void DeleteConfirmFriend(int playerId)
+	{
+		confirmFriendList.RemoveAll(x => x.PlayerId == playerId);
+	}
+
+	private static void AddOrReplaceFriendData(List<FriendData> list, FriendData friend)
+	{
+		if (friend == null)
+		{
+			return;
+		}
+		list.RemoveAll(x => x.PlayerId == friend.PlayerId);
+		list.Add(friend);
+	}
+	#endregion
 }

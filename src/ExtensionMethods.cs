@@ -35,6 +35,16 @@ public static class ExtensionMethods
 	}
 
 	/// <summary>
+	/// localPosition の Y だけを変える
+	/// </summary>
+	public static void SetLocalPositionY(this Transform transform, float y)
+	{
+		Vector3 position = transform.localPosition;
+		position.y = y;
+		transform.localPosition = position;
+	}
+
+	/// <summary>
 	/// サロゲート文字 (絵文字など) を含むか
 	/// </summary>
 	public static bool IsSurrogate(this string text)

@@ -110,7 +110,7 @@ public class FriendSearchContent : NLContents
         {
             // An unknown player is handled as an ordinary "not found" message, not as an API error
             // window.
-            if (friendSearchResponse.ResponseErrorCode == (int)APIErrorCode.InvalidUser)      //該当プレイヤーなしエラー
+            if (friendSearchResponse.ResponseErrorCode == APIErrorCode.InvalidUser)      //該当プレイヤーなしエラー
             {
                 using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
                 {

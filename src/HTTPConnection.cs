@@ -332,4 +332,18 @@ public class HTTPConnection : Singleton<HTTPConnection>
 	{
 		return Retry<UnitSellResponse>("unit_sell", Fields("player_id", playerId, "unit_ids", uniqueIdList ?? new List<long>()), timeout);
 	}
+
+	//==============================================================================
+	// ショップ
+	//==============================================================================
+
+	public IEnumerator RetryRequestReceipt(int playerId, int itemId, int ageCategory, string receipt, string signedData, float timeout = 62f)
+	{
+		return Retry<BuyDiamondResponse>("receipt", Fields("player_id", playerId, "item_id", itemId, "age_category", ageCategory, "receipt", receipt, "signed_data", signedData), timeout);
+	}
+
+	public IEnumerator RetryRequestAddUnitFrame(int playerId, float timeout = 62f)
+	{
+		return Retry<AddUnitFrameResponse>("add_unit_frame", Fields("player_id", playerId), timeout);
+	}
 }

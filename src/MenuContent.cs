@@ -1,4 +1,4 @@
-// The game's menu screen MenuContent (missing from the first commit), written from its callers: the menu screens (SlammerMain, ShopMain, FriendMain, OtherMain) and the tab bar, whose buttons each open the screen of their number.
+// The game's menu screen MenuContent (missing from the first commit), written from its callers: the menu screens (SlammerMain, ShopMain, FriendMain, OtherMain) and the tab bar, whose buttons each open the screen of their number; the shop's box extension (AddUnitFrameResponse).
 using UnityEngine;
 
 /// <summary>
@@ -19,5 +19,26 @@ public class MenuContent : NLContents
 		}
 		Singleton<NLSoundManager>.Instance.SEButtonPlay();
 		Singleton<ContentsManager>.Instance.ShowContents((ContentTypes)contentType);
+	}
+
+	/// <summary>
+	/// BOX拡張ボタン (ショップ): ダイヤが足りれば確認の上、DataManager.AddUnitFrameEnumerator でサーバーに拡張を頼む
+	/// (画面を離れても通信は最後まで: DataManager で動かす)
+	/// </summary>
+	public void BoxExtensionButtonTapped()
+	{
+		if (Singleton<ContentsManager>.Instance.UIDisabled)
+		{
+			return;
+		}
+		Singleton<NLSoundManager>.Instance.SEButtonPlay();
+		NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow();
+		if (Singleton<DataManager>.Instance.IsCheckDia(DataManager.UnitFrameExtensionPoint) == false)
+		{
+			window.ShowSingleButtonWindow(string.Format("\nダイヤが足りません。\nBOX拡張にはダイヤ{0}個が必要です。\n", DataManager.UnitFrameExtensionPoint), "OK", null);
+			return;
+		}
+		window.ShowDoubleButtonWindow(string.Format("BOX拡張\n\nダイヤ{0}個を消費して\nBOXを{1}枠拡張します。\nよろしいですか？", DataManager.UnitFrameExtensionPoint, DataManager.UnitFrameExtensionCount),
+			"はい", "いいえ", () => Singleton<DataManager>.Instance.StartCoroutine(Singleton<DataManager>.Instance.AddUnitFrameEnumerator()), null);
 	}
 }

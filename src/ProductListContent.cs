@@ -164,7 +164,7 @@ public class ProductListContent : NLContents
         contentsArgument.Sender = contentType;
         contentsArgument.AgeCategory = category;
 
-        Singleton<ContentsManager>.Instance.ShowContents(ContentTypes.ProductList, contentsArgument);
+        Singleton<ContentsManager>.Instance.ShowContents(ContentTypes.ProductList, contentsArgument, true);
     }
 
     protected virtual void selectedNode(int itemCount, NodeController node)

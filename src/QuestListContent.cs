@@ -24,6 +24,15 @@ public class QuestListContent : NLContents {
 			// Clears quest ids from an earlier pick so returning here starts with no quest chosen.
 			questListArgument.QuestId = null;
 			questListArgument.EventQuestId = null;
+			if (contentType == ContentTypes.EventQuestList) {
+				// イベントのクエスト一覧: 引数の EventId のクエスト
+				EventData eventData = Singleton<DataManager>.Instance.GetEventDataById(questListArgument.EventId);
+				if (eventData != null && eventData.MasterData != null) {
+					schoolText.text = eventData.MasterData.name;
+				}
+				listContent.Active(contentType, Singleton<DataManager>.Instance.GetEventQuestNodeList(questListArgument.EventId), selectedNode, 175f);
+				return;
+			}
 			Entity_SchoolMaster.Param schoolParam = Singleton<DataManager>.Instance.GetSchoolValueOfId(questListArgument.SchoolId);
 			if (schoolParam != null) {
 				// If the school master has no entry, the label keeps its previous text.
@@ -75,7 +84,11 @@ public class QuestListContent : NLContents {
 		if (node is QuestIndentListController) {
 			QuestIndentListController controller = node as QuestIndentListController;
 			if (controller.Id.HasValue) {
-				questListArgument.QuestId = controller.Id.Value;
+				if (contentType == ContentTypes.EventQuestList) {
+					questListArgument.EventQuestId = controller.Id.Value;
+				} else {
+					questListArgument.QuestId = controller.Id.Value;
+				}
 				// The same argument object goes forward, and the helper screen adds HelperId to
 				// it.
 				Singleton<ContentsManager>.Instance.ShowContents(ContentTypes.QuestHelper, questListArgument);

@@ -17,7 +17,10 @@ public class QuestSchoolContent : NLContents {
 		base.ContentActive(arg);
 		schoolArgument = null;
 		// For any other argument type no list is built and taps are ignored.
-		if (arg is QuestSchoolArgument) {
+		if (contentType == ContentTypes.EventList) {
+			// イベント一覧: 開催中のイベントを並べる (引数は使わない)
+			listContent.Active(contentType, Singleton<DataManager>.Instance.GetEventNodeList(), selectedNode);
+		} else if (arg is QuestSchoolArgument) {
 			schoolArgument = (QuestSchoolArgument)(object)arg;
 
 			// データを受け取って学校一覧を作成する
@@ -39,6 +42,17 @@ public class QuestSchoolContent : NLContents {
 	/// <param name="node">ノードコントローラー.</param>
 	protected virtual void selectedNode(int itemCount, NodeController node) {
 		Singleton<NLSoundManager>.Instance.SEButtonPlay();
+		if (contentType == ContentTypes.EventList) {
+			// イベントのクエスト一覧に遷移
+			ListNodeController eventNode = node as ListNodeController;
+			if (eventNode != null && eventNode.Id.HasValue) {
+				QuestListArgument eventArg = new QuestListArgument();
+				eventArg.Sender = contentType;
+				eventArg.EventId = eventNode.Id.Value;
+				Singleton<ContentsManager>.Instance.ShowContents(ContentTypes.EventQuestList, eventArg);
+			}
+			return;
+		}
 		if (schoolArgument == null) {
 			return;
 		}

@@ -76,6 +76,28 @@ public class UnitDeckData
 	}
 
 	/// <summary>
+	/// 枠のユニットを入れ替える (oldUniqueId の枠に newUniqueId のユニット)
+	/// </summary>
+	public void ReplaceUnit(long oldUniqueId, long newUniqueId, UnitData unit)
+	{
+		if (unit1UniqueId == oldUniqueId)
+		{
+			unit1UniqueId = newUniqueId;
+			unit1 = unit;
+		}
+		if (unit2UniqueId == oldUniqueId)
+		{
+			unit2UniqueId = newUniqueId;
+			unit2 = unit;
+		}
+		if (unit3UniqueId == oldUniqueId)
+		{
+			unit3UniqueId = newUniqueId;
+			unit3 = unit;
+		}
+	}
+
+	/// <summary>
 	/// レスポンス解析
 	/// </summary>
 	public virtual bool DeserializeResponse(Dictionary<string, object> dic)

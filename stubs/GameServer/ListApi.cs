@@ -100,6 +100,7 @@ namespace GameServer {
 		[Api("mission_list")]
 		static Dictionary<string, object> MissionList(ApiRequest request) {
 			Player p = request.Player;
+			PresentApi.GrantMissionRewards(request.State, request.Master, p);
 			List<object> list = new List<object>();
 			foreach (JsonObject mission in request.Master.Rows("master/mission")) {
 				int id = (int)mission["mission_id"];
@@ -116,6 +117,7 @@ namespace GameServer {
 		[Api("present_list")]
 		static Dictionary<string, object> PresentList(ApiRequest request) {
 			Player p = request.Player;
+			PresentApi.GrantMissionRewards(request.State, request.Master, p);
 			List<object> list = p.Presents.OrderByDescending(x => x.Date).ThenByDescending(x => x.PresentId).Select(x => (object)new Dictionary<string, object> {
 				{ "present_id", x.PresentId }, { "title", x.Title }, { "comment", x.Comment }, { "type", x.Type }, { "id", x.ItemId },
 				{ "date", x.Date.ToString(TimeFormat) }, { "num", x.Count },

@@ -55,6 +55,8 @@ namespace GameServer {
 		public readonly List<Unit> Units = new List<Unit>();
 		public readonly List<Deck> Decks = new List<Deck>();
 		public readonly List<Present> Presents = new List<Present>();
+		/// <summary>The ids of the presents this player has received (a second receipt answers ReceivePresent).</summary>
+		public readonly HashSet<int> ReceivedPresents = new HashSet<int>();
 		public readonly HashSet<int> Friends = new HashSet<int>();
 		/// <summary>Players this player has sent a friend request to (the other side sees it as incoming).</summary>
 		public readonly HashSet<int> SentRequests = new HashSet<int>();

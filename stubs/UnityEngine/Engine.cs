@@ -24,7 +24,6 @@ namespace UnityEngine {
 		static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
 		static readonly List<Component> pendingAwake = new List<Component>();
-		static readonly Dictionary<Behaviour, int> placeholderDepth = new Dictionary<Behaviour, int>();
 		static int batchDepth;
 		static string pendingScene;
 		internal static readonly List<AsyncOperation> pendingOperations = new List<AsyncOperation>();
@@ -57,7 +56,7 @@ namespace UnityEngine {
 		internal static void ComponentAdded(Component c) {
 			if (c is Behaviour b) behaviours.Add(b);
 			if (batchDepth > 0) pendingAwake.Add(c);
-			else Awaken(c);
+			else Batch(() => pendingAwake.Add(c));
 		}
 		static void Awaken(Component c) {
 			Behaviour b = c as Behaviour;
@@ -88,6 +87,11 @@ namespace UnityEngine {
 			batchDepth++;
 			try { build(); }
 			finally {
+				// Scene data exists whether or not its object is active: fill every new component (and the
+				// placeholders this makes) before anything wakes.
+				if (batchDepth == 1)
+					for (int i = 0; i < pendingAwake.Count; i++)
+						if (pendingAwake[i] is Behaviour b && !b.destroyed) FillPlaceholders(b);
 				batchDepth--;
 				if (batchDepth == 0) {
 					while (pendingAwake.Count > 0) {
@@ -138,7 +142,7 @@ namespace UnityEngine {
 		}
 		static void FillPlaceholders(Behaviour owner) {
 			if (owner.GetType().Assembly == typeof(Engine).Assembly) return;
-			placeholderDepth.TryGetValue(owner, out int depth);
+			int depth = owner.gameObject.placeholderDepth;
 			if (depth >= 5) return;
 			foreach (FieldInfo f in GameFields(owner.GetType())) {
 				if (!IsSerialized(f) || f.GetValue(owner) != null) continue;
@@ -158,16 +162,13 @@ namespace UnityEngine {
 				Object existing = FindObjectOfTypeAll(type);
 				if (existing != null) return existing;
 			}
-			GameObject g = new GameObject(name) { isPlaceholder = true };
+			GameObject g = new GameObject(name) { isPlaceholder = true, placeholderDepth = depth };
 			g.transform.parentTransform = owner.transform;
 			owner.transform.placeholders.Add(g.transform);
 			if (isGameObject) return g;
 			if (typeof(Transform).IsAssignableFrom(type)) return g.transform;
 			Component c = null;
-			Batch(() => {
-				c = g.AddComponent(type);
-				if (c is Behaviour b) placeholderDepth[b] = depth;
-			});
+			Batch(() => c = g.AddComponent(type));
 			return c;
 		}
 		static bool IsSingletonType(Type type) {
@@ -283,7 +284,6 @@ namespace UnityEngine {
 				if (b.awoken) CallMessage(b, "OnDestroy", null);
 				if (b is MonoBehaviour m) { Coroutine.StopWhere(co => co.owner == m); CancelInvoke(m, null); }
 				behaviours.Remove(b);
-				placeholderDepth.Remove(b);
 			}
 			c.destroyed = true;
 		}
@@ -376,7 +376,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (GameObject g in gameObjects.Where(x => !x.destroyed && x.transform.parentTransform == null).ToList()) DestroyNow(g);
 			gameObjects.Clear(); behaviours.Clear(); toDestroy.Clear(); pendingAwake.Clear(); invokes.Clear();
-			placeholderDepth.Clear(); pendingOperations.Clear(); Exceptions.Clear();
+			pendingOperations.Clear(); Exceptions.Clear();
 			Coroutine.StopWhere(c => true);
 			pendingScene = null;
 			ActiveScene = "";

@@ -76,6 +76,8 @@ namespace UnityEngine {
 	public class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool isPlaceholder;
+		/// <summary>How many placeholders deep this one stands (0: a real object); filling stops at a depth.</summary>
+		internal int placeholderDepth;
 		bool active = true;
 
 		public GameObject() : this("New Game Object") { }

@@ -1,0 +1,28 @@
+// The game's unit-icon list node IconListNodeController (missing from the first commit), written for IconListContent: one node of the list, holding the IconController that shows its unit.
+using UnityEngine;
+
+/// <summary>
+/// ユニットアイコン一覧のノード (アイコン1つ)
+/// </summary>
+public class IconListNodeController : NodeController
+{
+	[SerializeField]
+	private IconController icon;
+
+	/// <summary>
+	/// このノードのアイコン
+	/// </summary>
+	public IconController Icon { get { return icon; } }
+
+	public void UpdateItem(int itemNo, UnitIconData data, IconTextTypes iconTextType)
+	{
+		base.UpdateItem(itemNo);
+		icon.SetupIcon(data, iconTextType);
+	}
+
+	public override void Reset()
+	{
+		base.Reset();
+		icon.SetEmpty();
+	}
+}

@@ -1,0 +1,17 @@
+// The game's master-data definitions namespace MasterDataDefine (missing from the first commit): its callers
+// (the gacha effects, friend search) only import it; the rarity steps the gacha reveal tells apart.
+
+namespace MasterDataDefine
+{
+	/// <summary>
+	/// レアリティ (キャラクターマスタの rarity): 3 からレア、4 スーパーレア、5 以上ウルトラレアのロゴ
+	/// </summary>
+	public enum RarityType
+	{
+		Normal = 1,
+		HighNormal = 2,
+		Rare = 3,
+		SuperRare = 4,
+		UltraRare = 5,
+	}
+}
