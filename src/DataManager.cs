@@ -1963,4 +1963,44 @@ public class DataManager : Singleton<DataManager>
 		list.Add(friend);
 	}
 	#endregion
+
+	#region deck edit (デッキ編成・デッキ選択: 端末内の deckList / selectDeckNo を変える)
+	/// <summary>
+	/// 選択中のデッキを変える (そのデッキが無ければ false)
+	/// </summary>
+	public bool SetSelectDeckNo(int deckNo)
+	{
+		if (GetUnitDeckOfNo(deckNo) == null)
+		{
+			return false;
+		}
+		selectDeckNo = deckNo;
+		return true;
+	}
+
+	/// <summary>
+	/// デッキの枠 (1 から3) に所持ユニットを置く。同じデッキの別の枠にいたユニットなら、その枠には
+	/// 置く前の枠のユニットが入る (入れ替え)。デッキ・枠・ユニットが無ければ false
+	/// </summary>
+	public bool SetDeckUnit(int deckNo, int slot, long uniqueId)
+	{
+		UnitDeckData deck = GetUnitDeckOfNo(deckNo);
+		UnitData unit = FindUnit(uniqueId);
+		if (deck == null || unit == null || slot < 1 || slot > 3)
+		{
+			return false;
+		}
+		UnitData before = deck.GetUnit(slot);
+		for (int other = 1; other <= 3; other++)
+		{
+			UnitData otherUnit = deck.GetUnit(other);
+			if (other != slot && otherUnit != null && otherUnit.UnitUniqueID == uniqueId)
+			{
+				deck.SetUnit(other, before);
+			}
+		}
+		deck.SetUnit(slot, unit);
+		return true;
+	}
+	#endregion
 }

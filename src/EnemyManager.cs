@@ -1,3 +1,9 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
 public partial class EnemyManager : Singleton<EnemyManager> {
     /// <summary>
     /// Maps an action type to the routine that plays it for the given attacker, and returns that
@@ -1765,4 +1771,575 @@ public partial class EnemyManager : Singleton<EnemyManager> {
         // to check for null before running it.
         return enemyAction;
     }
+
+    // =====================================================================================
+    // 本体部（以下は追加分）: the core part called from outside (BattleManager, TutorialManager,
+    // BattleController, PlayerManager, SlammerComponent) and the helpers the action routines
+    // call. Everything above this line is the first commit's switch, kept as it was.
+    // =====================================================================================
+
+    #region フィールド
+
+    /// <summary>
+    /// 敵のプレハブ（コピーのEnemyComponentを使う）
+    /// </summary>
+    [SerializeField]
+    private EnemyComponent enemyPrefab = null;
+
+    /// <summary>
+    /// 敵の親
+    /// </summary>
+    [SerializeField]
+    private RectTransform enemyRoot = null;
+
+    /// <summary>
+    /// 敵全体の中心（アクション説明の表示位置、全体エフェクトの位置）
+    /// </summary>
+    [SerializeField]
+    private Transform enemyCenterTarget = null;
+
+    /// <summary>
+    /// アクションメッセージ
+    /// </summary>
+    [SerializeField]
+    private Text enemyActionMessageText = null;
+
+    /// <summary>
+    /// HPゲージの背景画像
+    /// </summary>
+    [SerializeField]
+    private Sprite enemyGaugeSprite = null;
+
+    /// <summary>
+    /// アクション説明の表示時間
+    /// </summary>
+    [SerializeField]
+    private float enemyInfoViewTime = 1.5f;
+
+    /// <summary>
+    /// 属性色（玄武・白虎・青龍・朱雀）
+    /// </summary>
+    private static readonly Color[] attributeColors = {
+        new Color(0.35f, 0.35f, 0.35f), new Color(0.9f, 0.9f, 0.9f), new Color(0.2f, 0.45f, 1f), new Color(1f, 0.25f, 0.2f)
+    };
+
+    // 現在のウェーブの敵（並びはEnemyListの順、EnemyNoはその添字）
+    private List<EnemyComponent> enemies = new List<EnemyComponent>();
+
+    // 敵の生成が完了したか
+    private bool isActive = false;
+
+    #endregion
+
+    #region 状態
+
+    /// <summary>
+    /// The wave's enemies were all set up (false before SetupEnemies, or when any enemy failed to
+    /// initialise, which the battle treats as an error).
+    /// </summary>
+    public bool IsActive
+    {
+        get { return isActive; }
+    }
+
+    /// <summary>
+    /// Every enemy of the wave has finished dying (DeadEnemy) or was deleted. An enemy at 0 HP
+    /// that has not gone through DeadEnemy yet still counts as alive here.
+    /// </summary>
+    public bool IsDead
+    {
+        get { return enemies.TrueForAll(x => x == null || x.IsDead); }
+    }
+
+    /// <summary>
+    /// 敵全体の中心位置
+    /// </summary>
+    public Vector3 CenterPosition
+    {
+        get { return enemyCenterTarget.position; }
+    }
+
+    #endregion
+
+    #region 初期化・登場
+
+    void Awake()
+    {
+        HideEnemyActionMessage();
+    }
+
+    /// <summary>
+    /// ウェーブの敵を生成する。前のウェーブの敵は破棄する。
+    /// </summary>
+    public IEnumerator SetupEnemies(BattleData battleData)
+    {
+        isActive = false;
+        HideEnemyActionMessage();
+
+        foreach (EnemyComponent old in enemies)
+        {
+            if (old == null) continue;
+            old.asphyxiaHandler -= EnemyAsphyxiaHandler;
+            old.Clean();
+            Destroy(old.gameObject);
+        }
+        enemies.Clear();
+
+        if (battleData == null || battleData.EnemyList == null || battleData.EnemyList.Count == 0) yield break;
+
+        for (int i = 0; i < battleData.EnemyList.Count; i++)
+        {
+            EnemyData enemyData = battleData.EnemyList[i];
+            UnitCharacterData unit = (enemyData == null) ? null : Singleton<DataManager>.Instance.GetUnitCharacterDataOfId(enemyData.UnitID);
+
+            // キャラクター画像（取れなければ画像なし）
+            Sprite characterSprite = null;
+            if (enemyData != null)
+            {
+                IEnumerator imageRequest = Singleton<NLResourceManager>.Instance.GetSlammerImage(enemyData.UnitID);
+                yield return StartCoroutine(imageRequest);
+                ResourceLoadResponse response = imageRequest.Current as ResourceLoadResponse;
+                if (response != null && response.LoadCompleted)
+                    characterSprite = response.LoadImage;
+            }
+
+            EnemyComponent enemy = Instantiate(enemyPrefab, enemyRoot);
+            enemy.gameObject.name = "Enemy" + (i + 1);
+            enemy.asphyxiaHandler += EnemyAsphyxiaHandler;
+
+            int attribute = (unit == null) ? -1 : unit.CharacterParam.attribute;
+            Color attributeColor = (attribute >= 0 && attribute < attributeColors.Length) ? attributeColors[attribute] : Color.white;
+            Vector2 position = (enemyData == null) ? Vector2.zero : new Vector2(enemyData.PositionX, enemyData.PositionY);
+            enemy.Init(i, enemyData, unit, position, characterSprite, enemyGaugeSprite, attributeColor);
+
+            enemies.Add(enemy);
+        }
+
+        // EnemyComponent.Init leaves an enemy inactive when its data or its unit is missing.
+        isActive = enemies.TrueForAll(x => x.IsActive);
+    }
+
+    /// <summary>
+    /// 登場演出
+    /// </summary>
+    public IEnumerator AppearStage()
+    {
+        foreach (EnemyComponent enemy in enemies)
+        {
+            yield return StartCoroutine(enemy.AppearStage());
+        }
+        yield return new WaitForSeconds(0.5f);
+    }
+
+    /// <summary>
+    /// ゲーム中のみ、ステージ移動時に敵を削除
+    /// </summary>
+    public void DeleteEnemy()
+    {
+        HideEnemyActionMessage();
+        foreach (EnemyComponent enemy in enemies)
+        {
+            enemy.DeleteEnemy();
+        }
+    }
+
+    /// <summary>
+    /// 窒息（HP0）ハンドラ
+    /// </summary>
+    private void EnemyAsphyxiaHandler(EnemyComponent enemy)
+    {
+        // Once every enemy of the wave is at 0 HP the battle stops taking input; the caller's own
+        // flow (DeadEnemy, then IsDead) moves it on to the stage clear, so EnemyDead is not raised
+        // here (BattleManager.EnemyDead would start a second stage clear).
+        if (enemies.TrueForAll(x => x.IsAsphyxia || x.IsDead))
+        {
+            Singleton<BattleBridgeManager>.Instance.EnemyAsphyxia();
+        }
+    }
+
+    #endregion
+
+    #region 行動
+
+    /// <summary>
+    /// 行動前アクション（最初のターンの前、マスターのターン0の行動を行う）
+    /// </summary>
+    public IEnumerator PreAction()
+    {
+        foreach (EnemyComponent enemy in GetAllEnemies())
+        {
+            // The list is the enemy's own; it is copied so that nothing the routine does changes
+            // this loop.
+            foreach (EnemyActionTypes actionType in new List<EnemyActionTypes>(enemy.PreAction()))
+            {
+                if (!IsAlive(enemy)) break;
+
+                IEnumerator routine = Attack(enemy, actionType, true);
+                if (routine == null) continue;
+
+                yield return StartCoroutine(routine);
+                HideEnemyActionMessage();
+
+                if (Singleton<PlayerManager>.Instance.IsDead) yield break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 行動ターン経過：行動カウントを進め、行動する敵の行動を行う
+    /// </summary>
+    public IEnumerator ActionTurnElapsed()
+    {
+        foreach (EnemyComponent enemy in GetAllEnemies())
+        {
+            if (!IsAlive(enemy)) continue;
+
+            // A paralysed enemy neither acts nor counts down this turn.
+            if (enemy.IsParalysis)
+            {
+                enemy.ParalysisEffect();
+                yield return new WaitForSeconds(1f);
+                continue;
+            }
+
+            EnemyActionTypes actionType = enemy.ActionTurnElapsed();
+            if (actionType == EnemyActionTypes.None) continue;
+
+            IEnumerator routine = Attack(enemy, actionType);
+            if (routine == null) continue;
+
+            yield return StartCoroutine(routine);
+            HideEnemyActionMessage();
+            yield return new WaitForSeconds(0.3f);
+
+            if (Singleton<PlayerManager>.Instance.IsDead) break;
+        }
+
+        foreach (EnemyComponent enemy in enemies)
+        {
+            enemy.FinishActionTurn();
+        }
+    }
+
+    /// <summary>
+    /// ターン状態異常ダメージ（毒）
+    /// </summary>
+    public IEnumerator DamageOverTurn()
+    {
+        foreach (EnemyComponent enemy in GetAllEnemies())
+        {
+            yield return StartCoroutine(enemy.DamageOverTurn());
+        }
+    }
+
+    /// <summary>
+    /// ターン経過
+    /// </summary>
+    public void TurnElapsed()
+    {
+        foreach (EnemyComponent enemy in enemies)
+        {
+            enemy.TurnElapsed();
+        }
+    }
+
+    /// <summary>
+    /// ダメージ確定：HPゲージのアニメーションを始める。どれかの敵がダメージ演出中ならtrue。
+    /// </summary>
+    public bool FinishDamage()
+    {
+        bool finish = false;
+        foreach (EnemyComponent enemy in enemies)
+        {
+            // Every enemy's gauge is started, so no short-circuit here.
+            if (enemy.IsActive && enemy.FinishDamage())
+                finish = true;
+        }
+        return finish;
+    }
+
+    /// <summary>
+    /// HP0の敵を倒す（消滅演出とドロップ）
+    /// </summary>
+    public IEnumerator DeadEnemy()
+    {
+        foreach (EnemyComponent enemy in new List<EnemyComponent>(enemies))
+        {
+            if (enemy.IsActive && enemy.IsAsphyxia && !enemy.IsDead)
+            {
+                yield return StartCoroutine(enemy.Dead());
+            }
+        }
+    }
+
+    /// <summary>
+    /// 通常攻撃へのカウンター
+    /// </summary>
+    public IEnumerator AttackCounterAction()
+    {
+        foreach (EnemyComponent enemy in GetAllEnemies())
+        {
+            yield return StartCoroutine(CounterAction(enemy, enemy.AttackCounter()));
+            if (Singleton<PlayerManager>.Instance.IsDead) yield break;
+        }
+    }
+
+    /// <summary>
+    /// スキル攻撃へのカウンター
+    /// </summary>
+    public IEnumerator SkillAttackCounterAction()
+    {
+        foreach (EnemyComponent enemy in GetAllEnemies())
+        {
+            yield return StartCoroutine(CounterAction(enemy, enemy.SkillAttackCounter()));
+            if (Singleton<PlayerManager>.Instance.IsDead) yield break;
+        }
+    }
+
+    /// <summary>
+    /// カウンター攻撃：攻撃してきたプレイヤーに反撃する
+    /// </summary>
+    private IEnumerator CounterAction(EnemyComponent enemy, List<int> playerNoList)
+    {
+        // The counter lists are taken (and so emptied) before the paralysis check, as on the
+        // players' side: a paralysed enemy's counter is used up without a hit.
+        if (playerNoList.Count == 0) yield break;
+        if (enemy.IsParalysis) yield break;
+
+        List<EnemyAttackDamageInfo> attackInfo = new List<EnemyAttackDamageInfo>();
+        foreach (int playerNo in playerNoList.Distinct())
+        {
+            SlammerPlayer player = Singleton<PlayerManager>.Instance.GetPlayerOfNo(playerNo);
+            if (player == null) continue;
+
+            // Counter hits use half the enemy's attack and are marked as counters, so they do not
+            // set off the player's own counter.
+            attackInfo.Add(new EnemyAttackDamageInfo(player, CalculationDamage(0.5f, enemy, player, true)));
+        }
+        if (attackInfo.Count == 0) yield break;
+
+        yield return new WaitForSeconds(0.2f);
+        yield return StartCoroutine(enemy.AttackDamageAction(attackInfo));
+    }
+
+    #endregion
+
+    #region 対象の取得
+
+    /// <summary>
+    /// 生きている敵（HPが残っている敵）
+    /// </summary>
+    private bool IsAlive(EnemyComponent enemy)
+    {
+        return enemy != null && enemy.IsActive && !enemy.IsAsphyxia && !enemy.IsDead;
+    }
+
+    /// <summary>
+    /// 生きている全ての敵（コピー）
+    /// </summary>
+    public List<EnemyComponent> GetAllEnemies()
+    {
+        return enemies.FindAll(IsAlive);
+    }
+
+    /// <summary>
+    /// 単体攻撃の対象：その属性を弱点とする敵、いなければその属性に強くない敵、いなければ先頭の敵。
+    /// -1は属性を問わず先頭の敵。生きている敵がいなければnull。
+    /// </summary>
+    public EnemyComponent GetSingleTarget(int attribute)
+    {
+        List<EnemyComponent> targets = GetAllEnemies();
+        if (targets.Count == 0) return null;
+        if (attribute < 0) return targets[0];
+
+        EnemyComponent target = targets.Find(x => x.WeakAttribute == attribute);
+        if (target == null)
+            target = targets.Find(x => x.StrongAttribute != attribute);
+        if (target == null)
+            target = targets[0];
+        return target;
+    }
+
+    /// <summary>
+    /// ENEMYNOの敵（生きていなければnull）
+    /// </summary>
+    public EnemyComponent GetEnemyOfNo(int enemyNo)
+    {
+        return enemies.Find(x => IsAlive(x) && x.EnemyNo == enemyNo);
+    }
+
+    /// <summary>
+    /// タイプに一致する生きている敵
+    /// </summary>
+    public List<EnemyComponent> GetTypeEnemies(List<int> typeCodes)
+    {
+        if (typeCodes == null) return new List<EnemyComponent>();
+        return enemies.FindAll(x => IsAlive(x) && typeCodes.Contains(x.EnemyTypeCode));
+    }
+
+    /// <summary>
+    /// 敵のスラマー。The enemies of this battle are the 2D EnemyComponents, which have no slammer
+    /// on the board, so the list is empty and the HP searches below find nothing.
+    /// </summary>
+    public List<SlammerComponent> GetAllEnemySlammer()
+    {
+        return new List<SlammerComponent>();
+    }
+
+    /// <summary>
+    /// HPが一番高い敵スラマー（なければnull）
+    /// </summary>
+    public SlammerComponent GetHigherHPSlammer()
+    {
+        SlammerComponent ret = null;
+        foreach (SlammerComponent slammer in GetAllEnemySlammer())
+        {
+            if (slammer.Parameter != null && (ret == null || ret.Parameter.HP < slammer.Parameter.HP))
+                ret = slammer;
+        }
+        return ret;
+    }
+
+    /// <summary>
+    /// HPが一番低い敵スラマー（なければnull）
+    /// </summary>
+    public SlammerComponent GetLowerHPSlammer()
+    {
+        SlammerComponent ret = null;
+        foreach (SlammerComponent slammer in GetAllEnemySlammer())
+        {
+            if (slammer.Parameter != null && (ret == null || ret.Parameter.HP > slammer.Parameter.HP))
+                ret = slammer;
+        }
+        return ret;
+    }
+
+    #endregion
+
+    #region アクションの共通処理
+
+    /// <summary>
+    /// アクションのメッセージを表示する
+    /// </summary>
+    void ShowEnemyActionMessage(string message, Vector3 position)
+    {
+        enemyActionMessageText.text = message;
+        enemyActionMessageText.transform.position = position;
+        enemyActionMessageText.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// アクションのメッセージを非表示にする
+    /// </summary>
+    void HideEnemyActionMessage()
+    {
+        enemyActionMessageText.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// メッセージを表示して待つ（メッセージがなければ何もしない）
+    /// </summary>
+    IEnumerator ShowEnemyActionMessageFor(string message, Vector3 position, float time)
+    {
+        if (string.IsNullOrEmpty(message)) yield break;
+
+        ShowEnemyActionMessage(message, position);
+        yield return new WaitForSeconds(time);
+        HideEnemyActionMessage();
+    }
+
+    /// <summary>
+    /// 単体攻撃：アクション名 → 攻撃 → 説明
+    /// </summary>
+    IEnumerator SingleAttackAction(EnemyComponent attacker, SlammerPlayer target, float rate,
+        string message = null, float messageTime = 0f, string afterMessage = null, float afterTime = 0f)
+    {
+        if (attacker == null || target == null) yield break;
+
+        yield return StartCoroutine(ShowEnemyActionMessageFor(message, attacker.CenterPosition, messageTime));
+
+        yield return StartCoroutine(attacker.AttackDamageAction(new List<EnemyAttackDamageInfo> {
+            new EnemyAttackDamageInfo(target, CalculationDamage(rate, attacker, target, false))
+        }));
+
+        yield return StartCoroutine(ShowEnemyActionMessageFor(afterMessage, enemyCenterTarget.position, afterTime));
+    }
+
+    /// <summary>
+    /// 単体攻撃：アクション名 → 攻撃前の説明 → 攻撃
+    /// </summary>
+    IEnumerator SingleAttackActionBeforeMessage(EnemyComponent attacker, SlammerPlayer target, float rate,
+        string message, float messageTime, string beforeMessage, float beforeTime)
+    {
+        if (attacker == null || target == null) yield break;
+
+        yield return StartCoroutine(ShowEnemyActionMessageFor(message, attacker.CenterPosition, messageTime));
+        yield return StartCoroutine(ShowEnemyActionMessageFor(beforeMessage, enemyCenterTarget.position, beforeTime));
+
+        yield return StartCoroutine(attacker.AttackDamageAction(new List<EnemyAttackDamageInfo> {
+            new EnemyAttackDamageInfo(target, CalculationDamage(rate, attacker, target, false))
+        }));
+    }
+
+    /// <summary>
+    /// 複数攻撃：アクション名 → 対象ごとに攻撃（同じプレイヤーが何度も入りうる） → 説明
+    /// </summary>
+    IEnumerator MultiAttackAction(EnemyComponent attacker, List<SlammerPlayer> targets, float rate,
+        string message = null, float messageTime = 0f, string afterMessage = null, float afterTime = 0f, float attackInterval = 0.15f)
+    {
+        if (attacker == null || targets == null || targets.Count == 0) yield break;
+
+        yield return StartCoroutine(ShowEnemyActionMessageFor(message, attacker.CenterPosition, messageTime));
+
+        List<EnemyAttackDamageInfo> attackInfo = new List<EnemyAttackDamageInfo>();
+        foreach (SlammerPlayer target in targets)
+        {
+            if (target == null) continue;
+            attackInfo.Add(new EnemyAttackDamageInfo(target, CalculationDamage(rate, attacker, target, false)));
+        }
+        yield return StartCoroutine(attacker.AttackDamageAction(attackInfo, attackInterval));
+
+        yield return StartCoroutine(ShowEnemyActionMessageFor(afterMessage, enemyCenterTarget.position, afterTime));
+    }
+
+    /// <summary>
+    /// ダメージ計算（敵→プレイヤー）。The enemy's attack times the rate, then the same steps as
+    /// the players' side: attribute matchup (the target weak to the enemy's attribute takes 1.5
+    /// times, strong 0.7 times), the enemy's attack buffs, its attribute attack buffs, the
+    /// target's attribute defence buffs, then the target's damage reduction. At least 1.
+    /// </summary>
+    AttackDamageInfo CalculationDamage(float rate, EnemyComponent attacker, SlammerPlayer target, bool counterAttack)
+    {
+        if (attacker == null || target == null || attacker.Data == null) return null;
+
+        int attackAttribute = attacker.EnemyAttribute;
+        DamageAttributeTypes damageAttribute = DamageAttributeTypes.Normal;
+        BattleBridgeManager bridge = Singleton<BattleBridgeManager>.Instance;
+
+        double tempDamage = (double)attacker.Data.Attack * rate;
+
+        if (target.PlayerWeakAttribute == attackAttribute)
+        {
+            tempDamage *= 1.5;
+            damageAttribute = DamageAttributeTypes.Weak;
+        }
+        else if (target.PlayerStrongAttribute == attackAttribute)
+        {
+            tempDamage *= 0.7;
+            damageAttribute = DamageAttributeTypes.Strong;
+        }
+
+        tempDamage += tempDamage * bridge.GetAttackBuffValue(attacker.BuffList, attacker.DeBuffList);
+        tempDamage += tempDamage * bridge.GetAttackAttributeBuffValue(attackAttribute, attacker.BuffList, attacker.DeBuffList);
+        tempDamage -= tempDamage * bridge.GetDefenceAttributeBuffValue(attackAttribute, target.BuffList, target.DeBuffList);
+        tempDamage *= bridge.GetDamageReduceValue(target.BuffList);
+
+        int totalDamage = (int)tempDamage;
+        if (totalDamage <= 0)
+            totalDamage = 1;
+
+        return new AttackDamageInfo(totalDamage, attackAttribute, damageAttribute, false, counterAttack);
+    }
+
+    #endregion
 }

@@ -76,6 +76,34 @@ public class UnitDeckData
 	}
 
 	/// <summary>
+	/// 枠 (1 から3) のユニット (空き枠は null)
+	/// </summary>
+	public UnitData GetUnit(int slot)
+	{
+		switch (slot)
+		{
+			case 1: return unit1;
+			case 2: return unit2;
+			case 3: return unit3;
+			default: return null;
+		}
+	}
+
+	/// <summary>
+	/// 枠 (1 から3) にユニットを置く (null で空き枠)
+	/// </summary>
+	public void SetUnit(int slot, UnitData unit)
+	{
+		long? uniqueId = unit == null ? (long?)null : unit.UnitUniqueID;
+		switch (slot)
+		{
+			case 1: unit1UniqueId = uniqueId; unit1 = unit; break;
+			case 2: unit2UniqueId = uniqueId; unit2 = unit; break;
+			case 3: unit3UniqueId = uniqueId; unit3 = unit; break;
+		}
+	}
+
+	/// <summary>
 	/// 枠のユニットを入れ替える (oldUniqueId の枠に newUniqueId のユニット)
 	/// </summary>
 	public void ReplaceUnit(long oldUniqueId, long newUniqueId, UnitData unit)

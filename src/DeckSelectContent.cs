@@ -1,0 +1,53 @@
+// The game's deck select screen DeckSelectContent (missing from the first commit), written from DataManager's deck members and DeckSelectListContent.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// デッキ選択コンテンツ
+/// The decks as pages (DeckSelectListContent, from DataManager.GetDeckSelectNodeData with no helper),
+/// opening on the selected deck. Swiping changes the page; the decide button makes the deck in view the
+/// selected one (DataManager.SelectDeckNo, kept as the game keeps it) and goes back.
+/// </summary>
+public class DeckSelectContent : NLContents
+{
+	[SerializeField]
+	private DeckSelectListContent listContent;
+
+	private List<DeckSelectListNodeData> deckList = new List<DeckSelectListNodeData>();
+
+	public override void ContentActive(ContentsArgument arg = null)
+	{
+		base.ContentActive(arg);
+
+		deckList = Singleton<DataManager>.Instance.GetDeckSelectNodeData(null);
+		listContent.Active(deckList, contentType);
+		int index = deckList.FindIndex(x => x.DeckNo == Singleton<DataManager>.Instance.SelectDeckNo);
+		listContent.SetCurrentPage(Mathf.Max(index, 0));
+	}
+
+	public override void ContentDeactive(ContentTypes nextContent)
+	{
+		listContent.Deactive();
+		deckList = new List<DeckSelectListNodeData>();
+		base.ContentDeactive(nextContent);
+	}
+
+	/// <summary>
+	/// 表示中のデッキを選択中にして戻る
+	/// </summary>
+	public void DecideButtonTapped()
+	{
+		int index = listContent.CurrentPage - 1;
+		if (index < 0 || index >= deckList.Count)
+		{
+			return;
+		}
+		Singleton<NLSoundManager>.Instance.SEButtonPlay();
+		if (Singleton<DataManager>.Instance.SetSelectDeckNo(deckList[index].DeckNo))
+		{
+			// ホームの画像を選択中デッキに合わせる
+			Singleton<DataManager>.Instance.StartCoroutine(Singleton<DataManager>.Instance.LoadSelectedDeckImage());
+		}
+		Singleton<ContentsManager>.Instance.ReturnContents();
+	}
+}
