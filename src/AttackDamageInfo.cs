@@ -34,7 +34,7 @@ public class AttackDamageInfo
 	/// Both constructors always clear IsBonusAttack; a caller that needs a bonus attack has to set
 	/// the field after construction.
 	/// </summary>
-	public AttackDamageInfo(int damage, int attribute, DamageAttributeTypes damageAttributeType, bool killer)
+	public AttackDamageInfo(int damage, int attribute, DamageAttributeTypes damageAttributeType = DamageAttributeTypes.Normal, bool killer = false)
 	{
 		this.Damage = damage;
 		this.AttackerAttribute = attribute;

@@ -134,15 +134,15 @@ public class BattleResultController : Singleton<BattleResultController>
 				if (isEvent) {
 						// Event quests need EventQuestId to have a value; otherwise QuestId names
 						// the quest and school.
-						eventQuestData = MasterFinder<Entity_EventQuestMaster.EventQuestMasterTable>.Instance.Find (resultResponse.EventQuestId.Value);
-						eventMasterData = MasterFinder<Entity_EventMaster.EventMasterTable>.Instance.Find (eventQuestData.chapter_id);
-						questNameText.text = eventMasterData.title_name;
-						subQuestNameText.text = eventQuestData.quest_name;
+						eventQuestData = Singleton<DataManager>.Instance.GetEventQuestValueOfId (resultResponse.EventQuestId.Value);
+						eventMasterData = Singleton<DataManager>.Instance.GetEventValueOfId (eventQuestData.event_id);
+						questNameText.text = eventMasterData.name;
+						subQuestNameText.text = eventQuestData.name;
 				} else {
-						questData = MasterFinder<Entity_QuestMaster.QuestMasterTable>.Instance.Find (resultResponse.QuestId);
-						mapData = MasterFinder<Entity_SchoolMaster.SchoolMasterTable>.Instance.Find (questData.school_id);
+						questData = Singleton<DataManager>.Instance.GetQuestValueOfId (resultResponse.QuestId);
+						mapData = Singleton<DataManager>.Instance.GetSchoolValueOfId (questData.school_id);
 						questNameText.text = mapData.name;
-						subQuestNameText.text = questData.quest_name;
+						subQuestNameText.text = questData.name;
 				}
 
 				rewardGoldText.text = resultResponse.AddMoney.ToString ();
@@ -154,16 +154,17 @@ public class BattleResultController : Singleton<BattleResultController>
 						rankUpPanel.SetActive (true);
 				}
 
-				helperSlammerIcon.SetUnit (resultResponse.HelperUnitData.Id, -1, resultResponse.HelperUnitData.Kakusei, true);
-				helperSlammerIcon.OnPressIcon = () => {
+				helperSlammerIcon.SetupIconFriendData (helperData.PlayerID, helperData.LeaderUnit, IconTextTypes.Level);
+				helperSlammerIcon.OnItemPress_Int = new LongPressButton.ItemPressEvent_Int ();
+				helperSlammerIcon.OnItemPress_Int.AddListener (id => {
 					// The lambda captures helperData, but HelperIconPress reads questHelperData,
 					// not its id argument.
 					HelperIconPress(helperData.PlayerID);
-				};
+				});
 				helperNameText.text = resultResponse.HelperName;
 				helperRankText.text = "Lv." + resultResponse.HelperLevel.ToString ();
-				helperUnitNameText.text = resultResponse.HelperUnitData.Name;
-				helperUnitAmbitionText.text = "野望 " + resultResponse.HelperUnitData.GetAmbitionString ();
+				helperUnitNameText.text = helperData.LeaderUnit.UnitCharacter.CharacterParam.name;
+				helperUnitAmbitionText.text = "野望 " + helperData.LeaderUnit.Ambition.ToString ();
 
 				// Listeners are cleared first so a repeated ShowResult does not stack handlers.
 				okButton.onClick.RemoveAllListeners ();
@@ -178,11 +179,11 @@ public class BattleResultController : Singleton<BattleResultController>
 						unitSlot.transform.SetParent (parent_Units, false);
 
 						SlammerIconController unitIcon = unitSlot.GetComponent<SlammerIconController> ();
-						unitIcon.SetUnit (unitData.Id, unitData.ID, unitData.GradeNumber, true);
+						unitIcon.SetupIcon (unitData, IconTextTypes.Level);
 
 				Image bg = unitSlot.transform.Find("bg").GetComponent<Image>();
 
-						UnitCharacterData unitCharacterData = MasterDataTable.unit_character.Find (a => a.id == unitData.Id);
+						UnitCharacterData unitCharacterData = unitData.UnitCharacter;
 
 						// Basic, promotion and normal units pop in plainly. Other types also use a
 						// school effect, found by the name "<school>_effect" under this object.
@@ -260,6 +261,33 @@ public class BattleResultController : Singleton<BattleResultController>
 				yield break;
 		}
 
+		/// <summary>
+		/// 獲得ユニットの画像を出す: the slot grows from nothing to full size over scaleTime, then its background fades
+		/// in over fadeTime; the school effect (when there is one) shows for the fade and goes.
+		/// </summary>
+		private IEnumerator PopUpInstantiatedUnitImage (GameObject unitSlot, float scaleTime, Image bg, float fadeTime, Image effect)
+		{
+				Color bgColor = bg.color;
+				bg.color = new Color (bgColor.r, bgColor.g, bgColor.b, 0f);
+				for (float t = 0f; t < scaleTime; t += Time.deltaTime) {
+						unitSlot.transform.localScale = Vector3.one * (t / scaleTime);
+						yield return null;
+				}
+				unitSlot.transform.localScale = Vector3.one;
+
+				if (effect != null) {
+						effect.gameObject.SetActive (true);
+				}
+				for (float t = 0f; t < fadeTime; t += Time.deltaTime) {
+						bg.color = new Color (bgColor.r, bgColor.g, bgColor.b, bgColor.a * (t / fadeTime));
+						yield return null;
+				}
+				bg.color = bgColor;
+				if (effect != null) {
+						effect.gameObject.SetActive (false);
+				}
+		}
+
 		public void FirstOkButtonTapped ()
 		{
 				Singleton<NLSoundManager>.Instance.SEButtonPlay ();
@@ -291,7 +319,7 @@ public class BattleResultController : Singleton<BattleResultController>
 			if(detailPanel != null && detailController != null && questHelperData != null) {
 				detailPanel.SetActive(true);
 
-				detailController.UpdateBattleHelperData(questHelperData);
+				detailController.UpdateUnitCoreData(questHelperData.LeaderUnit);
 			}
 		}
 

@@ -1964,6 +1964,30 @@ public class DataManager : Singleton<DataManager>
 	}
 	#endregion
 
+	#region evolution and fusion (進化・合体)
+	/// <summary>
+	/// 所持ユニットを新しい状態に置き換える (合体後のベースなど)。ロック状態とマスタを付け、一覧の位置を
+	/// 保ち、デッキが指すユニットも新しい状態にする。無ければ加える
+	/// </summary>
+	public void UpdateUnit(UnitData unit)
+	{
+		if (unit == null)
+		{
+			return;
+		}
+		unit.SetUnitCharacter(GetUnitCharacterDataOfId(unit.UnitID));
+		unit.Locked = lockData.IsLock(unit.UnitUniqueID);
+		int index = unitList.FindIndex(x => x.UnitUniqueID == unit.UnitUniqueID);
+		if (index < 0)
+		{
+			AddUnit(unit);
+			return;
+		}
+		unitList[index] = unit;
+		ReplaceDeckUnit(unit.UnitUniqueID, unit.UnitUniqueID);
+	}
+	#endregion
+
 	#region deck edit (デッキ編成・デッキ選択: 端末内の deckList / selectDeckNo を変える)
 	/// <summary>
 	/// 選択中のデッキを変える (そのデッキが無ければ false)
@@ -2001,6 +2025,107 @@ public class DataManager : Singleton<DataManager>
 		}
 		deck.SetUnit(slot, unit);
 		return true;
+	}
+	#endregion
+
+	#region battle (バトル: クエスト結果・報酬ユニット・タイプ名)
+	private QuestResultClearResponse questResult;
+
+	/// <summary>
+	/// 最後にクリアしたクエストの結果 (SetQuestResult)
+	/// </summary>
+	public QuestResultClearResponse QuestResult { get { return questResult; } }
+
+	/// <summary>
+	/// 報酬ユニット: バトル中のクエストの敵が落とすユニット (ユニットID、重複なし)
+	/// </summary>
+	public List<int> QuestRewardUnits
+	{
+		get
+		{
+			List<int> units = new List<int>();
+			if (battleData == null || battleData.BattleList == null)
+			{
+				return units;
+			}
+			foreach (BattleData wave in battleData.BattleList)
+			{
+				foreach (EnemyData enemy in wave.EnemyList)
+				{
+					foreach (DropUnit drop in enemy.DropList)
+					{
+						if (!units.Contains(drop.UnitID))
+						{
+							units.Add(drop.UnitID);
+						}
+					}
+				}
+			}
+			return units;
+		}
+	}
+
+	/// <summary>
+	/// タイプ名 (タイプマスタ、無ければ空)
+	/// </summary>
+	public string GetUnitTypeName(int typeId)
+	{
+		Entity_TypeMaster.Param type = FindParam<Entity_TypeMaster, Entity_TypeMaster.Param>(x => x.type_id == typeId);
+		return type == null ? string.Empty : type.name;
+	}
+
+	/// <summary>
+	/// クエストクリアの結果を反映する: 結果を保持し、獲得ユニットを所持ユニットに加え、クエストをクリア済みにして次のクエスト
+	/// (学校・エリア) を解放する。お金・経験値・スタミナはこの後のユーザー情報で反映される。
+	/// </summary>
+	public void SetQuestResult(QuestResultClearResponse result)
+	{
+		if (result == null)
+		{
+			return;
+		}
+		questResult = result;
+		AddUnits(result.UnitList);
+
+		QuestAchievementTypes achievement = (QuestAchievementTypes)result.Achievement;
+		if (isEventQuest)
+		{
+			foreach (EventData eventData in eventList)
+			{
+				int index = eventData.QuestList.FindIndex(x => x.QuestID == result.QuestId);
+				if (index >= 0)
+				{
+					EventQuestData quest = eventData.QuestList[index];
+					eventData.QuestList[index] = new EventQuestData(quest.QuestID, true, true, quest.NeedStamina,
+						quest.Achievement > achievement ? quest.Achievement : achievement, quest.QuestMasterData);
+				}
+			}
+			return;
+		}
+		foreach (AreaData area in areaList)
+		{
+			for (int s = 0; s < area.SchoolList.Count; s++)
+			{
+				SchoolData school = area.SchoolList[s];
+				for (int q = 0; q < school.QuestList.Count; q++)
+				{
+					QuestData quest = school.QuestList[q];
+					bool isCleared = quest.QuestID == result.QuestId;
+					bool isNext = result.NextQuestId.HasValue && quest.QuestID == result.NextQuestId.Value;
+					if (!isCleared && !isNext)
+					{
+						continue;
+					}
+					QuestAchievementTypes best = isCleared && achievement > quest.Achievement ? achievement : quest.Achievement;
+					school.QuestList[q] = new QuestData(quest.QuestID, true, quest.IsClear || isCleared, quest.NeedStamina, best, quest.QuestMasterData);
+					if (isNext && !school.IsRelease)
+					{
+						area.SchoolList[s] = school = new SchoolData(school.Index, school.SchoolID, true, school.QuestList, school.SchoolMasterData);
+						area.UpdateIsRelease(true);
+					}
+				}
+			}
+		}
 	}
 	#endregion
 }

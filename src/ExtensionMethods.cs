@@ -45,6 +45,48 @@ public static class ExtensionMethods
 	}
 
 	/// <summary>
+	/// position を x, y, z にする
+	/// </summary>
+	public static void SetPosition(this Transform transform, float x, float y, float z)
+	{
+		transform.position = new Vector3(x, y, z);
+	}
+
+	/// <summary>
+	/// position の Y だけを変える
+	/// </summary>
+	public static void SetPositionY(this Transform transform, float y)
+	{
+		Vector3 position = transform.position;
+		position.y = y;
+		transform.position = position;
+	}
+
+	/// <summary>
+	/// localPosition を x, y, z にする
+	/// </summary>
+	public static void SetLocalPosition(this Transform transform, float x, float y, float z)
+	{
+		transform.localPosition = new Vector3(x, y, z);
+	}
+
+	/// <summary>
+	/// localScale を x, y, z にする
+	/// </summary>
+	public static void SetLocalScale(this Transform transform, float x, float y, float z)
+	{
+		transform.localScale = new Vector3(x, y, z);
+	}
+
+	/// <summary>
+	/// anchoredPosition を x, y にする
+	/// </summary>
+	public static void SetAnchoredPosition(this RectTransform rectTransform, float x, float y)
+	{
+		rectTransform.anchoredPosition = new Vector2(x, y);
+	}
+
+	/// <summary>
 	/// サロゲート文字 (絵文字など) を含むか
 	/// </summary>
 	public static bool IsSurrogate(this string text)

@@ -333,6 +333,11 @@ public class HTTPConnection : Singleton<HTTPConnection>
 		return Retry<UnitSellResponse>("unit_sell", Fields("player_id", playerId, "unit_ids", uniqueIdList ?? new List<long>()), timeout);
 	}
 
+	public IEnumerator RetryRequestUnitMix(int playerId, long baseUniqueId, List<long> materialList, int cost, float timeout = 62f)
+	{
+		return Retry<UnitMixResponse>("unit_mix", Fields("player_id", playerId, "base_unit_id", baseUniqueId, "material_unit_ids", materialList ?? new List<long>(), "cost", cost), timeout);
+	}
+
 	//==============================================================================
 	// ショップ
 	//==============================================================================

@@ -283,7 +283,7 @@ public partial class PlayerManager : Singleton<PlayerManager>
 
         // Counts party members whose attribute is Seiryu. The gauge gain is 5 per such member, so
         // two Seiryu players give 10.
-        var seiryuCount = targets.Where(x => x.PlayerAttribute == (int)DamageAttributeTypes.Seiryu).Count();
+        var seiryuCount = targets.Where(x => x.PlayerAttribute == UnitAttribute.SEIRYU).Count();
         //セイリューの数だけゲージを増加
         if (seiryuCount > 0)
         {
@@ -307,7 +307,7 @@ public partial class PlayerManager : Singleton<PlayerManager>
 
         // This works like Skill158 with a stronger party buff: the same 5-per-Seiryu gain for the
         // attacker.
-        var seiryuCount = targets.Where(x => x.PlayerAttribute == (int)DamageAttributeTypes.Seiryu).Count();
+        var seiryuCount = targets.Where(x => x.PlayerAttribute == UnitAttribute.SEIRYU).Count();
         //セイリューの数だけゲージを増加
         if (seiryuCount > 0)
         {

@@ -998,4 +998,707 @@ public partial class PlayerManager : Singleton<PlayerManager> {
     }
 
     #endregion
+
+    // ======================================================================================
+    // コア部分 (Core part: added for the .NET build. The fields, the party set-up, the shared
+    // HP pool and the turn API that the other parts, BattleManager, TutorialManager,
+    // BattleController, SlammerComponent and SlotSystem call.)
+    // ======================================================================================
+
+    #region コア: シーンの参照
+
+    // Party numbers: 1 main, 2 sub 1, 3 sub 2, 4 helper (the same mapping as AddGaugePointToView).
+    public BattlePlayerIcon MainPlayerIcon;
+    public BattlePlayerIcon Sub1PlayerIcon;
+    public BattlePlayerIcon Sub2PlayerIcon;
+    public BattlePlayerIcon HelperPlayerIcon;
+
+    // 中央下のプレイヤー情報 (HP, turn, stage, fever gauge, slot lamps)
+    public BattlePlayerInfo PlayerInfo;
+
+    // スキルカットイン
+    public BattleSkillCutInController SkillCutInController;
+
+    // 総ダメージ表示
+    public UnityEngine.UI.Text TotalDamageText;
+    public RectTransform TotalDamageRectTransform;
+
+    // 回復テキストの色
+    public Color HealTextColor = new Color(0.4f, 1f, 0.4f, 1f);
+
+    // スロット
+    [SerializeField]
+    private SlotSystem slotSystem;
+
+    // Where a member's slammer waits while it is not being fired: kinematic and hidden, below the
+    // board, so it never stands in the way of the coins or of the board's queries.
+    [SerializeField]
+    private Vector3 playerWaitPosition = new Vector3(0f, -10f, 0f);
+
+    #endregion
+
+    #region コア: 状態
+
+    // 参戦中のキャラクター (party order: 1, 2, 3, 4)
+    private List<SlammerPlayer> players = new List<SlammerPlayer>();
+
+    // 反転したコインから貯まった攻撃ポイント
+    private List<PointGaugeAction> gaugeActionList = new List<PointGaugeAction>();
+
+    // 表示中のゲージポイント
+    private int player1Point;
+    private int player2Point;
+    private int player3Point;
+    private int player4Point;
+
+    private Coroutine totalDamageCoroutine;
+
+    private bool isActive;
+    private bool isProcessing;
+
+    // スロット効果 (reset at the end of the turn)
+    private bool isStrengthenTap;
+    private bool hasAtkPowerUpSlotEffect;
+    private bool hasHealPowerUpSlotEffect;
+    private bool hasDefencePowerUpSlotEffect;
+
+    // パーティ共有HP: the members' HP summed into one pool.
+    private int playerTotalHp;
+    private int currentHp;
+
+    // HPドーピング: extra maximum HP for a number of turns.
+    private class HpDoping {
+        public int Value;
+        public int Turn;
+    }
+
+    private readonly List<HpDoping> hpDopingList = new List<HpDoping>();
+
+    // 予約行動 (reserved actions that run when their turn count runs out)
+    private readonly List<ReserveAction> reserveActionList = new List<ReserveAction>();
+
+    private int maxFeverPoint;
+
+    // Voices of start, win, lose and attack use the first member's type (0 without one).
+    private int mainVoiceType;
+
+    private BattleController battleController;
+
+    #endregion
+
+    #region コア: ゲッター
+
+    public bool IsActive {
+        get { return isActive; }
+    }
+
+    /// <summary>
+    /// The party is down when the shared HP reaches 0.
+    /// </summary>
+    public bool IsDead {
+        get { return isActive && currentHp <= 0; }
+    }
+
+    /// <summary>
+    /// Skills are stopped while the party is down.
+    /// </summary>
+    public bool IsSkillStop {
+        get { return IsDead; }
+    }
+
+    /// <summary>
+    /// The party's base HP (the members' HP summed), without doping.
+    /// </summary>
+    public int PlayerTotalHp {
+        get { return playerTotalHp; }
+    }
+
+    public int CurrentHp {
+        get { return currentHp; }
+    }
+
+    /// <summary>
+    /// The base HP plus every doping still in effect.
+    /// </summary>
+    public int MaxHp {
+        get { return playerTotalHp + TotalDopingHp; }
+    }
+
+    private int TotalDopingHp {
+        get { return hpDopingList.Sum(x => x.Value); }
+    }
+
+    public bool IsStrengthenTap {
+        get { return isStrengthenTap; }
+    }
+
+    public bool HasAtkPowerUpSlotEffect {
+        get { return hasAtkPowerUpSlotEffect; }
+    }
+
+    public bool HasHealPowerUpSlotEffect {
+        get { return hasHealPowerUpSlotEffect; }
+    }
+
+    public bool HasDefencePowerUpSlotEffect {
+        get { return hasDefencePowerUpSlotEffect; }
+    }
+
+    // The scene's controller; the tutorial scene drives the shots itself and may have none.
+    private BattleController Controller {
+        get {
+            if (battleController == null) {
+                battleController = FindObjectOfType<BattleController>();
+            }
+
+            return battleController;
+        }
+    }
+
+    /// <summary>
+    /// True while the controller waits for the first shot of the turn.
+    /// </summary>
+    public bool BeforeAttack {
+        get { return Controller != null && Controller.BeforeAttack; }
+    }
+
+    /// <summary>
+    /// True while the controller takes taps.
+    /// </summary>
+    public bool IsControllerActive {
+        get { return Controller != null && Controller.IsActive; }
+    }
+
+    /// <summary>
+    /// The slammers of every member.
+    /// </summary>
+    public List<SlammerComponent> GetAllPlayerSlammer() {
+        return players.Where(x => x != null && x.Slammer != null).Select(x => x.Slammer).ToList();
+    }
+
+    private BattlePlayerIcon GetPlayerIcon(int playerNo) {
+        switch (playerNo) {
+            case 1:
+                return MainPlayerIcon;
+            case 2:
+                return Sub1PlayerIcon;
+            case 3:
+                return Sub2PlayerIcon;
+            case 4:
+                return HelperPlayerIcon;
+        }
+
+        return null;
+    }
+
+    #endregion
+
+    #region コア: 初期化
+
+    /// <summary>
+    ///     プレイヤー生成
+    /// Builds the party: one SlammerPlayer per unit (numbers 1 to 3 for the deck, 4 for the
+    /// helper; a missing unit leaves its number empty and its icon hidden), the shared HP pool and
+    /// the player panel. IsActive tells the caller whether it worked.
+    /// </summary>
+    public IEnumerator SetupPlayers(UnitCoreData unit1, UnitCoreData unit2, UnitCoreData unit3, UnitCoreData helper,
+        int speedClearCount, int maxFeverGaugePoint) {
+        isActive = false;
+        isProcessing = false;
+
+        foreach (var oldPlayer in players) {
+            if (oldPlayer) {
+                Destroy(oldPlayer.gameObject);
+            }
+        }
+
+        players.Clear();
+        gaugeActionList.Clear();
+        reserveActionList.Clear();
+        hpDopingList.Clear();
+        CleanSlotEffectTurnEnd();
+
+        maxFeverPoint = maxFeverGaugePoint;
+        mainVoiceType = unit1 != null ? unit1.UnitCharacter.TypeParam.type_id : 0;
+
+        var units = new[] {unit1, unit2, unit3, helper};
+        for (var i = 0; i < units.Length; i++) {
+            var playerNo = i + 1;
+            var icon = GetPlayerIcon(playerNo);
+            if (units[i] == null) {
+                if (icon) {
+                    icon.Hide();
+                }
+
+                continue;
+            }
+
+            var playerObject = new GameObject("Player" + playerNo);
+            playerObject.transform.SetParent(transform, false);
+            var player = playerObject.AddComponent<SlammerPlayer>();
+            yield return StartCoroutine(player.Init(units[i], playerNo, playerWaitPosition, icon));
+            if (!player.GeneratCompleted) {
+                // 生成失敗
+                Destroy(playerObject);
+                if (icon) {
+                    icon.Hide();
+                }
+
+                continue;
+            }
+
+            // Every member's damage and heal go to the shared HP pool.
+            player.damageHandler += Damage;
+            player.healHandler += PlayerHealHandler;
+            player.healRatioHandler += Heal;
+
+            if (icon) {
+                icon.SetPlayer(Singleton<DataManager>.Instance.GetBattleDeckImage(playerNo), player.SkillTurnCount,
+                    playerNo, player.PlayerAttribute);
+            }
+
+            // 待機位置へ
+            player.ReadyAttack(playerWaitPosition);
+            players.Add(player);
+        }
+
+        playerTotalHp = players.Sum(x => x.PlayerHP);
+        currentHp = playerTotalHp;
+
+        if (PlayerInfo) {
+            PlayerInfo.Init(playerTotalHp, speedClearCount, maxFeverGaugePoint);
+        }
+
+        ResetGaugePoint();
+
+        // The slot is shown only while it spins (StartSlot).
+        if (slotSystem) {
+            slotSystem.gameObject.SetActive(false);
+        }
+
+        isActive = players.Count > 0 && playerTotalHp > 0;
+    }
+
+    #endregion
+
+    #region コア: ターン
+
+    /// <summary>
+    ///     攻撃準備 (start of the player turn)
+    /// Every member may shoot once again: its slammer goes back to the waiting position. A
+    /// paralysed member loses this turn's shot. Then the controller takes the first attacker.
+    /// </summary>
+    public IEnumerator ReadyAttack() {
+        if (!IsActive) {
+            yield break;
+        }
+
+        var isParalysis = false;
+        foreach (var player in players) {
+            var icon = GetPlayerIcon(player.PlayerNo);
+            player.ReadyAttack(playerWaitPosition);
+            if (icon) {
+                icon.Reset();
+            }
+
+            if (player.IsParalysis) {
+                // 麻痺中は攻撃できない
+                player.ParalysisCancelAttack();
+                player.ParalysisMove();
+                if (icon) {
+                    icon.FinishAttack();
+                }
+
+                isParalysis = true;
+            }
+        }
+
+        if (isParalysis) {
+            yield return new WaitForSeconds(0.5f);
+        }
+
+        var attacker = GetAttacker();
+        if (attacker != null) {
+            var icon = GetPlayerIcon(attacker.PlayerNo);
+            if (icon) {
+                icon.ReadyAttack();
+            }
+        }
+
+        if (Singleton<BattleBridgeManager>.Instance.CanSlotBet) {
+            EnableSlotBetButton();
+        }
+
+        // With no attacker left the controller ends the player's attack at once.
+        if (Controller != null) {
+            Controller.ReadyAttack();
+        }
+    }
+
+    /// <summary>
+    /// The next member to shoot this turn, in party order; null when everyone has shot.
+    /// </summary>
+    public SlammerPlayer GetAttacker() {
+        return players.Find(x => x != null && !x.IsAttacked && !x.IsParalysis);
+    }
+
+    /// <summary>
+    /// This member if it can still shoot this turn, otherwise null.
+    /// </summary>
+    public SlammerPlayer GetAttacker(int playerNo) {
+        var player = GetPlayerOfNo(playerNo);
+        if (player == null || player.IsAttacked || player.IsParalysis) {
+            return null;
+        }
+
+        return player;
+    }
+
+    /// <summary>
+    /// True when no member can shoot any more this turn.
+    /// </summary>
+    public bool IsTurnEnd() {
+        return GetAttacker() == null;
+    }
+
+    /// <summary>
+    /// The member has shot: its icon greys out and the next attacker's icon rises.
+    /// </summary>
+    public void FinishAttack(int playerNo) {
+        var icon = GetPlayerIcon(playerNo);
+        if (icon) {
+            icon.FinishAttack();
+        }
+
+        var next = GetAttacker();
+        if (next != null) {
+            var nextIcon = GetPlayerIcon(next.PlayerNo);
+            if (nextIcon) {
+                nextIcon.ReadyAttack();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Ends the turn's shots for every member (a skill finished the stage).
+    /// </summary>
+    public void FinishAttackAll() {
+        foreach (var player in players) {
+            if (!player.IsAttacked) {
+                player.ParalysisCancelAttack();
+            }
+
+            var icon = GetPlayerIcon(player.PlayerNo);
+            if (icon) {
+                icon.FinishAttack();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The tapped member shoots next instead of the current attacker.
+    /// </summary>
+    public void ChangeAttacker(int fromPlayerNo, int toPlayerNo) {
+        var fromIcon = GetPlayerIcon(fromPlayerNo);
+        if (fromIcon) {
+            fromIcon.Reset();
+        }
+
+        var toIcon = GetPlayerIcon(toPlayerNo);
+        if (toIcon) {
+            toIcon.ReadyAttack();
+        }
+    }
+
+    /// <summary>
+    /// The icon of a member who may shoot again (after a cured paralysis).
+    /// </summary>
+    private void ResetPlayerIcon(int playerNo) {
+        var icon = GetPlayerIcon(playerNo);
+        if (icon) {
+            icon.Reset();
+        }
+    }
+
+    /// <summary>
+    /// True when every member's slammer has come to rest.
+    /// </summary>
+    public bool CheckSleep() {
+        return players.TrueForAll(x => x == null || x.IsSleep());
+    }
+
+    /// <summary>
+    ///     毒などのターンダメージ
+    /// </summary>
+    public IEnumerator DamageOverTurn() {
+        if (!IsActive) {
+            yield break;
+        }
+
+        foreach (var player in players.ToArray()) {
+            if (IsDead) {
+                yield break;
+            }
+
+            if (player) {
+                yield return StartCoroutine(player.DamageOverTurn());
+            }
+        }
+    }
+
+    /// <summary>
+    ///     攻撃条件のリセット
+    /// </summary>
+    public void ResetCondition() {
+        foreach (var player in players) {
+            player.ResetCondition();
+        }
+    }
+
+    /// <summary>
+    ///     ターン経過
+    /// The members' states tick, dopings run out, the slot effects end and the reserved actions
+    /// whose turn has come run.
+    /// </summary>
+    public void TurnElapsed(bool penalty) {
+        if (!IsActive) {
+            return;
+        }
+
+        foreach (var player in players) {
+            player.TurnElapsed(penalty);
+        }
+
+        // ドーピング
+        if (hpDopingList.Count > 0) {
+            foreach (var doping in hpDopingList) {
+                doping.Turn--;
+            }
+
+            if (hpDopingList.RemoveAll(x => x.Turn <= 0) > 0) {
+                if (currentHp > MaxHp) {
+                    currentHp = MaxHp;
+                }
+
+                UpdateHpView();
+            }
+        }
+
+        CleanSlotEffectTurnEnd();
+
+        // 予約行動
+        var dueActions = reserveActionList.FindAll(x => !x.TurnElapsed());
+        reserveActionList.RemoveAll(dueActions.Contains);
+        foreach (var action in dueActions) {
+            RunReserveAction(action);
+        }
+    }
+
+    public void AddReserveActionParalysis(ReserveActionParalysis action) {
+        if (action != null) {
+            reserveActionList.Add(action);
+        }
+    }
+
+    public void AddReserveActionChangeCoinSlammer(ReserveActionChangeCoinSlammer action) {
+        if (action != null) {
+            reserveActionList.Add(action);
+        }
+    }
+
+    private void RunReserveAction(ReserveAction action) {
+        var paralysis = action as ReserveActionParalysis;
+        if (paralysis != null && paralysis.TargetPlayers != null) {
+            foreach (var target in paralysis.TargetPlayers) {
+                if (target && players.Contains(target) && target.Paralysis(paralysis.Turn)) {
+                    target.ParalysisMove();
+                }
+            }
+        }
+
+        var change = action as ReserveActionChangeCoinSlammer;
+        if (change != null) {
+            if (change.TargetCoinType == CoinSlammerTypes.Unknown) {
+                // Any coin on the board (not already of that type) becomes the new type.
+                StartCoroutine(Singleton<CoinSlammerManager>.Instance.RandomChangeSlammer(new List<ChangeCoinSlammerInfo> {
+                    new ChangeCoinSlammerInfo(change.ChangeCoinType, change.ChangeCount,
+                        new List<CoinSlammerTypes> {change.ChangeCoinType})
+                }));
+            } else {
+                StartCoroutine(Singleton<CoinSlammerManager>.Instance.ChangeSlammer(change.TargetCoinType,
+                    change.ChangeCoinType, change.ChangeCount));
+            }
+        }
+    }
+
+    #endregion
+
+    #region コア: パーティHP
+
+    /// <summary>
+    /// The shared HP loses the damage (never below 0).
+    /// </summary>
+    public void Damage(int damage) {
+        if (!IsActive || IsDead) {
+            return;
+        }
+
+        if (damage > 0) {
+            currentHp = Mathf.Max(0, currentHp - damage);
+        }
+
+        UpdateHpView();
+    }
+
+    /// <summary>
+    /// Heals a share of the maximum HP.
+    /// </summary>
+    private void Heal(float healRatio) {
+        HealFixedValue(Utility.Round(MaxHp * healRatio), true);
+    }
+
+    private void PlayerHealHandler(int heal) {
+        HealFixedValue(heal, true);
+    }
+
+    /// <summary>
+    /// The shared HP gains the heal, up to the maximum HP.
+    /// </summary>
+    public void HealFixedValue(int heal, bool isEffect = false) {
+        if (!IsActive || IsDead || heal <= 0) {
+            return;
+        }
+
+        currentHp = Mathf.Min(MaxHp, currentHp + heal);
+        UpdateHpView();
+
+        if (isEffect) {
+            ShowEffectRecovery(heal);
+        }
+    }
+
+    /// <summary>
+    /// Raises the maximum HP by a share of the base HP for some turns.
+    /// </summary>
+    private void AddHpDoping(float ratio, int turn) {
+        var value = Utility.Round(playerTotalHp * ratio);
+        if (!IsActive || value <= 0 || turn <= 0) {
+            return;
+        }
+
+        hpDopingList.Add(new HpDoping {Value = value, Turn = turn});
+        ShowEffectDoping();
+        UpdateHpView();
+    }
+
+    /// <summary>
+    /// The member's heal with its heal buffs and debuffs; a zombie member heals nothing.
+    /// </summary>
+    private int CalculationHeal(int baseHeal, SlammerPlayer healer) {
+        if (baseHeal <= 0) {
+            return 0;
+        }
+
+        if (healer == null) {
+            return baseHeal;
+        }
+
+        if (healer.IsZombie) {
+            return 0;
+        }
+
+        var heal = baseHeal + baseHeal *
+                   Singleton<BattleBridgeManager>.Instance.GetHealBuffValue(healer.BuffList, healer.DeBuffList);
+
+        return Mathf.Max(1, (int) heal);
+    }
+
+    /// <summary>
+    ///     復活 (continue): full HP and the members' ailments cured.
+    /// </summary>
+    public void Revival() {
+        if (!IsActive) {
+            return;
+        }
+
+        foreach (var player in players) {
+            player.Revival();
+        }
+
+        currentHp = MaxHp;
+        if (PlayerInfo) {
+            PlayerInfo.Revival(currentHp, TotalDopingHp);
+        }
+
+        ShowEffectRecovery(currentHp);
+    }
+
+    private void UpdateHpView() {
+        if (PlayerInfo) {
+            PlayerInfo.SetHp(currentHp, TotalDopingHp);
+        }
+    }
+
+    #endregion
+
+    #region コア: 表示
+
+    public void SetStageCount(int currentStage, int totalStage) {
+        if (PlayerInfo) {
+            PlayerInfo.SetStageCount(currentStage, totalStage);
+        }
+    }
+
+    public void SetTurnCount(int turnCount) {
+        if (PlayerInfo) {
+            PlayerInfo.SetTurnCount(turnCount);
+        }
+    }
+
+    public void SetFeverGaugePoint(int point) {
+        if (PlayerInfo) {
+            // The gauge shows at most a full bar.
+            PlayerInfo.SetFeverGauge(Mathf.Clamp(point, 0, maxFeverPoint));
+        }
+    }
+
+    public void ResetFeverGaugePoint() {
+        if (PlayerInfo) {
+            PlayerInfo.ResetFeverGauge();
+        }
+    }
+
+    public void HidePlayer() {
+        foreach (var player in players) {
+            player.HideSlammer();
+        }
+    }
+
+    public void WinningMove() {
+        foreach (var player in players) {
+            player.WinningMove();
+        }
+    }
+
+    public void VoiceStart() {
+        PlayMainVoice("start");
+    }
+
+    public void VoiceWin() {
+        PlayMainVoice("win");
+    }
+
+    public void VoiceLose() {
+        PlayMainVoice("lose");
+    }
+
+    private void VoiceAttack() {
+        PlayMainVoice("attack");
+    }
+
+    private void PlayMainVoice(string kind) {
+        Singleton<NLSoundManager>.Instance.PlayVoice(string.Format("type{0}_{1}", mainVoiceType, kind), false);
+    }
+
+    #endregion
 }

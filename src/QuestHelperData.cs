@@ -59,6 +59,11 @@ public class QuestHelperData
 	/// </summary>
 	public bool IsFriend { get { return isFriend; } }
 
+	/// <summary>
+	/// 装備中のアクセサリー (なければ null)。This game has no accessories, so a helper never carries one.
+	/// </summary>
+	public int? AccessoryId { get { return null; } }
+
 	//==============================================================================
 	// メソッド
 	//==============================================================================

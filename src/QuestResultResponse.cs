@@ -21,6 +21,7 @@ public class QuestResultResponse : APIResponse
 	protected string helperName;
 	protected int helperLevel;
 	protected List<UnitData> unitList = new List<UnitData>();
+	protected List<RewardModel> rewardModelList = new List<RewardModel>();
 
 	//==============================================================================
 	// プロパティ
@@ -89,6 +90,11 @@ public class QuestResultResponse : APIResponse
 	/// 獲得したユニット
 	/// </summary>
 	public List<UnitData> UnitList { get { return unitList; } }
+
+	/// <summary>
+	/// ドロップ報酬のモデル (画像のアセットパスと個数)
+	/// </summary>
+	public List<RewardModel> RewardModelList { get { return rewardModelList; } }
 
 	//==============================================================================
 	// メソッド
@@ -177,6 +183,20 @@ public class QuestResultResponse : APIResponse
 				return false;
 			}
 			unitList.Add(item);
+		}
+
+		// ドロップ報酬のモデル (任意)
+		rewardModelList = new List<RewardModel>();
+		IList rewardArray = dic.ContainsKey("reward_models") ? dic["reward_models"] as IList : null;
+		foreach (object value in rewardArray ?? new List<object>())
+		{
+			Dictionary<string, object> row = value as Dictionary<string, object>;
+			RewardModel model = new RewardModel();
+			if (row == null || !JsonConverter.TryParseString(row, "asset_path", out model.assetPath) || !JsonConverter.TryParseInt(row, "count", out model.Count))
+			{
+				return false;
+			}
+			rewardModelList.Add(model);
 		}
 
 		return true;

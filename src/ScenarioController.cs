@@ -90,6 +90,45 @@ public class ScenarioController : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// シナリオを再生する
+	/// Each scene slides in its performers (the first on the left, the second on the right) and plays its lines in turn,
+	/// the speaker lit and the other darkened; each line waits for MessageSkipTapped unless the scenario is skipped.
+	/// </summary>
+	public IEnumerator StartScenarioEvent(List<ScenarioSceneData> sceneList)
+	{
+		isSkip = false;
+		skipButton.SetActive(true);
+		viewPanel.SetActive(true);
+		foreach (ScenarioSceneData scene in sceneList ?? new List<ScenarioSceneData>())
+		{
+			if (isSkip) break;
+			List<ScenarioPerformerData> performers = scene.PerformerList ?? new List<ScenarioPerformerData>();
+			Image[] images = { leftImage, rightImage };
+			for (int i = 0; i < images.Length; i++)
+			{
+				Sprite sprite = null;
+				bool shown = i < performers.Count && characterDictionary.TryGetValue(performers[i].PerformerId, out sprite);
+				images[i].sprite = sprite;
+				((Behaviour)images[i]).enabled = shown;
+			}
+			yield return StartCoroutine(ActiveAnimation());
+			foreach (Serif serif in scene.SerifList ?? new List<Serif>())
+			{
+				if (isSkip) break;
+				int speaker = performers.FindIndex(p => p.PerformerId == serif.PerformerId);
+				nameText.text = speaker >= 0 ? performers[speaker].PerformerName : string.Empty;
+				for (int i = 0; i < images.Length; i++)
+				{
+					images[i].color = (i == speaker) ? Color.white : deactiveColor;
+				}
+				yield return StartCoroutine(WaitMessage(serif.SerifText));
+			}
+		}
+		cursorObject.SetActive(false);
+		skipButton.SetActive(false);
+	}
+
 	//スキップ用
 	private IEnumerator WaitMessage(string message)
 	{
@@ -131,8 +170,8 @@ public class ScenarioController : MonoBehaviour
 	private void ResetImage()
 	{
 		//画像の位置を戻す
-		RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, 320);
-		RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, -320);
+		ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, 320);
+		ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, -320);
 		leftImage.sprite = null;
 		rightImage.sprite = null;
 
@@ -175,8 +214,8 @@ public class ScenarioController : MonoBehaviour
 		// moves 416 units at 1040 per second.
 		float animationFrame = 12;
 
-		RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, 320);
-		RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, -320);
+		ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, 320);
+		ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, -320);
 
 		//ヘッダーの移動処理
 		float headerStartPosX = leftImageRectTransform.anchoredPosition.x;
@@ -197,12 +236,12 @@ public class ScenarioController : MonoBehaviour
 			deltaTime = Time.time - startTime;
 			startTime = Time.time;
 			//ヘッダー移動
-			RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, leftImageRectTransform.anchoredPosition.x + headerMoveXPerSecond * deltaTime);
+			ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, leftImageRectTransform.anchoredPosition.x + headerMoveXPerSecond * deltaTime);
 			//メイン移動
-			RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, rightImageRectTransform.anchoredPosition.x + mainMoveXPerSecond * deltaTime);
+			ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, rightImageRectTransform.anchoredPosition.x + mainMoveXPerSecond * deltaTime);
 		}
-		RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, leftEndPositionX);
-		RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, rightEndPositionX);
+		ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, leftEndPositionX);
+		ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, rightEndPositionX);
 	}
 
 	/// <summary>

@@ -32,7 +32,7 @@ public class SlammerComponent : MonoBehaviour
 	protected bool		comboEnable		= false;			// コンボが成功したかのフラグ
 	protected bool		isMoving		= false;			// 動いているかのフラグ
 	protected int		poisonTurn		= 0;				// 毒を受けているターン
-	protected PoisonTypes poisonLevel	= PoisonTypes.None;	// 毒の種類
+	protected PoisonTypes poisonLevel	= 0;	// 毒の種類
 	protected int		paralysisTurn	= 0;				// 麻痺を受けているターン
 	protected int		stunTurn		= 0;				// スタンを受けているターン
 	protected bool		allowAttack		= false;			// 攻撃できるかのフラグ

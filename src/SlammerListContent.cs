@@ -109,7 +109,7 @@ public class SlammerListContent : NLContents
 				//ソートが指定しなおしたとき
 				if (isChange) {
 						//再度ソートを行う
-						Singleton<ContentsManager>.Instance.ShowContents (ContentTypes.SlammerList, null, true);
+						Singleton<ContentsManager>.Instance.ShowContents (contentType, null, true);
 				}
 		}
 

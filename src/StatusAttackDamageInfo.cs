@@ -278,7 +278,7 @@ public class StatusAttackDamageInfo
 	/// Only the poison path is on, and every other effect is built with flag false and zeros, so
 	/// their checks always return false.
 	/// </summary>
-	public static StatusAttackDamageInfo CreatePoisonAttackDamageInfo(PoisonTypes poisonType, int turn, float ratio, AttackDamageInfo damageInfo)
+	public static StatusAttackDamageInfo CreatePoisonAttackDamageInfo(PoisonTypes poisonType, int turn, float ratio = 1f, AttackDamageInfo damageInfo = null)
 	{
 		StatusAttackDamageInfo info = new StatusAttackDamageInfo(true, poisonType, turn, ratio, 
 		                                           false, 0, 0, 

@@ -46,4 +46,20 @@ public class UnitCharacterData
 	{
 		get { return skillParam; }
 	}
+
+	/// <summary>
+	/// 登場区分 (EntryType)。The masters have no entry column: every character is a normal entry.
+	/// </summary>
+	public int entry_type
+	{
+		get { return (int)EntryType.Normal; }
+	}
+
+	/// <summary>
+	/// 所属校の名前 (演出オブジェクトの名前)。No character belongs to a school in the masters, so it is empty.
+	/// </summary>
+	public string GetSchoolString()
+	{
+		return string.Empty;
+	}
 }

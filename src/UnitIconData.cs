@@ -74,7 +74,8 @@ public class UnitIconData
 	public bool IsDeckMember { get { return isDeckMember; } }
 
 	/// <summary>
-	/// その画面で選択不可か: 売却・合成素材にはロック中とデッキのユニットは使えない
+	/// その画面で選択不可か: 売却・合成素材にはロック中とデッキのユニットは使えない。
+	/// 合体のベースにはレベル最大のユニット、進化のベースには進化先の無いユニットは使えない
 	/// </summary>
 	public bool SetIconDisable(ContentTypes contentType)
 	{
@@ -83,6 +84,10 @@ public class UnitIconData
 			case ContentTypes.SellSlammer:
 			case ContentTypes.MixedSelect:
 				return unit.Locked || isDeckMember;
+			case ContentTypes.MixedBaseSelect:
+				return unit.IsLevelMax();
+			case ContentTypes.EvolutionBaseSelect:
+				return Singleton<DataManager>.Instance.GetEvolutionValueOfBaseId(unit.UnitID) == null;
 			default:
 				return false;
 		}

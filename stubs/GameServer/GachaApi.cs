@@ -12,8 +12,6 @@ namespace GameServer {
 		const int CostFree = 0, CostFriendPoint = 1, CostDia = 2;
 		/// <summary>The game's GachaResultArgument.GachaType: a draw with a unit of this rarity or above is DoubleRare.</summary>
 		const int EffectNormal = 0, EffectDoubleRare = 1, DoubleRareRarity = 4;
-		/// <summary>The game's APIErrorCode.GachaTimeout (a gacha no longer offered).</summary>
-		const int GachaTimeout = 20;
 
 		static readonly Random random = new Random();
 
@@ -47,7 +45,7 @@ namespace GameServer {
 		static Dictionary<string, object> GachaPlay(ApiRequest request) {
 			Player p = request.Player;
 			GachaDefinition gacha = GachaDefinition.Find(request.Int("gacha_id"));
-			if (gacha == null || gacha.Units.Length == 0) throw new ApiError(GachaTimeout);
+			if (gacha == null || gacha.Units.Length == 0) throw new ApiError(ErrorCode.GachaTimeout);
 			int count = Math.Max(1, gacha.LotteryCount);
 			if (p.Units.Count + count > p.MaxUnitCount) throw new ApiError(ErrorCode.GachaPoint);
 			if (gacha.CostType == CostDia && p.Point < gacha.CostNum) throw new ApiError(ErrorCode.DiaShortage);

@@ -22,9 +22,9 @@ namespace GameServer {
 		/// <summary>(unit master id, weight) pairs.</summary>
 		public (int UnitId, int Rate)[] Units;
 
-		/// <summary>The two gachas of the stand-in: a friend-point gacha of the common units, a diamond gacha of the rare ones.</summary>
+		/// <summary>The two gachas of the stand-in: a ten-draw friend-point gacha of the common units, a single diamond gacha of the rare ones.</summary>
 		public static readonly GachaDefinition[] All = {
-			new GachaDefinition { GachaId = 1, Name = "フレンドガチャ", GachaType = 0, CostType = 1, CostNum = 200, LotteryCount = 1, BannerId = 1, GroupId = 1,
+			new GachaDefinition { GachaId = 1, Name = "フレンドガチャ", GachaType = 0, CostType = 1, CostNum = 200, LotteryCount = 10, BannerId = 1, GroupId = 1,
 				Units = new[] { (1, 50), (2, 35), (3, 15) } },
 			new GachaDefinition { GachaId = 2, Name = "ダイヤガチャ", GachaType = 1, CostType = 2, CostNum = 5, LotteryCount = 1, BannerId = 2, GroupId = 2,
 				Units = new[] { (3, 40), (25, 25), (46, 15), (52, 15), (131, 5) } },

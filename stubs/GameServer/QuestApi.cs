@@ -128,7 +128,7 @@ namespace GameServer {
 
 		/// <summary>
 		/// Starts a quest: it must be released (an event quest: its event running), the helper another player and the deck
-		/// one of the player's with its first slot filled; the quest's stamina (from the master, not the game's figure) is
+		/// one of the player's (its units are the game's to choose: it keeps decks locally); the quest's stamina (from the master, not the game's figure) is
 		/// taken, NG StaminaShortage when there is too little. Answers the quest's waves and the identifier the result
 		/// must echo.
 		/// </summary>
@@ -154,7 +154,7 @@ namespace GameServer {
 			Player helper = request.State.FindPlayer(helperId);
 			if (helper == null || helper == p) throw new ApiError(ErrorCode.Parameter);
 			Deck deck = p.Decks.FirstOrDefault(d => d.DeckNo == deckNo);
-			if (deck == null || !deck.Unit1.HasValue || p.FindUnit(deck.Unit1.Value) == null) throw new ApiError(ErrorCode.Parameter);
+			if (deck == null) throw new ApiError(ErrorCode.Parameter);
 
 			UserApi.CountStamina(p, master);
 			int need = ListApi.QuestStamina(quest, isEvent);
