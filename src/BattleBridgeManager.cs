@@ -88,19 +88,15 @@ public class BattleBridgeManager : Singleton<BattleBridgeManager>
 
 	public bool IsActive { get { return BattleManager != null && BattleManager.IsActive; } }
 	public bool PlayerTurn { get { return BattleManager != null && BattleManager.PlayerTurn; } }
-	public bool IsPause { get { return BattleManager != null && BattleManager.IsPause; } }
 	public bool IsFeverTime { get { return BattleManager != null && BattleManager.IsFeverTime; } }
 	public bool IsStartFever { get { return BattleManager != null && BattleManager.IsStartFever; } }
 	public bool IsSlot { get { return BattleManager != null && BattleManager.IsSlot; } }
 	public bool IsMaxSlotBetCount { get { return BattleManager != null && BattleManager.IsMaxSlotBetCount; } }
 	public bool CanSlotBet { get { return BattleManager != null && BattleManager.CanSlotBet; } }
-	public bool IsFeverPointMax { get { return BattleManager != null && BattleManager.IsFeverPointMax; } }
-	public int TurnCount { get { return BattleManager != null ? BattleManager.TurnCount : 0; } }
 
 	public void FinishPlayerAttack() { BattleManager.FinishPlayerAttack(); }
 	public void FinishSkillAttack() { BattleManager.FinishSkillAttack(); }
 	public void PlayerDead() { BattleManager.PlayerDead(); }
-	public void EnemyDead() { BattleManager.EnemyDead(); }
 	public void EnemyAsphyxia() { BattleManager.EnemyAsphyxia(); }
 
 	public IEnumerator DropUnit(int dropUnitId, Vector3 dropPosition)
@@ -110,19 +106,14 @@ public class BattleBridgeManager : Singleton<BattleBridgeManager>
 
 	public void AddFeverPoint(int point) { BattleManager.AddFeverPoint(point); }
 	public void AddFeverPointRatio(float ratio) { BattleManager.AddFeverPointRatio(ratio); }
-	public void AddFeverPointToMax() { BattleManager.AddFeverPointToMax(); }
-	public void SubtractFeverPointRatio(float ratio) { BattleManager.SubtractFeverPointRatio(ratio); }
-	public void ResetFeverPoint() { BattleManager.ResetFeverPoint(); }
-	public void StartFeverTime() { BattleManager.StartFeverTime(); }
-	public void FinishFeverTime() { BattleManager.FinishFeverTime(); }
-	public void FinishFever() { BattleManager.FinishFever(); }
 
 	public void AddSlotBetCount(int betCount) { BattleManager.AddSlotBetCount(betCount); }
 	public void StartSlot() { BattleManager.StartSlot(); }
 	public void EndSlot() { BattleManager.EndSlot(); }
 
 	/// <summary>
-	/// 暗闇ステージ中か (コインの状態演出は移動中だけ見える)
+	/// 暗闇ステージ中か (コインの状態演出は移動中だけ見える)。Nothing in the game starts one yet: the battle
+	/// manager's dark-stage hooks have no caller, so they are reached through StartDarkStage / EndDarkStage here.
 	/// </summary>
 	public bool IsDark { get { return isDark; } }
 

@@ -105,7 +105,7 @@ public partial class PlayerManager : Singleton<PlayerManager>
             // Non-normal gauge actions scale damage from the attack stat by how many times they
             // were flipped, and are marked as bonus hits.
             damage = this.CalculationDamage(Utility.DamageGaugePoint(baseAttack, gaugeAction.ReverseCount), attacker, enemy, false);
-            damage.IsBonusAttack = true;
+            if (damage != null) damage.IsBonusAttack = true;
         }
         // Points are taken from the gauge whether or not damage is dealt.
         SubtractionGaugePointToView(attacker.PlayerNo, gaugeAction.GaugePoint);
