@@ -1,7 +1,8 @@
 // The host's commands: `wait S` runs S seconds of game time; `tap X Y` puts a finger on the screen at that
-// point for one frame (it lifts the frame after); `click Type.Method [args]` calls that handler on the
-// active instance of Type, as a button's onClick would; `screen` prints the active scene's name, the text
-// of every active Text with its object path, and any open dialog.
+// point for one frame (it lifts the frame after); `swipe X1 Y1 X2 Y2` slides a finger from one point to the
+// other (Lean's swipe); `click Type.Method [args]` calls that handler on the active instance of Type, as a
+// button's onClick would; `screen` prints the active scene's name, the text of every active Text with its
+// object path, and any open dialog.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +27,12 @@ namespace Host {
 				UnityEngine.Input.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				Engine.Frame();
 				Engine.Frame();
+				break;
+			case "swipe":
+				// A finger put down at (X1, Y1), slid to (X2, Y2) over 0.1 s and lifted (Lean's swipe).
+				Lean.LeanTouch.SimulateFinger(new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)),
+					new Vector2(float.Parse(words[3], CultureInfo.InvariantCulture), float.Parse(words[4], CultureInfo.InvariantCulture)), 0.1f);
+				Engine.Run(0.2f);
 				break;
 			case "click":
 				output.WriteLine(Click(words[1], words.Skip(2).ToList()));

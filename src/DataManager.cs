@@ -423,12 +423,12 @@ public class DataManager : Singleton<DataManager>
 	}
 
 	/// <summary>
-	/// ダイヤを消費してスタミナを全回復する (サーバー stamina_repair)
-	/// After the version check, the server takes StaminaRepairPoint diamonds and refills the
-	/// stamina; the balances it answers replace the local ones and a dialog tells the player. A
-	/// refused request shows its error (a fatal one goes back to the title).
+	/// ダイヤを消費するリクエスト (stamina_repair, add_unit_frame)
+	/// After the version check, sends the request; its error is shown (a fatal one goes back to the
+	/// title) and the reply's balances replace the local ones. Yields the response last, or null when
+	/// there is none to apply.
 	/// </summary>
-	public IEnumerator StaminaRepairEnumerator()
+	private IEnumerator SpendDiamond<T>(Func<IEnumerator> makeRequest, string tag) where T : APIResponse, new()
 	{
 		if (playerId.HasValue == false)
 		{
@@ -449,16 +449,16 @@ public class DataManager : Singleton<DataManager>
 		}
 
 		Singleton<UIModalManager>.Instance.StartLoadingAlpha(0.2f);
-		IEnumerator request = Singleton<HTTPConnection>.Instance.RetryRequestStaminaRepair(playerId.Value, 62f);
+		IEnumerator request = makeRequest();
 		yield return StartCoroutine(request);
 		Singleton<UIModalManager>.Instance.StopLoading();
-		NLResponse<StaminaRepairResponse> response = request.Current as NLResponse<StaminaRepairResponse>;
+		NLResponse<T> response = request.Current as NLResponse<T>;
 
 		if (response.IsError)
 		{
 			using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
 			{
-				yield return StartCoroutine(window.ShowApiErrorWindowEnumerator(response.ErrorCode, response.ResponseErrorCode, "StaminaRepair"));
+				yield return StartCoroutine(window.ShowApiErrorWindowEnumerator(response.ErrorCode, response.ResponseErrorCode, tag));
 			}
 			if (response.IsFatalError)
 			{
@@ -466,7 +466,24 @@ public class DataManager : Singleton<DataManager>
 			}
 			yield break;
 		}
+		yield return response;
+	}
 
+	/// <summary>
+	/// ダイヤを消費してスタミナを全回復する (サーバー stamina_repair)
+	/// After the version check, the server takes StaminaRepairPoint diamonds and refills the
+	/// stamina; the balances it answers replace the local ones and a dialog tells the player. A
+	/// refused request shows its error (a fatal one goes back to the title).
+	/// </summary>
+	public IEnumerator StaminaRepairEnumerator()
+	{
+		IEnumerator spend = SpendDiamond<StaminaRepairResponse>(() => Singleton<HTTPConnection>.Instance.RetryRequestStaminaRepair(playerId.Value, 62f), "StaminaRepair");
+		yield return StartCoroutine(spend);
+		NLResponse<StaminaRepairResponse> response = spend.Current as NLResponse<StaminaRepairResponse>;
+		if (response == null)
+		{
+			yield break;
+		}
 		SetDiamond(response.Data.Point, response.Data.FreePoint, response.Data.PaidPoint);
 		maxStamina = response.Data.MaxStamina;
 		stamina = response.Data.Stamina;
@@ -1541,43 +1558,13 @@ public class DataManager : Singleton<DataManager>
 	/// </summary>
 	public IEnumerator AddUnitFrameEnumerator()
 	{
-		if (playerId.HasValue == false)
+		IEnumerator spend = SpendDiamond<AddUnitFrameResponse>(() => Singleton<HTTPConnection>.Instance.RetryRequestAddUnitFrame(playerId.Value, 62f), "AddUnitFrame");
+		yield return StartCoroutine(spend);
+		NLResponse<AddUnitFrameResponse> response = spend.Current as NLResponse<AddUnitFrameResponse>;
+		if (response == null)
 		{
 			yield break;
 		}
-
-		IEnumerator versionRequest = Singleton<GameManager>.Instance.VersionMaintenance();
-		yield return StartCoroutine(versionRequest);
-		VersionMaintenanceResponse versionResponse = versionRequest.Current as VersionMaintenanceResponse;
-		if (versionResponse == null || versionResponse.ChangeTitleScene)
-		{
-			StartCoroutine(Singleton<GameManager>.Instance.ChangeScene(SceneName.TITLE));
-			yield break;
-		}
-		if (versionResponse.IsError)
-		{
-			yield break;
-		}
-
-		Singleton<UIModalManager>.Instance.StartLoadingAlpha(0.2f);
-		IEnumerator request = Singleton<HTTPConnection>.Instance.RetryRequestAddUnitFrame(playerId.Value, 62f);
-		yield return StartCoroutine(request);
-		Singleton<UIModalManager>.Instance.StopLoading();
-		NLResponse<AddUnitFrameResponse> response = request.Current as NLResponse<AddUnitFrameResponse>;
-
-		if (response.IsError)
-		{
-			using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
-			{
-				yield return StartCoroutine(window.ShowApiErrorWindowEnumerator(response.ErrorCode, response.ResponseErrorCode, "AddUnitFrame"));
-			}
-			if (response.IsFatalError)
-			{
-				StartCoroutine(Singleton<GameManager>.Instance.ChangeScene(SceneName.TITLE));
-			}
-			yield break;
-		}
-
 		SetDiamond(response.Data.Point, response.Data.FreePoint, response.Data.PaidPoint);
 		maxUnitCount = response.Data.MaxUnitCount;
 
