@@ -1,84 +1,10 @@
 // The game's reply class FriendPermitResponse (missing from the first commit), written from its callers and the server stand-in's reply.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Text;
 
 /// <summary>
-/// フレンド承認のレスポンスデータ (friend_permit_ok, friend_permit_ng): the new friend when accepted.
+/// フレンド承認のレスポンスデータ (friend_permit_ok, friend_permit_ng): the new friend when accepted, as a
+/// search answers a player; a rejection carries none.
 /// </summary>
-public class FriendPermitResponse : APIResponse
+public class FriendPermitResponse : FriendSearchResponse
 {
-	protected FriendData friendInfo;
-
-	//==============================================================================
-	// プロパティ
-	//==============================================================================
-
-	/// <summary>
-	/// 新しいフレンド (拒否の時は null)
-	/// </summary>
-	public FriendData FriendInfo { get { return friendInfo; } }
-
-	//==============================================================================
-	// メソッド
-	//==============================================================================
-
-	/// <summary>
-	/// レスポンス解析
-	/// </summary>
-	public override bool DeserializeResponse(Dictionary<string, object> dic)
-	{
-		bool success = base.DeserializeResponse(dic);
-		if (!success)
-		{
-			return success;
-		}
-
-		// An NG reply carries only result and error_cd.
-		if (ResultCode == APIResultCode.NG)
-		{
-			return true;
-		}
-
-		// 新しいフレンド (拒否の時は null) (任意)
-		friendInfo = null;
-		Dictionary<string, object> friendInfoValue = dic.ContainsKey(JsonKey.FRIEND_INFO) ? dic[JsonKey.FRIEND_INFO] as Dictionary<string, object> : null;
-		if (friendInfoValue != null)
-		{
-			friendInfo = new FriendData();
-			if (!friendInfo.DeserializeResponse(friendInfoValue))
-			{
-				return false;
-			}
-		}
-
-		return true;
-	}
-
-	public override string OutputText()
-	{
-		StringBuilder sb = new StringBuilder();
-		sb.AppendLine(string.Format("{0}[", GetType().Name));
-		sb.AppendLine(base.OutputText());
-		if (ResultCode == APIResultCode.OK)
-		{
-			sb.AppendLine(string.Format("{0}:{1}", JsonKey.FRIEND_INFO, friendInfo == null ? "null" : friendInfo.OutputText()));
-		}
-		sb.AppendLine("]");
-		return sb.ToString();
-	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.FRIEND_INFO, new Dictionary<string, object> { { "player_id", 2 }, { "name", "Hanako" }, { "level", 3 }, { "elapsed_time", 10 }, { "is_friend", 1 }, { "leader_unit", new Dictionary<string, object> { { "unit_id", 1 }, { "mst_unit_id", 25 }, { "type_id", 1 }, { "level", 1 }, { "hp", 100 }, { "atk", 50 }, { "heal", 30 }, { "hp_add", 0 }, { "atk_add", 0 }, { "heal_add", 0 }, { "exp", 0 }, { "locked", 0 }, { "ambition", 1 } } } });
-		return DeserializeResponse(dic);
-	}
+	protected override bool FriendInfoRequired { get { return false; } }
 }

@@ -20,6 +20,11 @@ public class FriendSearchResponse : APIResponse
 	/// </summary>
 	public FriendData FriendInfo { get { return friendInfo; } }
 
+	/// <summary>
+	/// friend_info がなければ解析失敗か
+	/// </summary>
+	protected virtual bool FriendInfoRequired { get { return true; } }
+
 	//==============================================================================
 	// メソッド
 	//==============================================================================
@@ -52,7 +57,7 @@ public class FriendSearchResponse : APIResponse
 				return false;
 			}
 		}
-		else
+		else if (FriendInfoRequired)
 		{
 			return false;
 		}
