@@ -1,8 +1,8 @@
 // The host's commands: `wait S` runs S seconds of game time; `tap X Y` puts a finger on the screen at that
 // point for one frame (it lifts the frame after); `swipe X1 Y1 X2 Y2` slides a finger from one point to the
-// other (Lean's swipe); `click Type.Method [args]` calls that handler on the active instance of Type, as a
-// button's onClick would; `screen` prints the active scene's name, the text of every active Text with its
-// object path, and any open dialog.
+// other (Lean's swipe); `click Type.Method [args]` calls that handler on the active instance of Type (`Type#N`:
+// the Nth, in creation order), as a button's onClick would; `screen` prints the active scene's name, the text
+// of every active Text with its object path, and any open dialog.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,9 +50,11 @@ namespace Host {
 			int dot = target.LastIndexOf('.');
 			if (dot < 0) return "click needs Type.Method";
 			string typeName = target.Substring(0, dot), methodName = target.Substring(dot + 1);
+			int hash = typeName.IndexOf('#'), nth = hash < 0 ? 1 : int.Parse(typeName.Substring(hash + 1));
+			if (hash >= 0) typeName = typeName.Substring(0, hash);
 			Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == typeName || t.FullName == typeName);
 			if (type == null) return "no type " + typeName;
-			object instance = UnityEngine.Object.FindObjectsOfType(type).FirstOrDefault();
+			object instance = UnityEngine.Object.FindObjectsOfType(type).Skip(nth - 1).FirstOrDefault();
 			if (instance == null) return "no active " + typeName;
 			MethodInfo method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 				.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Count);

@@ -1,7 +1,8 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
-// The gacha: the tab's banners, a gacha's detail, the draw and its reveal.
+// The gacha: the tab's banners, a gacha's detail, the draw and its reveal, the ten-draw and its result.
 public class GachaTests {
 	/// <summary>The gacha tab, then the first banner (the diamond gacha), then its draw button.</summary>
 	static void Draw(TestGame game) {
@@ -14,8 +15,10 @@ public class GachaTests {
 	public void ADrawAddsTheDrawnUnitAndChargesItsCost() {
 		TestGame game = TestGame.ReturningPlayer("Hana");
 		GameServer.Player player = TestGame.Server.State.FindPlayer(DataManager.Instance.PlayerId.Value);
-		GameServer.GachaDefinition gacha = GameServer.GachaDefinition.Find(2);
+		GameServer.GachaDefinition gacha = GameServer.GachaDefinition.Find(2), friendGacha = GameServer.GachaDefinition.Find(1);
 		int point = player.Point, units = player.Units.Count;
+		// Friend points for one ten-draw of the friend gacha: the game learns them from the diamond draw's reply.
+		player.FriendPoint = friendGacha.CostNum;
 		Draw(game);
 
 		Assert.Equal(units + 1, player.Units.Count);
@@ -35,6 +38,16 @@ public class GachaTests {
 		Assert.Contains("SlammerDetail/detailController/nameText: " + name, game.Screen());
 		game.Run("click SlammerDetailContent.ReturnButtonTapped", "wait 1");
 		Assert.Contains("Canvas/Contents/GachaDetail/countText: 所持ダイヤ数： " + player.Point, game.Screen());
+
+		// The second banner, the friend gacha: its ten-draw ends on the result screen with the ten units drawn.
+		game.Run("click ContentHeader.ReturnButtonTapped", "wait 1", "click BannerListNodeController#2.Button1Tapped", "wait 1", "click GachaDetailContent.ConfirmButtonTapped", "wait 2");
+		Assert.Equal(units + 1 + friendGacha.LotteryCount, player.Units.Count);
+		Assert.All(player.Units.Skip(units + 1), u => Assert.Contains(friendGacha.Units, x => x.UnitId == u.UnitId));
+		Assert.Equal(0, player.FriendPoint);
+		game.Run("tap 300 500", "wait 1", "click GachaEffectController.FinishGachaPlayAnimation");
+		Assert.True(game.Until(() => game.Screen().Contains("GachaResult/getSlammer10/")));
+		Assert.Equal(ContentTypes.GachaResult, ContentsManager.Instance.CurrentContent.ContentType);
+		Assert.Equal(10, Regex.Matches(game.Screen(), "GachaResult/getSlammer\\d+/bottomText").Count);
 	}
 
 	[Fact]
