@@ -8,8 +8,8 @@ using UnityEngine;
 /// データ管理
 /// Keeps, across scenes, what the start-up requests bring (login, user info, the lists), the master
 /// tables GameManager loads, and the local save files under persistentDataPath (Utility.Write/Read):
-/// UserData.json (the user id given at sign-up or restored by a transfer), UnitLockData.json and
-/// UnitCollectionData.json. Settings live in PlayerPrefs (SettingData's keys).
+/// UserData.json (the user id and player id given at sign-up or restored by a transfer),
+/// UnitLockData.json and UnitCollectionData.json. Settings live in PlayerPrefs (SettingData's keys).
 /// </summary>
 public class DataManager : Singleton<DataManager>
 {
@@ -21,6 +21,7 @@ public class DataManager : Singleton<DataManager>
 	public const string UnitCollectionFileName = "UnitCollectionData.json";
 
 	private const string UserIdKey = "user_id";
+	private const string PlayerIdKey = "player_id";
 	private const string AssetVersionKey = "asset_bundle_no";
 
 	//----------------------------------------
@@ -156,7 +157,7 @@ public class DataManager : Singleton<DataManager>
 	public string UserId { get { return userId; } }
 
 	/// <summary>
-	/// プレイヤーID (ログイン前は null)
+	/// プレイヤーID (登録前は null)
 	/// </summary>
 	public int? PlayerId { get { return playerId; } }
 
@@ -166,15 +167,16 @@ public class DataManager : Singleton<DataManager>
 	public bool IsUserEntry { get { return isUserEntry; } }
 
 	/// <summary>
-	/// ユーザー登録 (新規登録・引き継ぎ): ユーザーIDを保存する
+	/// ユーザー登録 (新規登録・引き継ぎ): ユーザーIDとプレイヤーIDを保存する
 	/// </summary>
-	public void SetUserEntry(string userId)
+	public void SetUserEntry(string userId, int playerId)
 	{
 		this.userId = userId;
 		isUserEntry = string.IsNullOrEmpty(userId) == false;
-		playerId = null;
+		this.playerId = playerId;
 		Dictionary<string, object> dic = new Dictionary<string, object>();
 		dic.Add(UserIdKey, userId);
+		dic.Add(PlayerIdKey, playerId);
 		Utility.Write(JsonParser.Serialize(dic), UserDataFileName);
 	}
 
@@ -702,6 +704,7 @@ public class DataManager : Singleton<DataManager>
 		{
 			userId = savedUserId;
 			isUserEntry = true;
+			JsonConverter.TryParseNullableInt(dic, PlayerIdKey, out playerId);
 		}
 		else
 		{
@@ -1910,11 +1913,12 @@ public class DataManager : Singleton<DataManager>
 	}
 
 	/// <summary>
-	/// フレンドを追加 (同じプレイヤーは置き換え)
+	/// フレンドを追加 (同じプレイヤーは置き換え、その人へ送った申請は消す)
 	/// </summary>
 	public void AddFriend(FriendData friend)
 	{
 		AddOrReplaceFriendData(friendList, friend);
+		DeleteRequestFriend(friend.PlayerId);
 	}
 
 	/// <summary>

@@ -16,7 +16,7 @@ public class GameManager : Singleton<GameManager>
 {
 	private const float RequestTimeout = 62f;
 
-	private const string StorePackageName = "com.example.slammaster";
+	private const string StorePackageName = "com.example.game";
 
 	private bool gameStartReady = false;
 	private bool gachaEnable = true;

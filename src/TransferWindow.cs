@@ -141,7 +141,7 @@ public class TransferWindow : MonoBehaviour
 		}
 
 		//引き継いだユーザーIDを保存する
-		Singleton<DataManager>.Instance.SetUserEntry(transferResponse.Data.UserId);
+		Singleton<DataManager>.Instance.SetUserEntry(transferResponse.Data.UserId, transferResponse.Data.PlayerId);
 		passwordInputField.text = string.Empty;
 
 		using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())

@@ -1,4 +1,5 @@
 // The game's modal layer manager UIModalManager (missing from the first commit), written from its callers.
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,9 +24,9 @@ public class UIModalManager : Singleton<UIModalManager>
 	private const float FullLoadingAlpha = 1.0f;
 
 	/// <summary>
-	/// お知らせの本文 (WebViewの代わりに表示する)
+	/// お知らせのページ (接続先の下、WebViewの代わりに本文を表示する)
 	/// </summary>
-	private const string InformationMessage = "お知らせ\n\nいつも「スラマス」をご利用いただき\nありがとうございます。\n\n現在、新しいお知らせはありません。";
+	private const string InformationPath = "information";
 
 	/// <summary>
 	/// モーダルウィンドウ生成用 GameObject
@@ -155,16 +156,23 @@ public class UIModalManager : Singleton<UIModalManager>
 
 	/// <summary>
 	/// お知らせを表示する
-	/// No web-view plug-in is used: the notice is a plain view with its text, closed by
-	/// InformationCloseButtonTapped.
+	/// No web-view plug-in is used: the notice is a plain view with the text of the server's notice
+	/// page, closed by InformationCloseButtonTapped.
 	/// </summary>
 	public void ShowInformationView()
 	{
+		SetInformationActive(true);
+		StartCoroutine(LoadInformation());
+	}
+
+	private IEnumerator LoadInformation()
+	{
+		WWW request = new WWW(HTTPConnection.BaseURL + InformationPath);
+		yield return request;
 		if (informationText != null)
 		{
-			informationText.text = InformationMessage;
+			informationText.text = request.text;
 		}
-		SetInformationActive(true);
 	}
 
 	/// <summary>

@@ -161,7 +161,7 @@ public class UserEntryWindow : MonoBehaviour, IDisposable
 		}
 
 		//ユーザーIDを保存する
-		Singleton<DataManager>.Instance.SetUserEntry(userEntryResponse.Data.UserId);
+		Singleton<DataManager>.Instance.SetUserEntry(userEntryResponse.Data.UserId, userEntryResponse.Data.PlayerId);
 
 		userEntryCompleted = true;
 		isDone = true;

@@ -43,11 +43,14 @@ public class FriendTests {
 		SendRequest(kai, hanaPlayer.UserId);
 
 		hana = LogIn(hana);
+		SendRequest(hana, kaiPlayer.UserId);
 		Assert.Contains("itemBase 0/nameText: Kai", List(hana, 430));
 		hana.Run("click PlayerListContent.ItemTapped 0", "wait 1", "click FriendInfoContent.FirstButtonTapped", "wait 1");
 		Assert.Contains("Kaiと\nフレンドになりました。", hana.Screen());
 		hana.Run("click NLModalWindow.SingleButtonTapped", "wait 1");
 		Assert.Contains("itemBase 0/nameText: Kai", List(hana, 410));
+		Assert.DoesNotContain("nameText: Kai", List(hana, 440));
+		Assert.Empty(DataManager.Instance.GetConfirmFriendPlayerNodeList());
 
 		kai = LogIn(kai);
 		string kaiFriends = List(kai, 410);
@@ -55,6 +58,7 @@ public class FriendTests {
 		Assert.Contains("countText: 1 / " + kaiPlayer.MaxFriendCount, kaiFriends);
 		Assert.Contains(kaiPlayer.PlayerId, hanaPlayer.Friends);
 		Assert.Empty(kaiPlayer.SentRequests);
+		Assert.Empty(hanaPlayer.SentRequests);
 	}
 
 	[Fact]

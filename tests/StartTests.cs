@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 // The title scene: sign-up, returning players, transfer, and the server's refusals.
@@ -10,6 +12,15 @@ public class StartTests {
 		game.Run("click UserTermsWindow.AgreeButtonTapped");
 		Assert.True(game.Until(() => TestGame.Find<UserEntryWindow>() != null));
 		return game.Run("click UserEntryWindow.NameInputEnded \"" + nickName + "\"", "click UserEntryWindow.OkButtonTapped", "wait 1", "screen");
+	}
+
+	/// <summary>The title menu's support mail: the mailto URL OpenURL prints, decoded.</summary>
+	static string SupportMail(TestGame game) {
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try { game.Run("click GameStarter.SupportButtonTapped"); } finally { Console.SetOut(console); }
+		return Uri.UnescapeDataString(printed.ToString());
 	}
 
 	static Dictionary<string, object> Call(string api, params string[] fields) {
@@ -39,12 +50,17 @@ public class StartTests {
 		TestGame first = new TestGame();
 		SignUp(first, "Hanako");
 		Assert.True(first.Until(() => first.Scene == "Tutorial"));
-		Call("tutorial_end", "player_id", DataManager.Instance.PlayerId.ToString(), "tutorial_status", "1");
+		string playerId = DataManager.Instance.PlayerId.ToString();
+		Call("tutorial_end", "player_id", playerId, "tutorial_status", "1");
 
 		TestGame again = new TestGame(first.DataDir);
-		again.Run("wait 1", "tap 300 500");
+		again.Run("wait 1");
+		Assert.Contains(DataManager.Instance.UserId + "/" + playerId + "\n", SupportMail(again));
+		again.Run("tap 300 500");
 		Assert.True(again.Until(() => again.Scene == "Main"));
 		Assert.Equal("Hanako", DataManager.Instance.NickName);
+		// The notice view shows the text the server serves.
+		Assert.True(again.Until(() => again.Screen().Contains(TestGame.Settings.Information)));
 	}
 
 	[Fact]
@@ -68,7 +84,9 @@ public class StartTests {
 		game.Run("wait 1", "click GameStarter.TransferButtonTapped", "click TransferWindow.UserIdInputEnded " + userId,
 			"click TransferWindow.PasswordInputEnded " + password, "click TransferWindow.OkButtonTapped", "wait 1");
 		Assert.Contains("引き継ぎが完了", game.Screen());
-		game.Run("click NLModalWindow.SingleButtonTapped", "wait 2", "tap 300 500");
+		game.Run("click NLModalWindow.SingleButtonTapped", "wait 2");
+		Assert.Contains(userId + "/" + playerId + "\n", SupportMail(game));
+		game.Run("tap 300 500");
 		Assert.True(game.Until(() => game.Scene == "Main"));
 		Assert.Equal(userId, DataManager.Instance.UserId);
 		Assert.True(game.Until(() => game.Screen().Contains("1日目")));

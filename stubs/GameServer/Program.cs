@@ -2,6 +2,7 @@
 // player's state in memory and answers the game's requests from it and the master data.
 // Settings: GAME_SERVER_PORT (default 8080), GAME_SERVER_APP_VERSION (the version app info reports,
 // default 1.9, the app's own), GAME_SERVER_MAINTENANCE (a message: app info then reports maintenance),
+// GAME_SERVER_INFORMATION (the notice text served at /information; default: no news),
 // GAME_ASSETS_DIR (the AssetBundles folder; default: found above the program's folder).
 using System;
 using System.Threading;

@@ -1,7 +1,7 @@
 // Stand-in for the game server: the listener, the wire format and the dispatch to the [Api] handlers.
 // A request is a POST to /<api name> with form fields; the reply is a JSON object with "result"
 // (0 OK, 1 NG) and "error_cd" ("E0013" form, empty when none) beside the handler's own fields.
-// GET /AssetBundles/... serves the asset bundle files (the master data).
+// GET /AssetBundles/... serves the asset bundle files (the master data), GET /information the notice text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +40,7 @@ namespace GameServer {
 		public int Port = 8080;
 		public string AppVersion = "1.9";
 		public string MaintenanceMessage;
+		public string Information = "新着のお知らせはありません。";
 		public string AssetsDir;
 
 		public static Settings FromEnvironment() {
@@ -49,6 +50,8 @@ namespace GameServer {
 			string version = Environment.GetEnvironmentVariable("GAME_SERVER_APP_VERSION");
 			if (!string.IsNullOrEmpty(version)) s.AppVersion = version;
 			s.MaintenanceMessage = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE");
+			string information = Environment.GetEnvironmentVariable("GAME_SERVER_INFORMATION");
+			if (!string.IsNullOrEmpty(information)) s.Information = information;
 			s.AssetsDir = Environment.GetEnvironmentVariable("GAME_ASSETS_DIR");
 			return s;
 		}
@@ -141,6 +144,11 @@ namespace GameServer {
 				if (!file.StartsWith(Path.GetFullPath(settings.AssetsDir)) || !File.Exists(file)) { context.Response.StatusCode = 404; return; }
 				byte[] bytes = File.ReadAllBytes(file);
 				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				return;
+			}
+			if (path == "information") {
+				byte[] notice = Encoding.UTF8.GetBytes(settings.Information);
+				context.Response.OutputStream.Write(notice, 0, notice.Length);
 				return;
 			}
 			string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
