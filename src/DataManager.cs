@@ -1975,7 +1975,7 @@ public class DataManager : Singleton<DataManager>
 	}
 	#endregion
 
-	#region deck edit (デッキ編成・デッキ選択: 端末内の deckList / selectDeckNo を変える)
+	#region deck edit (デッキ編成・デッキ選択: deckList / selectDeckNo を変える。保存は GameManager.SaveDeck)
 	/// <summary>
 	/// 選択中のデッキを変える (そのデッキが無ければ false)
 	/// </summary>

@@ -6,8 +6,8 @@ using UnityEngine.UI;
 /// デッキ編成コンテンツ
 /// The selected deck (DataManager.SelectDeckNo) with its three slots above the owned units' icon list
 /// (SlammerListContent). Tapping a slot (SlotTapped 1..3) and then a unit puts that unit into the slot;
-/// a unit tap with no slot chosen opens its detail, as in the unit list. The deck is kept in DataManager
-/// as the game keeps decks (no request). The deck select button opens DeckSelect to change the deck.
+/// a unit tap with no slot chosen opens its detail, as in the unit list. The changed deck is saved on the
+/// server (GameManager.SaveDeck). The deck select button opens DeckSelect to change the deck.
 /// </summary>
 public class DeckEditContent : SlammerListContent
 {
@@ -73,8 +73,8 @@ public class DeckEditContent : SlammerListContent
 		Singleton<NLSoundManager>.Instance.SEButtonPlay();
 		if (Singleton<DataManager>.Instance.SetDeckUnit(Singleton<DataManager>.Instance.SelectDeckNo, selectSlot.Value, uniqueId))
 		{
-			// ホームの画像を選択中デッキに合わせる (作り直しで止まらないよう DataManager で動かす)
-			Singleton<DataManager>.Instance.StartCoroutine(Singleton<DataManager>.Instance.LoadSelectedDeckImage());
+			// サーバーに保存し、ホームの画像を選択中デッキに合わせる (作り直しで止まらないよう GameManager で動かす)
+			Singleton<GameManager>.Instance.StartCoroutine(Singleton<GameManager>.Instance.SaveDeck(Singleton<DataManager>.Instance.SelectDeckNo));
 		}
 		// 一覧のデッキ表示も作り直す
 		Singleton<ContentsManager>.Instance.ShowContents(ContentTypes.DeckEdit, null, true);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// デッキ選択コンテンツ
 /// The decks as pages (DeckSelectListContent, from DataManager.GetDeckSelectNodeData with no helper),
 /// opening on the selected deck. Swiping changes the page; the decide button makes the deck in view the
-/// selected one (DataManager.SelectDeckNo, kept as the game keeps it) and goes back.
+/// selected one (DataManager.SelectDeckNo, saved on the server by GameManager.SaveDeck) and goes back.
 /// </summary>
 public class DeckSelectContent : NLContents
 {
@@ -45,8 +45,8 @@ public class DeckSelectContent : NLContents
 		Singleton<NLSoundManager>.Instance.SEButtonPlay();
 		if (Singleton<DataManager>.Instance.SetSelectDeckNo(deckList[index].DeckNo))
 		{
-			// ホームの画像を選択中デッキに合わせる
-			Singleton<DataManager>.Instance.StartCoroutine(Singleton<DataManager>.Instance.LoadSelectedDeckImage());
+			// サーバーに保存し、ホームの画像を選択中デッキに合わせる
+			Singleton<GameManager>.Instance.StartCoroutine(Singleton<GameManager>.Instance.SaveDeck(deckList[index].DeckNo));
 		}
 		Singleton<ContentsManager>.Instance.ReturnContents();
 	}

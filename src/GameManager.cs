@@ -10,7 +10,8 @@ using UnityEngine.SceneManagement;
 /// ゲーム管理
 /// Lives through every scene. GameStart downloads and loads the master data; ChangeScene is the
 /// only place the game changes scene; VersionMaintenance and RecoveryAPIError are the checks the
-/// screens run around their requests, each yielding its result object last.
+/// screens run around their requests, each yielding its result object last; SaveDeck is the deck
+/// screens' request.
 /// </summary>
 public class GameManager : Singleton<GameManager>
 {
@@ -528,5 +529,36 @@ public class GameManager : Singleton<GameManager>
 			yield return StartCoroutine(window.ShowSingleButtonWindowEnumerator(message, "OK"));
 		}
 		yield return result;
+	}
+
+	//==============================================================================
+	// デッキ
+	//==============================================================================
+
+	/// <summary>
+	/// デッキ保存
+	/// Sends the deck deckNo and the selected deck, as DataManager now holds them, to the server and
+	/// keeps the decks it answers, then loads the home's images of the selected deck. After an error
+	/// the decks in memory are no longer the server's: the game goes back to the title, which reads them.
+	/// </summary>
+	public IEnumerator SaveDeck(int deckNo)
+	{
+		DataManager data = Singleton<DataManager>.Instance;
+		Singleton<UIModalManager>.Instance.StartLoadingAlpha(0.2f);
+		IEnumerator request = Singleton<HTTPConnection>.Instance.RetryRequestDeckUpdate(data.PlayerId.Value, data.GetUnitDeckOfNo(deckNo), data.SelectDeckNo, RequestTimeout);
+		yield return StartCoroutine(request);
+		Singleton<UIModalManager>.Instance.StopLoading();
+		NLResponse<UnitDeckListResponse> response = request.Current as NLResponse<UnitDeckListResponse>;
+		if (response.IsError)
+		{
+			using (NLModalWindow window = Singleton<UIModalManager>.Instance.CreateModalWindow())
+			{
+				yield return StartCoroutine(window.ShowApiErrorWindowEnumerator(response.ErrorCode, response.ResponseErrorCode, "Deck"));
+			}
+			StartCoroutine(ChangeScene("Title"));
+			yield break;
+		}
+		data.SetDeckList(response.Data);
+		yield return StartCoroutine(data.LoadSelectedDeckImage());
 	}
 }

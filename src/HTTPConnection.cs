@@ -333,6 +333,12 @@ public class HTTPConnection : Singleton<HTTPConnection>
 		return Retry<UnitSellResponse>("unit_sell", Fields("player_id", playerId, "unit_ids", uniqueIdList ?? new List<long>()), timeout);
 	}
 
+	public IEnumerator RetryRequestDeckUpdate(int playerId, UnitDeckData deck, int selectedDeck, float timeout = 62f)
+	{
+		return Retry<UnitDeckListResponse>("deck_update", Fields("player_id", playerId, "deck_no", deck.DeckNo, "unit1", deck.Unit1UniqueId, "unit2", deck.Unit2UniqueId, "unit3", deck.Unit3UniqueId,
+			"leader", deck.Leader, "selected_deck", selectedDeck), timeout);
+	}
+
 	public IEnumerator RetryRequestUnitMix(int playerId, long baseUniqueId, List<long> materialList, int cost, float timeout = 62f)
 	{
 		return Retry<UnitMixResponse>("unit_mix", Fields("player_id", playerId, "base_unit_id", baseUniqueId, "material_unit_ids", materialList ?? new List<long>(), "cost", cost), timeout);

@@ -68,7 +68,7 @@ namespace GameServer {
 
 		/// <summary>
 		/// The materials of a request: each listed once, not the base, the player's (InvalidUnitUniqueId),
-		/// and neither locked nor in a deck (NG Parameter), as the game's material screens offer them.
+		/// and in no deck (NG Parameter), as the game's material screens offer them.
 		/// </summary>
 		static List<Unit> Materials(Player p, long baseId, List<long> ids) {
 			if (ids == null || ids.Distinct().Count() != ids.Count || ids.Contains(baseId)) throw new ApiError(ErrorCode.Parameter);
@@ -76,7 +76,7 @@ namespace GameServer {
 			foreach (long id in ids) {
 				Unit unit = p.FindUnit(id);
 				if (unit == null) throw new ApiError(ErrorCode.InvalidUnitUniqueId);
-				if (unit.Locked || InDeck(p, id)) throw new ApiError(ErrorCode.Parameter);
+				if (InDeck(p, id)) throw new ApiError(ErrorCode.Parameter);
 				units.Add(unit);
 			}
 			return units;

@@ -1,6 +1,6 @@
 // Stand-in for the game server: the eight lists the game reads at start-up (missions, presents, gachas, quests,
-// event quests, friends, units, decks), answered from the player's state and the master data, and the
-// server-side gacha definitions.
+// event quests, friends, units, decks), answered from the player's state and the master data, the deck
+// update (deck_update) that the deck list then reads, and the server-side gacha definitions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -221,6 +221,34 @@ namespace GameServer {
 				{ "deck_no", d.DeckNo }, { "unit1", d.Unit1 }, { "unit2", d.Unit2 }, { "unit3", d.Unit3 }, { "leader", d.Leader },
 			}).ToList();
 			return new Dictionary<string, object> { { "deck_list", decks }, { "selected_deck", p.SelectedDeck } };
+		}
+
+		/// <summary>
+		/// Stores one of the player's decks (each slot empty or one of the player's units, NG InvalidUnitUniqueId
+		/// otherwise; the leader slot 0 to 2) and the selected deck, also one of the player's; answers the decks.
+		/// </summary>
+		[Api("deck_update")]
+		static Dictionary<string, object> DeckUpdate(ApiRequest request) {
+			Player p = request.Player;
+			Deck deck = p.Decks.FirstOrDefault(d => d.DeckNo == request.Int("deck_no"));
+			int leader = request.Int("leader");
+			int selected = request.Int("selected_deck");
+			if (deck == null || leader < 0 || leader > 2 || !p.Decks.Any(d => d.DeckNo == selected)) throw new ApiError(ErrorCode.Parameter);
+			long?[] units = { DeckUnit(request, p, "unit1"), DeckUnit(request, p, "unit2"), DeckUnit(request, p, "unit3") };
+			deck.Unit1 = units[0];
+			deck.Unit2 = units[1];
+			deck.Unit3 = units[2];
+			deck.Leader = leader;
+			p.SelectedDeck = selected;
+			return UnitDeckList(request);
+		}
+
+		/// <summary>A deck slot of a request: empty ("") or the unique id of one of the player's units.</summary>
+		static long? DeckUnit(ApiRequest request, Player p, string key) {
+			string value = request.Str(key);
+			if (value.Length == 0) return null;
+			if (!long.TryParse(value, out long id) || p.FindUnit(id) == null) throw new ApiError(ErrorCode.InvalidUnitUniqueId);
+			return id;
 		}
 	}
 }

@@ -128,7 +128,7 @@ namespace GameServer {
 
 		/// <summary>
 		/// Starts a quest: it must be released (an event quest: its event running), the helper another player and the deck
-		/// one of the player's (its units are the game's to choose: it keeps decks locally); the quest's stamina (from the master, not the game's figure) is
+		/// one of the player's (its units are the game's to choose); the quest's stamina (from the master, not the game's figure) is
 		/// taken, NG StaminaShortage when there is too little. Answers the quest's waves and the identifier the result
 		/// must echo.
 		/// </summary>

@@ -37,7 +37,7 @@ namespace GameServer {
 			foreach (long id in ids) {
 				Unit unit = p.FindUnit(id);
 				if (unit == null) throw new ApiError(ErrorCode.InvalidUnitUniqueId);
-				if (unit.Locked || p.Decks.Any(d => d.Unit1 == id || d.Unit2 == id || d.Unit3 == id)) throw new ApiError(ErrorCode.Parameter);
+				if (p.Decks.Any(d => d.Unit1 == id || d.Unit2 == id || d.Unit3 == id)) throw new ApiError(ErrorCode.Parameter);
 				units.Add(unit);
 			}
 			int price = units.Sum(u => SellPrice(request.Master, u));
