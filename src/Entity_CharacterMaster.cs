@@ -16,5 +16,7 @@ public class Entity_CharacterMaster : ScriptableObject
 		public int rarity;
 		public int attribute;
 		public int level_max;
+		public int entry_type;
+		public string school;
 	}
 }

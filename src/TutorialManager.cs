@@ -887,6 +887,8 @@ public class TutorialManager : IBattleManager
         BattleBridgeManager.Instance.HideWarning();
         yield return StartCoroutine(EnemyManager.Instance.AppearStage());
         NLSoundManager.Instance.BattleBGMPlay(this.battleBossBGM);
+        // ステージ情報の通知
+        PlayerManager.Instance.SetStageCount(this.currentStage + 1, this.totalStage);
 
         // ターン終了処理
         PlayerManager.Instance.TurnElapsed(false);
@@ -1529,7 +1531,7 @@ public class TutorialManager : IBattleManager
         // Any subtraction clears the cap flag first, because the count is now below
         // maxSlotBetCount.
         this.isMaxSlotBetCount = false;
-        this.slotBetCount -= betCount;
+        this.slotBetCount = Mathf.Max(0, this.slotBetCount - betCount);
         PlayerManager.Instance.SetSlotBetCount(this.slotBetCount);
     }
 

@@ -48,18 +48,18 @@ public class UnitCharacterData
 	}
 
 	/// <summary>
-	/// 登場区分 (EntryType)。The masters have no entry column: every character is a normal entry.
+	/// 登場区分 (EntryType: the character master's entry_type; a value past Normal is a school's own character).
 	/// </summary>
 	public int entry_type
 	{
-		get { return (int)EntryType.Normal; }
+		get { return characterParam.entry_type; }
 	}
 
 	/// <summary>
-	/// 所属校の名前 (演出オブジェクトの名前)。No character belongs to a school in the masters, so it is empty.
+	/// 所属校の名前 (演出オブジェクトの名前: the character master's school).
 	/// </summary>
 	public string GetSchoolString()
 	{
-		return string.Empty;
+		return characterParam.school;
 	}
 }

@@ -78,16 +78,26 @@ public class BattleTests {
 		GameServer.Player player = ServerPlayer();
 		int money = player.Money;
 
-		// Every shot lands on a coin until both waves are beaten and the result asks for its OK.
+		// Every shot lands on a coin until both waves are beaten and the result shows its rewards.
 		Assert.True(game.Until(() => {
 			if (CanShoot()) game.Run(TapOnACoin(out BaseCoinSlammer coin));
-			return game.Screen().Contains("BattleResult/FriendRequestPanel/HelperName: Sukeda");
+			return game.Screen().Contains("BattleResult/RewardWindow/Count: ");
 		}, 600));
 		Assert.Equal("Battle", game.Scene);
+		QuestResultClearResponse result = DataManager.Instance.QuestResult;
+		string screen = game.Screen();
+		Assert.Contains("BattleResult/ResultPanel/RewardGold: " + result.AddMoney, screen);
+		Assert.Contains("BattleResult/ResultPanel/RewardExp: " + result.AddExec, screen);
+		Assert.Equal(result.UnitList.Count, Regex.Matches(screen, "ResultPanel/Units/UnitSlot\\(Clone\\)/bottomText").Count);
+		// The reward window shows the money, the exp and each unit gained, one OK each, then the helper panel.
+		foreach (int count in new[] { result.AddMoney, result.AddExec }.Concat(result.UnitList.Select(u => 1))) {
+			Assert.Contains("BattleResult/RewardWindow/Count: ×" + count, game.Screen());
+			game.Run("click BattleResultController.FirstOkButtonTapped", "wait 1");
+		}
+		Assert.Contains("BattleResult/FriendRequestPanel/HelperName: Sukeda", game.Screen());
 		game.Run("click BattleResultController.SecondOkButtonTapped");
 		Assert.True(game.Until(() => game.Scene == "Main"));
 
-		QuestResultClearResponse result = DataManager.Instance.QuestResult;
 		Assert.Equal(1, result.QuestId);
 		Assert.Equal(2, result.NextQuestId);
 		Assert.True(DataManager.Instance.GetQuestDataOfId(1).IsClear);

@@ -38,7 +38,8 @@ namespace GameServer {
 			return helper;
 		}
 
-		/// <summary>The fields the clear and the failure share (the game's QuestResultResponse).</summary>
+		/// <summary>The fields the clear and the failure share (the game's QuestResultResponse); the reward models are the money, the exp
+		/// and each unit gained (its icon), shown one by one on the result screen.</summary>
 		static Dictionary<string, object> ResultJson(Player p, Player helper, int questId, bool isEvent, int money, int exp, int oldStamina, int staminaAdd, List<Unit> units) {
 			return new Dictionary<string, object> {
 				{ "quest_id", questId }, { "event_quest_id", isEvent ? (object)questId : null },
@@ -46,6 +47,8 @@ namespace GameServer {
 				{ "old_stamina", oldStamina }, { "stamina", staminaAdd > 0 ? (object)(p.Stamina - oldStamina) : null }, { "max_stamina", p.MaxStamina },
 				{ "helper_name", helper != null ? helper.NickName : "" }, { "helper_level", helper != null ? helper.Level : 0 },
 				{ "units", units.Select(u => (object)UserApi.UnitJson(u)).ToList() },
+				{ "reward_models", new[] { ("money", money), ("exp", exp) }.Where(r => r.Item2 > 0).Concat(units.Select(u => ("iconimage" + u.UnitId, 1)))
+					.Select(r => (object)new Dictionary<string, object> { { "asset_path", r.Item1 }, { "count", r.Item2 } }).ToList() },
 			};
 		}
 

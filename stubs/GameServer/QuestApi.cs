@@ -39,37 +39,39 @@ namespace GameServer {
 		static readonly (int, float)[] Plain = { (1, 0.25f), (2, 0.25f), (3, 0.25f), (4, 0.25f) };
 		/// <summary>The plain ones with a heal slammer (5) among them.</summary>
 		static readonly (int, float)[] WithHeal = { (1, 0.22f), (2, 0.22f), (3, 0.22f), (4, 0.22f), (5, 0.12f) };
-		/// <summary>EnemyAction36: a single attack (stronger below half hp); EnemyAction37: a poison attack.</summary>
+		/// <summary>EnemyAction36: a single attack (stronger below half hp); EnemyAction37: a poison attack. The other numbers are
+		/// the game's other routines with their captions (35–58, EnemyManager_ActionList), each in turn, and one plain hit (1);
+		/// turn 0 is a pre-action.</summary>
 		const int Attack = 36, Poison = 37;
 
 		/// <summary>The quests' battles: quests 1 and 2 of the one school, and event quest 101.</summary>
 		public static readonly QuestBattleDefinition[] All = {
 			new QuestBattleDefinition { QuestId = 1, Waves = new[] {
 				new WaveDefinition { Slammers = Plain, Enemies = new[] {
-					new EnemyDefinition { UnitId = 1, X = -2f, Y = 0f, Actions = new[] { (Attack, 3) } },
-					new EnemyDefinition { UnitId = 2, X = 2f, Y = 0f, Actions = new[] { (Attack, 3) } } } },
+					new EnemyDefinition { UnitId = 1, X = -2f, Y = 0f, Actions = new[] { (38, 1), (54, 2) } },	// 白虎封じ, 一撃
+					new EnemyDefinition { UnitId = 2, X = 2f, Y = 0f, Actions = new[] { (39, 1), (55, 2) } } } },	// 青龍封じ, 二撃
 				new WaveDefinition { Slammers = WithHeal, Enemies = new[] {
-					new EnemyDefinition { UnitId = 3, X = 0f, Y = 0f, Strength = 2f, Actions = new[] { (Attack, 2) }, IsBoss = true, BossName = "校門番",
+					new EnemyDefinition { UnitId = 3, X = 0f, Y = 0f, Strength = 2f, Actions = new[] { (40, 1), (Attack, 2) }, IsBoss = true, BossName = "校門番",	// 朱雀封じ
 						Drops = new[] { (3, 0.5f) } } } },
 			} },
 			new QuestBattleDefinition { QuestId = 2, SpeedClear = 12, Waves = new[] {
 				new WaveDefinition { Slammers = Plain, Enemies = new[] {
-					new EnemyDefinition { UnitId = 2, X = -2f, Y = 0f, Actions = new[] { (Attack, 3) } },
-					new EnemyDefinition { UnitId = 3, X = 2f, Y = 0f, Actions = new[] { (Attack, 3) } } } },
+					new EnemyDefinition { UnitId = 2, X = -2f, Y = 0f, Actions = new[] { (41, 1), (56, 2) } },	// 玄武封じ, 三撃
+					new EnemyDefinition { UnitId = 3, X = 2f, Y = 0f, Actions = new[] { (42, 1), (57, 2) } } } },	// 封じ手【玄武・白虎】, 四撃
 				new WaveDefinition { Slammers = Plain, Enemies = new[] {
-					new EnemyDefinition { UnitId = 1, X = -2f, Y = 0f, Actions = new[] { (Attack, 2) } },
-					new EnemyDefinition { UnitId = 25, X = 0f, Y = 0f, Actions = new[] { (Poison, 3) } },
-					new EnemyDefinition { UnitId = 1, X = 2f, Y = 0f, Actions = new[] { (Attack, 2) } } } },
+					new EnemyDefinition { UnitId = 1, X = -2f, Y = 0f, Actions = new[] { (43, 1), (48, 2) } },	// 封じ手【玄武・朱雀】, 全体毒攻撃
+					new EnemyDefinition { UnitId = 25, X = 0f, Y = 0f, Actions = new[] { (35, 0), (Poison, 3), (49, 2) } },	// ヤンキー嫌い, 全体猛毒攻撃
+					new EnemyDefinition { UnitId = 1, X = 2f, Y = 0f, Actions = new[] { (44, 1), (50, 2) } } } },	// 封じ手【青龍・白虎】, 全体激毒攻撃
 				new WaveDefinition { Slammers = WithHeal, Enemies = new[] {
-					new EnemyDefinition { UnitId = 26, X = 0f, Y = 0f, Strength = 2f, Actions = new[] { (Attack, 2), (Poison, 4) }, IsBoss = true, BossName = "屋上の番長",
+					new EnemyDefinition { UnitId = 26, X = 0f, Y = 0f, Strength = 2f, Actions = new[] { (46, 1), (Attack, 2), (47, 2), (53, 2), (Poison, 4) }, IsBoss = true, BossName = "屋上の番長",	// カウンターラッシュ, ハート / デス, リズムに乗るぜ〜
 						Drops = new[] { (26, 0.3f) } } } },
 			} },
 			new QuestBattleDefinition { QuestId = 101, IsEvent = true, FeverPoint = 200, Waves = new[] {
 				new WaveDefinition { Slammers = WithHeal, Enemies = new[] {
-					new EnemyDefinition { UnitId = 46, X = -2f, Y = 0f, Actions = new[] { (Attack, 3) } },
-					new EnemyDefinition { UnitId = 52, X = 2f, Y = 0f, Actions = new[] { (Attack, 3) } } } },
+					new EnemyDefinition { UnitId = 46, X = -2f, Y = 0f, Actions = new[] { (45, 1), (51, 2) } },	// 封じ手【青龍・朱雀】, 麻痺攻撃
+					new EnemyDefinition { UnitId = 52, X = 2f, Y = 0f, Actions = new[] { (1, 2), (52, 3) } } } },	// a plain hit, クリティカルヒット
 				new WaveDefinition { Slammers = WithHeal, Enemies = new[] {
-					new EnemyDefinition { UnitId = 131, X = 0f, Y = 0f, Strength = 2f, Actions = new[] { (Attack, 2), (Poison, 3) }, IsBoss = true, BossName = "記念試合の主",
+					new EnemyDefinition { UnitId = 131, X = 0f, Y = 0f, Strength = 2f, Actions = new[] { (Attack, 2), (Poison, 3), (58, 8) }, IsBoss = true, BossName = "記念試合の主",	// 終撃
 						Drops = new[] { (131, 0.2f) } } } },
 			} },
 		};
