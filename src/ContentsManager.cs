@@ -133,8 +133,8 @@ public class ContentsManager : Singleton<ContentsManager>
 
 	/// <summary>
 	/// コンテンツを表示する
-	/// A request for the shown screen does nothing unless reload is set, which deactivates and
-	/// activates it again with arg. A modal screen is opened as ShowModalContents does.
+	/// A request for the shown screen does nothing unless reload is set or an arg is given, which
+	/// deactivates and activates it again with arg. A modal screen is opened as ShowModalContents does.
 	/// </summary>
 	/// <param name="type">表示するコンテンツ</param>
 	/// <param name="arg">引数</param>
@@ -159,7 +159,7 @@ public class ContentsManager : Singleton<ContentsManager>
 
 		if (next == currentContent)
 		{
-			if (reload == false)
+			if (reload == false && arg == null)
 			{
 				return;
 			}

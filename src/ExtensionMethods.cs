@@ -15,26 +15,6 @@ public static class ExtensionMethods
 	}
 
 	/// <summary>
-	/// anchoredPosition の X だけを変える
-	/// </summary>
-	public static void SetAnchoredPositionX(this RectTransform rectTransform, float x)
-	{
-		Vector2 position = rectTransform.anchoredPosition;
-		position.x = x;
-		rectTransform.anchoredPosition = position;
-	}
-
-	/// <summary>
-	/// anchoredPosition の Y だけを変える
-	/// </summary>
-	public static void SetAnchoredPositionY(this RectTransform rectTransform, float y)
-	{
-		Vector2 position = rectTransform.anchoredPosition;
-		position.y = y;
-		rectTransform.anchoredPosition = position;
-	}
-
-	/// <summary>
 	/// localPosition の Y だけを変える
 	/// </summary>
 	public static void SetLocalPositionY(this Transform transform, float y)
@@ -76,14 +56,6 @@ public static class ExtensionMethods
 	public static void SetLocalScale(this Transform transform, float x, float y, float z)
 	{
 		transform.localScale = new Vector3(x, y, z);
-	}
-
-	/// <summary>
-	/// anchoredPosition を x, y にする
-	/// </summary>
-	public static void SetAnchoredPosition(this RectTransform rectTransform, float x, float y)
-	{
-		rectTransform.anchoredPosition = new Vector2(x, y);
 	}
 
 	/// <summary>

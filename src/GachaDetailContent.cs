@@ -373,7 +373,7 @@ public class GachaDetailContent : NLContents
         // The reveal screens read units by their unique IDs, which AddUnits has just stored.
         arg.UnitUniqueIdList = response.UnitList.Select(x => x.UnitUniqueID).ToList();      //ユニークIDでデータを取得するため
         arg.NewGetUnitList = newGetList;
-        arg.EffectType = (GachaResultArgument.GachaType)response.EffectType;
+        arg.EffectType = response.EffectType;
         arg.IsDiaGacha = gachaData.IsDiaGacha;
         Singleton<ContentsManager>.Instance.ShowModalContents(ContentTypes.GachaEffect, arg);
         

@@ -14,7 +14,7 @@ public class GachaPlayResponse : APIResponse
 	protected int paidPoint;
 	protected int friendPoint;
 	protected List<UnitData> unitList = new List<UnitData>();
-	protected int effectType;
+	protected GachaResultArgument.GachaType effectType;
 
 	//==============================================================================
 	// プロパティ
@@ -48,7 +48,7 @@ public class GachaPlayResponse : APIResponse
 	/// <summary>
 	/// 演出の種類
 	/// </summary>
-	public int EffectType { get { return effectType; } }
+	public GachaResultArgument.GachaType EffectType { get { return effectType; } }
 
 	//==============================================================================
 	// メソッド
@@ -113,7 +113,9 @@ public class GachaPlayResponse : APIResponse
 		}
 
 		// 演出の種類 (任意)
-		JsonConverter.TryParseInt(dic, JsonKey.GACHA_EFFECT_TYPE, out effectType);
+		int effect;
+		JsonConverter.TryParseInt(dic, JsonKey.GACHA_EFFECT_TYPE, out effect);
+		effectType = (GachaResultArgument.GachaType)effect;
 
 		return true;
 	}

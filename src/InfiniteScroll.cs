@@ -12,12 +12,6 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class InfiniteScroll : UIBehaviour
 {
-	public enum Direction
-	{
-		Vertical,
-		Horizontal,
-	}
-
 	/// <summary>Nodes past this many are not built (a guard against a setup that never ends its list).</summary>
 	private const int MaxNodeCount = 1000;
 

@@ -1066,12 +1066,7 @@ public partial class PlayerManager : Singleton<PlayerManager> {
     private int playerTotalHp;
     private int currentHp;
 
-    // HPドーピング: extra maximum HP for a number of turns.
-    private class HpDoping {
-        public int Value;
-        public int Turn;
-    }
-
+    // HPドーピング: extra maximum HP (its correction value) for a number of turns.
     private readonly List<HpDoping> hpDopingList = new List<HpDoping>();
 
     // 予約行動 (reserved actions that run when their turn count runs out)
@@ -1125,7 +1120,7 @@ public partial class PlayerManager : Singleton<PlayerManager> {
     }
 
     private int TotalDopingHp {
-        get { return hpDopingList.Sum(x => x.Value); }
+        get { return (int)hpDopingList.Sum(x => x.CorrectionValue); }
     }
 
     public bool IsStrengthenTap {
@@ -1470,18 +1465,12 @@ public partial class PlayerManager : Singleton<PlayerManager> {
         }
 
         // ドーピング
-        if (hpDopingList.Count > 0) {
-            foreach (var doping in hpDopingList) {
-                doping.Turn--;
+        if (hpDopingList.RemoveAll(x => !x.TurnElapsed()) > 0) {
+            if (currentHp > MaxHp) {
+                currentHp = MaxHp;
             }
 
-            if (hpDopingList.RemoveAll(x => x.Turn <= 0) > 0) {
-                if (currentHp > MaxHp) {
-                    currentHp = MaxHp;
-                }
-
-                UpdateHpView();
-            }
+            UpdateHpView();
         }
 
         CleanSlotEffectTurnEnd();
@@ -1586,7 +1575,7 @@ public partial class PlayerManager : Singleton<PlayerManager> {
             return;
         }
 
-        hpDopingList.Add(new HpDoping {Value = value, Turn = turn});
+        hpDopingList.Add(new HpDoping(value, turn));
         ShowEffectDoping();
         UpdateHpView();
     }

@@ -164,7 +164,7 @@ public class ProductListContent : NLContents
         contentsArgument.Sender = contentType;
         contentsArgument.AgeCategory = category;
 
-        Singleton<ContentsManager>.Instance.ShowContents(ContentTypes.ProductList, contentsArgument, true);
+        Singleton<ContentsManager>.Instance.ShowContents(ContentTypes.ProductList, contentsArgument);
     }
 
     protected virtual void selectedNode(int itemCount, NodeController node)

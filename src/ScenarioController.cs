@@ -170,8 +170,8 @@ public class ScenarioController : MonoBehaviour
 	private void ResetImage()
 	{
 		//画像の位置を戻す
-		ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, 320);
-		ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, -320);
+		RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, 320);
+		RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, -320);
 		leftImage.sprite = null;
 		rightImage.sprite = null;
 
@@ -214,8 +214,8 @@ public class ScenarioController : MonoBehaviour
 		// moves 416 units at 1040 per second.
 		float animationFrame = 12;
 
-		ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, 320);
-		ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, -320);
+		RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, 320);
+		RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, -320);
 
 		//ヘッダーの移動処理
 		float headerStartPosX = leftImageRectTransform.anchoredPosition.x;
@@ -236,12 +236,12 @@ public class ScenarioController : MonoBehaviour
 			deltaTime = Time.time - startTime;
 			startTime = Time.time;
 			//ヘッダー移動
-			ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, leftImageRectTransform.anchoredPosition.x + headerMoveXPerSecond * deltaTime);
+			RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, leftImageRectTransform.anchoredPosition.x + headerMoveXPerSecond * deltaTime);
 			//メイン移動
-			ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, rightImageRectTransform.anchoredPosition.x + mainMoveXPerSecond * deltaTime);
+			RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, rightImageRectTransform.anchoredPosition.x + mainMoveXPerSecond * deltaTime);
 		}
-		ExtensionMethods.SetAnchoredPositionX(leftImageRectTransform, leftEndPositionX);
-		ExtensionMethods.SetAnchoredPositionX(rightImageRectTransform, rightEndPositionX);
+		RectTransformExtensions.SetAnchoredPositionX(leftImageRectTransform, leftEndPositionX);
+		RectTransformExtensions.SetAnchoredPositionX(rightImageRectTransform, rightEndPositionX);
 	}
 
 	/// <summary>
