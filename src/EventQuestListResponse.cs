@@ -78,17 +78,4 @@ public class EventQuestListResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.QUEST_LIST, new List<object> { new Dictionary<string, object> { { "event_id", 1 }, { "rest_time", 1440 }, { "quest", new List<object> { new Dictionary<string, object> { { "quest_id", 1001 }, { "is_clear", 0 }, { "need_stamina", 10 }, { "achievement", 0 } } } } } });
-		return DeserializeResponse(dic);
-	}
 }

@@ -78,17 +78,4 @@ public class GachaListResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.GACHA_LIST, new List<object> { new Dictionary<string, object> { { "gacha_id", 1 }, { "name", "Normal" }, { "gacha_type", 0 }, { "cost_type", 1 }, { "cost_num", 200 }, { "lottery_count", 1 }, { "banner_id", 1 }, { "gacha_group_id", 1 } } });
-		return DeserializeResponse(dic);
-	}
 }

@@ -78,17 +78,4 @@ public class MissionListResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.MISSION_LIST, new List<object> { new Dictionary<string, object> { { "mission_id", 1 }, { "mission_type", 0 }, { "count", 0 }, { "status", 0 } } });
-		return DeserializeResponse(dic);
-	}
 }

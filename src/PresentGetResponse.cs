@@ -211,26 +211,4 @@ public class PresentGetResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.PRESENT_ID, new List<object> { 1 });
-		dic.Add("present_point", 1);
-		dic.Add("present_money", 1);
-		dic.Add("present_friend_point", 1);
-		dic.Add(JsonKey.QUEST_GET_UNITS, new List<object> { new Dictionary<string, object> { { "unit_id", 1 }, { "mst_unit_id", 25 }, { "type_id", 1 }, { "level", 1 }, { "hp", 100 }, { "atk", 50 }, { "heal", 30 }, { "hp_add", 0 }, { "atk_add", 0 }, { "heal_add", 0 }, { "exp", 0 }, { "locked", 0 }, { "ambition", 1 } } });
-		dic.Add(JsonKey.POINT, 1);
-		dic.Add(JsonKey.FREE_POINT, 1);
-		dic.Add(JsonKey.PAID_POINT, 1);
-		dic.Add(JsonKey.MONEY, 1);
-		dic.Add(JsonKey.FRIEND_POINT, 1);
-		return DeserializeResponse(dic);
-	}
 }

@@ -88,18 +88,4 @@ public class PresentListResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.PRESENT_LIST, new List<object> { new Dictionary<string, object> { { "present_id", 1 }, { "title", "Welcome" }, { "comment", "Thank you" }, { "type", 2 }, { "id", 0 }, { "date", "2020-01-01 00:00:00" }, { "num", 50 } } });
-		dic.Add(JsonKey.PRESENT_TOTAL_COUNT, 1);
-		return DeserializeResponse(dic);
-	}
 }

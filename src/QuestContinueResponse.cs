@@ -88,19 +88,4 @@ public class QuestContinueResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.POINT, 1);
-		dic.Add(JsonKey.FREE_POINT, 1);
-		dic.Add(JsonKey.PAID_POINT, 1);
-		return DeserializeResponse(dic);
-	}
 }

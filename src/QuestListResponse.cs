@@ -78,17 +78,4 @@ public class QuestListResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.QUEST_LIST, new List<object> { new Dictionary<string, object> { { "area_id", 1 }, { "release_flag", 1 }, { "school", new List<object> { new Dictionary<string, object> { { "school_id", 1 }, { "release_flag", 1 }, { "quest", new List<object> { new Dictionary<string, object> { { "quest_id", 1 }, { "release_flag", 1 }, { "is_clear", 0 }, { "need_stamina", 5 }, { "achievement", 0 } } } } } } } } });
-		return DeserializeResponse(dic);
-	}
 }

@@ -125,29 +125,4 @@ public class QuestResultClearResponse : QuestResultResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.BEFORE_LEVEL, 1);
-		dic.Add(JsonKey.AFTER_LEVEL, 1);
-		dic.Add(JsonKey.FRIEND_FRAME_ADD, 0);
-		dic.Add(JsonKey.QUEST_ACHIEVEMENT, 1);
-		dic.Add(JsonKey.NEXT_AREA_ID, "");
-		dic.Add(JsonKey.NEXT_SCHOOL_ID, "");
-		dic.Add(JsonKey.NEXT_QUEST_ID, 2);
-		dic.Add(JsonKey.QUEST_ID, 1);
-		dic.Add(JsonKey.QUEST_MONEY, 100);
-		dic.Add(JsonKey.QUEST_EXP, 10);
-		dic.Add(JsonKey.STAMINA_ADD, 0);
-		dic.Add("old_stamina", 15);
-		dic.Add(JsonKey.MAX_STAMINA, 20);
-		return DeserializeResponse(dic);
-	}
 }

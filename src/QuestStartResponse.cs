@@ -213,31 +213,4 @@ public class QuestStartResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.QUEST_ID, 1);
-		dic.Add(JsonKey.QUEST_MODE, 0);
-		dic.Add(JsonKey.QUEST_IDENTIFIER, "1-1");
-		dic.Add(JsonKey.QUEST_FEVERPOINT, 100);
-		dic.Add(JsonKey.QUEST_SPEEDCLEAR, 10);
-		dic.Add(JsonKey.QUEST_BATTLE_PARAM, new List<object>
-		{
-			new Dictionary<string, object>
-			{
-				{ "battle_no", 1 },
-				{ "types", new List<object> { new Dictionary<string, object> { { "id", 1 }, { "rate", 100 } } } },
-				{ "units", new List<object>() }
-			}
-		});
-		dic.Add(JsonKey.SCENARIO, new List<object>());
-		return DeserializeResponse(dic);
-	}
 }

@@ -75,18 +75,4 @@ public class TransferPasswordResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.USER_ID, "100007919");
-		dic.Add(JsonKey.PASSWORD, "ABCD1234");
-		return DeserializeResponse(dic);
-	}
 }

@@ -91,18 +91,4 @@ public class UnitDeckListResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.DECK_LIST, new List<object> { new Dictionary<string, object> { { "deck_no", 1 }, { "unit1", 1 }, { "unit2", null }, { "unit3", "" }, { "leader", 0 } } });
-		dic.Add(JsonKey.SELECT_DECK, 1);
-		return DeserializeResponse(dic);
-	}
 }

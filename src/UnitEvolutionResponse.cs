@@ -85,18 +85,4 @@ public class UnitEvolutionResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.MONEY, 1);
-		dic.Add(JsonKey.UNIT, new Dictionary<string, object> { { "unit_id", 1 }, { "mst_unit_id", 25 }, { "type_id", 1 }, { "level", 1 }, { "hp", 100 }, { "atk", 50 }, { "heal", 30 }, { "hp_add", 0 }, { "atk_add", 0 }, { "heal_add", 0 }, { "exp", 0 }, { "locked", 0 }, { "ambition", 1 } });
-		return DeserializeResponse(dic);
-	}
 }

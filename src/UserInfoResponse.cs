@@ -313,37 +313,4 @@ public class UserInfoResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.USER_ID, "100007919");
-		dic.Add(JsonKey.NICKNAME, "Taro");
-		dic.Add(JsonKey.PRESENT_COMMENT, "");
-		dic.Add(JsonKey.PLAYER_LEVEL, 1);
-		dic.Add(JsonKey.PLAYER_EXP, 1);
-		dic.Add(JsonKey.PLAYER_NEXT_EXP, 1);
-		dic.Add(JsonKey.MONEY, 10000);
-		dic.Add(JsonKey.POINT, 100);
-		dic.Add(JsonKey.FREE_POINT, 100);
-		dic.Add(JsonKey.PAID_POINT, 0);
-		dic.Add(JsonKey.FRIEND_POINT, 0);
-		dic.Add(JsonKey.STAMINA, 20);
-		dic.Add(JsonKey.MAX_STAMINA, 20);
-		dic.Add(JsonKey.NEXT_UPDATE_STAMINA, 0);
-		dic.Add(JsonKey.UPDATE_STAMINA_SECOND, 300);
-		dic.Add("stamina_repair_point", 1);
-		dic.Add(JsonKey.MAX_UNIT_COUNT, 50);
-		dic.Add(JsonKey.MAX_FRIEND_COUNT, 20);
-		dic.Add(JsonKey.SELECT_DECK, 1);
-		dic.Add(JsonKey.TUTORIAL_STATUS, 0);
-		dic.Add(JsonKey.BILLING_AMOUNT, 0);
-		return DeserializeResponse(dic);
-	}
 }

@@ -72,18 +72,4 @@ public class UserUpdateResponse : APIResponse
 		sb.AppendLine("]");
 		return sb.ToString();
 	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.NICKNAME, "Taro");
-		dic.Add(JsonKey.PRESENT_COMMENT, "");
-		return DeserializeResponse(dic);
-	}
 }
