@@ -1,14 +1,9 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store answers every purchase unpaid (OnPurchaseFailed,
 // PaymentDeclined). Only a test's own call to StandInStore.PayNextPurchase() lets the next purchase be paid:
-// then the store issues a Google Play style receipt whose purchase data is signed with a key the game
-// server stand-in shares (HMAC-SHA256, plain, not Google's RSA), hands it to ProcessPurchase and keeps the
-// transaction pending until ConfirmPendingPurchase, re-delivering it at the next Initialize as the real
-// store does. Callbacks come at once, inside the call that causes them.
-using System;
+// then the store hands ProcessPurchase a Google Play style receipt (purchase data with an empty signature).
+// Callbacks come at once, inside the call that causes them.
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine.Purchasing {
@@ -18,14 +13,13 @@ namespace UnityEngine.Purchasing {
 	}
 
 	public enum InitializationFailureReason {
-		PurchasingUnavailable = 0,
-		NoProductsAvailable = 1,
+		NoProductsAvailable,
 	}
 
 	public enum PurchaseFailureReason {
-		ProductUnavailable = 2,
-		UserCancelled = 4,
-		PaymentDeclined = 5,
+		ProductUnavailable,
+		UserCancelled,
+		PaymentDeclined,
 	}
 
 	public enum PurchaseProcessingResult {
@@ -59,8 +53,7 @@ namespace UnityEngine.Purchasing {
 
 	public class ProductDefinition {
 		public string id { get; private set; }
-		public ProductType type { get; private set; }
-		internal ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+		internal ProductDefinition(string id) { this.id = id; }
 	}
 
 	public class Product {
@@ -68,7 +61,6 @@ namespace UnityEngine.Purchasing {
 		public bool availableToPurchase { get; internal set; }
 		/// <summary>The store's receipt of the last purchase (JSON: Store, TransactionID, Payload), or null.</summary>
 		public string receipt { get; internal set; }
-		public string transactionID { get; internal set; }
 		public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
 		internal Product(ProductDefinition definition) { this.definition = definition; }
 	}
@@ -90,14 +82,14 @@ namespace UnityEngine.Purchasing {
 		ConfigurationBuilder() { }
 		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) { return new ConfigurationBuilder(); }
 		public ConfigurationBuilder AddProduct(string id, ProductType type) {
-			if (!definitions.Any(d => d.id == id)) definitions.Add(new ProductDefinition(id, type));
+			if (!definitions.Any(d => d.id == id)) definitions.Add(new ProductDefinition(id));
 			return this;
 		}
 	}
 
 	public static class UnityPurchasing {
 		/// <summary>Connects to the store: OnInitialized with every product added (all are sold), or
-		/// OnInitializeFailed(NoProductsAvailable) when none was; then pending purchases are delivered again.</summary>
+		/// OnInitializeFailed(NoProductsAvailable) when none was.</summary>
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) {
 			if (builder.definitions.Count == 0) {
 				listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
@@ -105,7 +97,6 @@ namespace UnityEngine.Purchasing {
 			}
 			StoreController controller = new StoreController(listener, builder.definitions.Select(d => new Product(d) { availableToPurchase = true }));
 			listener.OnInitialized(controller, controller);
-			controller.DeliverPending();
 		}
 	}
 
@@ -116,17 +107,8 @@ namespace UnityEngine.Purchasing {
 	}
 
 	class StoreController : IStoreController, IExtensionProvider {
-		/// <summary>The key the store signs its purchase data with; the game server stand-in checks it.</summary>
-		const string SigningKey = "stand-in store signing key";
-
 		internal static int paidPurchases;
 		static int lastOrder;
-		/// <summary>Paid and not yet confirmed (kept for the process's life, as the store keeps them).</summary>
-		static readonly List<Pending> pending = new List<Pending>();
-
-		class Pending {
-			public string ProductId, TransactionId, Receipt;
-		}
 
 		readonly IStoreListener listener;
 		readonly ProductCollection collection;
@@ -149,41 +131,12 @@ namespace UnityEngine.Purchasing {
 			}
 			paidPurchases--;
 			string transaction = "GPA.0000-STANDIN-" + (++lastOrder).ToString("0000");
-			string receipt = Receipt(product.definition.id, transaction);
-			pending.Add(new Pending { ProductId = product.definition.id, TransactionId = transaction, Receipt = receipt });
-			Deliver(product, transaction, receipt);
+			string json = JsonSerializer.Serialize(new Dictionary<string, object> { { "orderId", transaction }, { "productId", product.definition.id } });
+			string payload = JsonSerializer.Serialize(new Dictionary<string, object> { { "json", json }, { "signature", "" } });
+			product.receipt = JsonSerializer.Serialize(new Dictionary<string, object> { { "Store", "GooglePlay" }, { "TransactionID", transaction }, { "Payload", payload } });
+			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 
-		public void ConfirmPendingPurchase(Product product) {
-			if (product == null) return;
-			pending.RemoveAll(p => p.ProductId == product.definition.id && p.TransactionId == product.transactionID);
-		}
-
-		internal void DeliverPending() {
-			foreach (Pending p in pending.ToList()) {
-				Product product = collection.WithID(p.ProductId);
-				if (product != null) Deliver(product, p.TransactionId, p.Receipt);
-			}
-		}
-
-		void Deliver(Product product, string transaction, string receipt) {
-			product.transactionID = transaction;
-			product.receipt = receipt;
-			if (listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Complete) ConfirmPendingPurchase(product);
-		}
-
-		/// <summary>A Google Play receipt: Payload holds the purchase data ("json") and its signature.</summary>
-		static string Receipt(string productId, string transaction) {
-			string json = JsonSerializer.Serialize(new Dictionary<string, object> {
-				{ "orderId", transaction }, { "productId", productId },
-				{ "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }, { "purchaseState", 0 },
-				{ "purchaseToken", Guid.NewGuid().ToString("N") },
-			});
-			string signature;
-			using (HMACSHA256 hmac = new HMACSHA256(Encoding.UTF8.GetBytes(SigningKey)))
-				signature = Convert.ToBase64String(hmac.ComputeHash(Encoding.UTF8.GetBytes(json)));
-			string payload = JsonSerializer.Serialize(new Dictionary<string, object> { { "json", json }, { "signature", signature } });
-			return JsonSerializer.Serialize(new Dictionary<string, object> { { "Store", "GooglePlay" }, { "TransactionID", transaction }, { "Payload", payload } });
-		}
+		public void ConfirmPendingPurchase(Product product) { }
 	}
 }
