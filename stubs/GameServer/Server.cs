@@ -29,7 +29,7 @@ namespace GameServer {
 
 	/// <summary>The game's APIErrorCode numbers the handlers answer with.</summary>
 	public static class ErrorCode {
-		public const int Another = 0, Parameter = 2, Login = 4, GachaPoint = 5, Maintenance = 7, Account = 9,
+		public const int Parameter = 2, Login = 4, GachaPoint = 5, Account = 9,
 			InvalidPresentId = 11, ReceivePresent = 12, StaminaShortage = 13, InvalidQuestId = 15, InvalidUnitUniqueId = 16,
 			MoneyShortage = 17, StaminaMax = 18, DiaShortage = 19, GachaTimeout = 20, FrameMax = 21, InvalidUser = 22, AlreadyFriend = 23,
 			FriendFrameMax = 24, OppFriendFrameMax = 25, PermitFriend = 26, RejectFriend = 27, OppCancelFriend = 28,

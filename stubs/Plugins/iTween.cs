@@ -11,20 +11,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour {
 
-	public enum EaseType {
-		easeInQuad, easeOutQuad, easeInOutQuad,
-		easeInCubic, easeOutCubic, easeInOutCubic,
-		easeInQuart, easeOutQuart, easeInOutQuart,
-		easeInQuint, easeOutQuint, easeInOutQuint,
-		easeInSine, easeOutSine, easeInOutSine,
-		easeInExpo, easeOutExpo, easeInOutExpo,
-		easeInCirc, easeOutCirc, easeInOutCirc,
-		linear, spring,
-		easeInBounce, easeOutBounce, easeInOutBounce,
-		easeInBack, easeOutBack, easeInOutBack,
-		easeInElastic, easeOutElastic, easeInOutElastic,
-		punch
-	}
+	// The ease types the game names, easeOutExpo (the default) and linear (for a name not known).
+	public enum EaseType { easeOutQuad, easeInOutQuad, easeOutExpo, linear, easeInBack, easeOutBack, easeInOutElastic }
 
 	enum Loop { none, loop, pingPong }
 	enum ValueKind { Float, Vector2, Vector3, Color, Rect }
@@ -58,7 +46,7 @@ public class iTween : MonoBehaviour {
 	public static Hashtable Hash(params object[] args) {
 		Hashtable table = new Hashtable();
 		if (args.Length % 2 != 0) {
-			Debug.LogError("Tween Error: Hash requires an even number of arguments!");
+			Debug.LogError("iTween.Hash: the names and values do not pair up");
 			return null;
 		}
 		for (int i = 0; i < args.Length; i += 2) table[args[i]] = args[i + 1];
@@ -432,15 +420,6 @@ public class iTween : MonoBehaviour {
 		return (float)(Math.Pow(2.0, -10.0 * p) * Math.Sin(p * 2.0 * Math.PI / period));
 	}
 
-	static float Bounce(float p) {
-		const float n = 7.5625f, d = 2.75f;
-		if (p < 1f / d) return n * p * p;
-		if (p < 2f / d) { p -= 1.5f / d; return n * p * p + 0.75f; }
-		if (p < 2.5f / d) { p -= 2.25f / d; return n * p * p + 0.9375f; }
-		p -= 2.625f / d;
-		return n * p * p + 0.984375f;
-	}
-
 	static float InOut(Func<float, float> easeIn, float p) {
 		return p < 0.5f ? easeIn(p * 2f) / 2f : 1f - easeIn((1f - p) * 2f) / 2f;
 	}
@@ -449,40 +428,14 @@ public class iTween : MonoBehaviour {
 	static float Ease(EaseType ease, float p) {
 		const float back = 1.70158f;
 		switch (ease) {
-			case EaseType.easeInQuad: return p * p;
 			case EaseType.easeOutQuad: return 1f - (1f - p) * (1f - p);
 			case EaseType.easeInOutQuad: return InOut(x => x * x, p);
-			case EaseType.easeInCubic: return p * p * p;
-			case EaseType.easeOutCubic: return 1f - (float)Math.Pow(1f - p, 3);
-			case EaseType.easeInOutCubic: return InOut(x => x * x * x, p);
-			case EaseType.easeInQuart: return (float)Math.Pow(p, 4);
-			case EaseType.easeOutQuart: return 1f - (float)Math.Pow(1f - p, 4);
-			case EaseType.easeInOutQuart: return InOut(x => (float)Math.Pow(x, 4), p);
-			case EaseType.easeInQuint: return (float)Math.Pow(p, 5);
-			case EaseType.easeOutQuint: return 1f - (float)Math.Pow(1f - p, 5);
-			case EaseType.easeInOutQuint: return InOut(x => (float)Math.Pow(x, 5), p);
-			case EaseType.easeInSine: return 1f - (float)Math.Cos(p * Math.PI / 2);
-			case EaseType.easeOutSine: return (float)Math.Sin(p * Math.PI / 2);
-			case EaseType.easeInOutSine: return (float)(1 - Math.Cos(p * Math.PI)) / 2f;
-			case EaseType.easeInExpo: return p <= 0f ? 0f : (float)Math.Pow(2, 10 * (p - 1));
 			case EaseType.easeOutExpo: return p >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * p);
-			case EaseType.easeInOutExpo: return p <= 0f ? 0f : p >= 1f ? 1f : InOut(x => (float)Math.Pow(2, 10 * (x - 1)), p);
-			case EaseType.easeInCirc: return 1f - (float)Math.Sqrt(Math.Max(0f, 1f - p * p));
-			case EaseType.easeOutCirc: return (float)Math.Sqrt(Math.Max(0f, 1f - (p - 1f) * (p - 1f)));
-			case EaseType.easeInOutCirc: return InOut(x => 1f - (float)Math.Sqrt(Math.Max(0f, 1f - x * x)), p);
-			case EaseType.spring: return p >= 1f ? 1f : 1f - (float)(Math.Cos(p * Math.PI * 4.5) * Math.Exp(-6.0 * p));
-			case EaseType.easeInBounce: return 1f - Bounce(1f - p);
-			case EaseType.easeOutBounce: return Bounce(p);
-			case EaseType.easeInOutBounce: return p < 0.5f ? (1f - Bounce(1f - 2f * p)) / 2f : (1f + Bounce(2f * p - 1f)) / 2f;
 			case EaseType.easeInBack: return p * p * ((back + 1f) * p - back);
 			case EaseType.easeOutBack: { float q = p - 1f; return 1f + q * q * ((back + 1f) * q + back); }
-			case EaseType.easeInOutBack: { const float s = back * 1.525f; return InOut(x => x * x * ((s + 1f) * x - s), p); }
-			case EaseType.easeInElastic: return p <= 0f ? 0f : p >= 1f ? 1f : -(float)(Math.Pow(2, 10 * p - 10) * Math.Sin((10 * p - 10.75) * 2 * Math.PI / 3));
-			case EaseType.easeOutElastic: return p <= 0f ? 0f : p >= 1f ? 1f : (float)(Math.Pow(2, -10 * p) * Math.Sin((10 * p - 0.75) * 2 * Math.PI / 3)) + 1f;
 			case EaseType.easeInOutElastic:
 				return p <= 0f ? 0f : p >= 1f ? 1f
 					: InOut(x => x <= 0f ? 0f : -(float)(Math.Pow(2, 10 * x - 10) * Math.Sin((10 * x - 10.75) * 2 * Math.PI / 3)), p);
-			case EaseType.punch: return Punch(p);
 			default: return p;
 		}
 	}

@@ -21,13 +21,7 @@ namespace UnityEngine {
 			if (json.Length > 0) bundle.assets = JsonNode.Parse(json) as JsonObject ?? new JsonObject();
 			return bundle;
 		}
-		public static AssetBundle LoadFromFile(string path) { return LoadFromMemory(System.IO.File.ReadAllBytes(path)); }
 
-		public string[] GetAllAssetNames() { return assets.Select(p => p.Key).ToArray(); }
-		public bool Contains(string name) { return assets.ContainsKey(name); }
-
-		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public Object LoadAsset(string name, Type type) {
 			JsonNode node = assets[name];
 			if (node == null) {
@@ -42,13 +36,7 @@ namespace UnityEngine {
 			asset.name = name;
 			return asset;
 		}
-		public T[] LoadAllAssets<T>() where T : Object { return assets.Select(p => LoadAsset<T>(p.Key)).Where(a => a != null).ToArray(); }
 		public Object[] LoadAllAssets(Type type) { return assets.Select(p => LoadAsset(p.Key, type)).Where(a => a != null).ToArray(); }
-		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest { asset = LoadAsset<T>(name), isDone = true }; }
 		public void Unload(bool unloadAllLoadedObjects) { }
-	}
-
-	public class AssetBundleRequest : AsyncOperation {
-		public Object asset { get; internal set; }
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's coroutines and yield instructions: run as Unity runs them
 // (yield null, WaitForSeconds in game time, WaitForEndOfFrame, a nested Coroutine or IEnumerator,
-// WWW and AsyncOperation until done; anything else waits one frame). The iterators are never reset,
+// WWW until done; anything else waits one frame). The iterators are never reset,
 // so an IEnumerator's Current keeps the last value it yielded.
 using System;
 using System.Collections;
@@ -26,7 +26,7 @@ namespace UnityEngine {
 			if (routine == null) throw new ArgumentNullException(nameof(routine));
 			Coroutine c = new Coroutine { owner = owner, root = routine };
 			if (!owner.gameObject.activeInHierarchy) {
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("StartCoroutine on inactive " + owner.name + ": not started");
 				c.done = true;
 				return c;
 			}
@@ -46,7 +46,6 @@ namespace UnityEngine {
 			if (atEndOfFrame) return false;
 			if (waitingOn is Coroutine co) return co.done;
 			if (waitingOn is CustomYieldInstruction cy) return !cy.keepWaiting;
-			if (waitingOn is AsyncOperation op) return op.isDone;
 			return Time.time >= resumeAt;
 		}
 
@@ -65,9 +64,8 @@ namespace UnityEngine {
 				object y = top.Current;
 				if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { stack.Push(nested); continue; }
 				if (y is WaitForSeconds w) { resumeAt = Time.time + w.seconds; return; }
-				if (y is WaitForSecondsRealtime wr) { resumeAt = Time.time + wr.waitTime; return; }
 				if (y is WaitForEndOfFrame) { endOfFrame = true; return; }
-				if (y is Coroutine || y is CustomYieldInstruction || y is AsyncOperation) {
+				if (y is Coroutine || y is CustomYieldInstruction) {
 					waitingOn = y;
 					if (Ready(false)) { resumeAt = Time.time + Time.frameStep / 2f; waitingOn = null; }
 					return;
@@ -92,37 +90,11 @@ namespace UnityEngine {
 	}
 
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator {
 		public abstract bool keepWaiting { get; }
 		public object Current { get { return null; } }
 		public bool MoveNext() { return keepWaiting; }
 		public void Reset() { }
-	}
-
-	public class WaitForSecondsRealtime : CustomYieldInstruction {
-		public float waitTime { get; set; }
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
-		public override bool keepWaiting { get { return false; } }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction {
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction {
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-
-	public class AsyncOperation : YieldInstruction {
-		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 }

@@ -26,7 +26,6 @@ namespace UnityEngine {
 		static readonly List<Component> pendingAwake = new List<Component>();
 		static int batchDepth;
 		static string pendingScene;
-		internal static readonly List<AsyncOperation> pendingOperations = new List<AsyncOperation>();
 		public static string ActiveScene { get; private set; } = "";
 
 		internal static void Register(GameObject g) { gameObjects.Add(g); }
@@ -297,9 +296,6 @@ namespace UnityEngine {
 		internal static void CancelInvoke(MonoBehaviour target, string method) {
 			invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
 		}
-		internal static bool IsInvoking(MonoBehaviour target, string method) {
-			return invokes.Any(i => i.target == (object)target && (method == null || i.method == method));
-		}
 		static void RunInvokes() {
 			foreach (InvokeEntry i in invokes.ToList()) {
 				if (!invokes.Contains(i) || i.at > Time.time) continue;
@@ -310,10 +306,9 @@ namespace UnityEngine {
 		}
 
 		// ---- scenes ----
-		internal static void RequestScene(string name, AsyncOperation op) {
+		internal static void RequestScene(string name) {
 			if (!Scenes.ContainsKey(name)) throw new ArgumentException("Scene '" + name + "' is not in the host's scene table.");
 			pendingScene = name;
-			if (op != null) pendingOperations.Add(op);
 		}
 		/// <summary>Destroys the current scene (all but DontDestroyOnLoad objects) and builds the named one at once.</summary>
 		public static void LoadScene(string name) {
@@ -323,8 +318,6 @@ namespace UnityEngine {
 				DestroyNow(g);
 			ActiveScene = name;
 			Batch(Scenes[name]);
-			foreach (AsyncOperation op in pendingOperations) op.isDone = true;
-			pendingOperations.Clear();
 		}
 
 		// ---- the frame ----
@@ -376,7 +369,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (GameObject g in gameObjects.Where(x => !x.destroyed && x.transform.parentTransform == null).ToList()) DestroyNow(g);
 			gameObjects.Clear(); behaviours.Clear(); toDestroy.Clear(); pendingAwake.Clear(); invokes.Clear();
-			pendingOperations.Clear(); Exceptions.Clear();
+			Exceptions.Clear();
 			Coroutine.StopWhere(c => true);
 			pendingScene = null;
 			ActiveScene = "";

@@ -15,7 +15,6 @@ namespace UnityEngine.Events {
 	public class UnityEvent : UnityEventBase {
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { if (call != null) listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		internal override void ClearListeners() { listeners.Clear(); }
 		public void Invoke() {
 			foreach (UnityAction call in listeners.ToArray()) call();
@@ -25,7 +24,6 @@ namespace UnityEngine.Events {
 	public abstract class UnityEvent<T0> : UnityEventBase {
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { if (call != null) listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		internal override void ClearListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg0) {
 			foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);

@@ -24,10 +24,8 @@ namespace UnityEngine {
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		// Equal when the difference is negligible, as Unity compares vectors.
 		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
@@ -150,14 +148,6 @@ namespace UnityEngine {
 			return (float)(d + 0.0);
 		}
 
-		public static Quaternion AngleAxis(float angle, Vector3 axis) {
-			Vector3 n = axis.normalized;
-			if (n == Vector3.zero) return identity;
-			double half = angle * Math.PI / 360.0;
-			float s = (float)Math.Sin(half);
-			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
-		}
-
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
 			Vector3 f = forward.normalized;
@@ -196,8 +186,6 @@ namespace UnityEngine {
 			return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
 
-		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
 		// a * b rotates by b first, then by a.
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
 			return new Quaternion(
@@ -212,10 +200,6 @@ namespace UnityEngine {
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		// The same rotation (q and -q included), within float error.
-		public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(Dot(a, b)) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
 		public bool Equals(Quaternion other) {
 			return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
@@ -262,27 +246,12 @@ namespace UnityEngine {
 		public float height;
 
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 
 		public float xMin { get { return x; } }
 		public float yMin { get { return y; } }
 		public float xMax { get { return x + width; } }
 		public float yMax { get { return y + height; } }
-		public Vector2 position { get { return new Vector2(x, y); } }
-		public Vector2 size { get { return new Vector2(width, height); } }
 		public Vector2 center { get { return new Vector2(x + width / 2f, y + height / 2f); } }
-
-		public bool Contains(Vector2 point) { return Contains((Vector3)point, false); }
-		public bool Contains(Vector3 point) { return Contains(point, false); }
-		// allowInverse: a rect with a negative width or height still contains the points it spans.
-		public bool Contains(Vector3 point, bool allowInverse) {
-			float x0 = xMin, x1 = xMax, y0 = yMin, y1 = yMax;
-			if (allowInverse) {
-				if (x1 < x0) { float t = x0; x0 = x1; x1 = t; }
-				if (y1 < y0) { float t = y0; y0 = y1; y1 = t; }
-			}
-			return point.x >= x0 && point.x < x1 && point.y >= y0 && point.y < y1;
-		}
 
 		public bool Equals(Rect other) {
 			return x.Equals(other.x) && y.Equals(other.y) && width.Equals(other.width) && height.Equals(other.height);
@@ -377,23 +346,10 @@ namespace UnityEngine {
 			{ 19, "LightSlammer" },
 		};
 
-		int mask;
-
-		public int value { get { return mask; } set { mask = value; } }
-
-		public static implicit operator int(LayerMask m) { return m.mask; }
-		public static implicit operator LayerMask(int i) { LayerMask m = default(LayerMask); m.mask = i; return m; }
-
 		// -1 when no layer has that name.
 		public static int NameToLayer(string layerName) {
 			foreach (KeyValuePair<int, string> p in layerNames) if (p.Value == layerName) return p.Key;
 			return -1;
-		}
-
-		// "" when the layer has no name.
-		public static string LayerToName(int layer) {
-			string n;
-			return layerNames.TryGetValue(layer, out n) ? n : "";
 		}
 	}
 }

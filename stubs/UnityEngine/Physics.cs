@@ -8,13 +8,13 @@ using System.Linq;
 
 namespace UnityEngine {
 
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2 }
 
 	public class Rigidbody : Component {
 		Vector3 velocityValue;
 		bool kinematic;
 		internal Vector3 pendingVelocityChange;     // Impulse / mass and VelocityChange, applied at the next step
-		internal Vector3 pendingAcceleration;       // Force / mass and Acceleration, applied over the next step
+		internal Vector3 pendingAcceleration;       // Force / mass, applied over the next step
 		internal bool sleeping;
 		internal float stillTime;                   // game time spent under the sleep threshold
 		internal Vector3 restPosition;              // where the body fell asleep: a move from there wakes it
@@ -48,7 +48,6 @@ namespace UnityEngine {
 			float m = mass > 0f ? mass : 1f;
 			switch (mode) {
 				case ForceMode.Force: pendingAcceleration += force / m; break;
-				case ForceMode.Acceleration: pendingAcceleration += force; break;
 				case ForceMode.Impulse: pendingVelocityChange += force / m; break;
 				case ForceMode.VelocityChange: pendingVelocityChange += force; break;
 			}
@@ -79,16 +78,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public class SphereCollider : Collider {
-		public float radius { get; set; } = 0.5f;
-		public Vector3 center { get; set; } = Vector3.zero;
-		internal override Physics.Shape Shape() {
-			Vector3 s = transform.lossyScale;
-			float k = Mathf.Max(Math.Abs(s.x), Mathf.Max(Math.Abs(s.y), Math.Abs(s.z)));
-			return Physics.Shape.Sphere(transform.TransformPoint(center), radius * k);
-		}
-	}
-
 	public class BoxCollider : Collider {
 		public Vector3 size { get; set; } = Vector3.one;
 		public Vector3 center { get; set; } = Vector3.zero;
@@ -102,16 +91,9 @@ namespace UnityEngine {
 	public class MeshCollider : Collider { }
 
 	public class Collision {
-		internal Collision(Collider collider, Vector3 relativeVelocity) {
-			this.collider = collider;
-			this.relativeVelocity = relativeVelocity;
-			rigidbody = collider.attachedRigidbody;
-		}
-		public Collider collider { get; private set; }
-		public Rigidbody rigidbody { get; private set; }
+		readonly Collider collider;
+		internal Collision(Collider collider) { this.collider = collider; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider.transform; } }
-		public Vector3 relativeVelocity { get; private set; }
 	}
 
 	public struct RaycastHit {
@@ -119,7 +101,6 @@ namespace UnityEngine {
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public Transform transform {
 			get {
 				if (collider == null) return null;
@@ -303,7 +284,6 @@ namespace UnityEngine {
 		struct ContactStart {
 			public Collider a, b;
 			public bool trigger;
-			public Vector3 relativeVelocity;        // a's velocity less b's, at the contact
 		}
 
 		static long Key(Collider a, Collider b) {
@@ -365,8 +345,7 @@ namespace UnityEngine {
 						if (Separation(shape, other.Shape(), out Vector3 n) > (trigger ? 0f : ContactSkin)) continue;
 						touched.Add(key);
 						if (pairs.ContainsKey(key)) continue;
-						Vector3 rel = body.velocity - (otherBody != null ? otherBody.velocity : Vector3.zero);
-						starts.Add(new ContactStart { a = mine, b = other, trigger = trigger, relativeVelocity = rel });
+						starts.Add(new ContactStart { a = mine, b = other, trigger = trigger });
 						if (!trigger && otherBody != null && otherBody.sleeping) otherBody.WakeUp();
 					}
 				}
@@ -387,8 +366,8 @@ namespace UnityEngine {
 					Send(s.a, "OnTriggerEnter", s.b);
 					Send(s.b, "OnTriggerEnter", s.a);
 				} else {
-					Send(s.a, "OnCollisionEnter", new Collision(s.b, s.relativeVelocity));
-					Send(s.b, "OnCollisionEnter", new Collision(s.a, -s.relativeVelocity));
+					Send(s.a, "OnCollisionEnter", new Collision(s.b));
+					Send(s.b, "OnCollisionEnter", new Collision(s.a));
 				}
 			}
 		}
@@ -425,7 +404,7 @@ namespace UnityEngine {
 						long key = Key(mine, other);
 						if (!touched.Contains(key)) {
 							touched.Add(key);
-							if (!pairs.ContainsKey(key)) starts.Add(new ContactStart { a = mine, b = other, relativeVelocity = v });
+							if (!pairs.ContainsKey(key)) starts.Add(new ContactStart { a = mine, b = other });
 						}
 						if (gap < 0f) t.position += n * -gap;
 						float vn = Vector3.Dot(v, n);

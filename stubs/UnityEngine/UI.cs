@@ -24,16 +24,14 @@ namespace UnityEngine.UI {
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
-	public abstract class MaskableGraphic : Graphic { }
-
-	public class Text : MaskableGraphic {
+	public class Text : Graphic {
 		string textValue = "";
 		public virtual string text { get { return textValue; } set { textValue = value ?? ""; } }
 		public Font font { get; set; }
 		public int resizeTextMaxSize { get; set; } = 40;
 	}
 
-	public class Image : MaskableGraphic {
+	public class Image : Graphic {
 		float fill = 1f;
 		public Sprite sprite { get; set; }
 		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp(value, 0f, 1f); } }
@@ -65,44 +63,19 @@ namespace UnityEngine.UI {
 	}
 
 	public class Toggle : Selectable, IPointerClickHandler {
-		public class ToggleEvent : UnityEvent<bool> { }
-		bool on = true;
-		ToggleEvent changed;
-		int changedOwner;
-		public ToggleEvent onValueChanged {
-			get { if (changed == null || changedOwner != GetInstanceID()) { changed = new ToggleEvent(); changedOwner = GetInstanceID(); } return changed; }
-			set { changed = value; changedOwner = GetInstanceID(); }
-		}
-		public bool isOn {
-			get { return on; }
-			set {
-				if (on == value) return;
-				on = value;
-				onValueChanged.Invoke(on);
-			}
-		}
+		public bool isOn { get; set; } = true;
 		public virtual void OnPointerClick(PointerEventData eventData) {
 			if (IsActive() && IsInteractable()) isOn = !isOn;
 		}
 	}
 
 	public class Slider : Selectable {
-		public class SliderEvent : UnityEvent<float> { }
 		float min = 0f, max = 1f, current = 0f;
-		SliderEvent changed;
-		int changedOwner;
-		public SliderEvent onValueChanged {
-			get { if (changed == null || changedOwner != GetInstanceID()) { changed = new SliderEvent(); changedOwner = GetInstanceID(); } return changed; }
-			set { changed = value; changedOwner = GetInstanceID(); }
-		}
 		public float minValue { get { return min; } set { if (min == value) return; min = value; Set(current); } }
 		public float maxValue { get { return max; } set { if (max == value) return; max = value; Set(current); } }
 		public virtual float value { get { return current; } set { Set(value); } }
 		void Set(float v) {
-			float clamped = min <= max ? Mathf.Clamp(v, min, max) : Mathf.Clamp(v, max, min);
-			if (current == clamped) return;
-			current = clamped;
-			onValueChanged.Invoke(current);
+			current = min <= max ? Mathf.Clamp(v, min, max) : Mathf.Clamp(v, max, min);
 		}
 	}
 
@@ -117,7 +90,7 @@ namespace UnityEngine.UI {
 	}
 
 	public class ScrollRect : UIBehaviour {
-		public enum MovementType { Unrestricted = 0, Elastic = 1, Clamped = 2 }
+		public enum MovementType { Elastic = 1, Clamped = 2 }
 		Scrollbar vertical;
 		public MovementType movementType { get; set; } = MovementType.Elastic;
 		/// <summary>Scene data would hold the scroll view's scrollbar: unset, a blank placeholder child gives one.</summary>
