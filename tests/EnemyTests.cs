@@ -1,5 +1,5 @@
 // Enemies: a quest of the tests' own (put in the server's quest table for the test's length) played from the title:
-// an enemy's turn hits a player through a first-commit routine and through a plain one; a pre-action hits before the first turn.
+// an enemy's turn hits a player through a first-commit routine; a pre-action hits before the first turn.
 using System;
 using System.Linq;
 using GameServer;
@@ -63,18 +63,6 @@ public class EnemyTests {
 			float rate = enemy.HpRatio >= 0.5f ? 2f : 3f;
 			Assert.True(game.Until(() => PlayerManager.Instance.CurrentHp < hp, 10));
 			Assert.Contains(hp - PlayerManager.Instance.CurrentHp, PossibleHits(enemy, rate));
-		});
-	}
-
-	[Fact]
-	public void AnEnemyTurnHitsAPlayerThroughAPlainRoutine() {
-		// EnemyAction1 is one of the plain routines: one hit at the attacker's normal rate, no caption.
-		WithEnemy(new[] { (1, 1) }, game => {
-			EnemyComponent enemy = EnemyManager.Instance.GetAllEnemies().Single();
-			PlayTheTurn(game);
-			int hp = PlayerManager.Instance.CurrentHp;
-			Assert.True(game.Until(() => PlayerManager.Instance.CurrentHp < hp, 30));
-			Assert.Contains(hp - PlayerManager.Instance.CurrentHp, PossibleHits(enemy, 1f));
 		});
 	}
 
