@@ -14,7 +14,7 @@ public class GachaPlayResponse : APIResponse
 	protected int paidPoint;
 	protected int friendPoint;
 	protected List<UnitData> unitList = new List<UnitData>();
-	protected int effectType;
+	protected GachaResultArgument.GachaType effectType;
 
 	//==============================================================================
 	// プロパティ
@@ -48,7 +48,7 @@ public class GachaPlayResponse : APIResponse
 	/// <summary>
 	/// 演出の種類
 	/// </summary>
-	public int EffectType { get { return effectType; } }
+	public GachaResultArgument.GachaType EffectType { get { return effectType; } }
 
 	//==============================================================================
 	// メソッド
@@ -113,7 +113,9 @@ public class GachaPlayResponse : APIResponse
 		}
 
 		// 演出の種類 (任意)
-		JsonConverter.TryParseInt(dic, JsonKey.GACHA_EFFECT_TYPE, out effectType);
+		int effect;
+		JsonConverter.TryParseInt(dic, JsonKey.GACHA_EFFECT_TYPE, out effect);
+		effectType = (GachaResultArgument.GachaType)effect;
 
 		return true;
 	}
@@ -139,23 +141,5 @@ public class GachaPlayResponse : APIResponse
 		}
 		sb.AppendLine("]");
 		return sb.ToString();
-	}
-
-	/// <summary>
-	/// テスト用データの取得
-	/// </summary>
-	public override bool SetTestData()
-	{
-		base.SetTestData();
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("result", 0);
-		dic.Add("error_cd", string.Empty);
-		dic.Add(JsonKey.POINT, 1);
-		dic.Add(JsonKey.FREE_POINT, 1);
-		dic.Add(JsonKey.PAID_POINT, 1);
-		dic.Add(JsonKey.FRIEND_POINT, 1);
-		dic.Add(JsonKey.QUEST_GET_UNITS, new List<object> { new Dictionary<string, object> { { "unit_id", 1 }, { "mst_unit_id", 25 }, { "type_id", 1 }, { "level", 1 }, { "hp", 100 }, { "atk", 50 }, { "heal", 30 }, { "hp_add", 0 }, { "atk_add", 0 }, { "heal_add", 0 }, { "exp", 0 }, { "locked", 0 }, { "ambition", 1 } } });
-		dic.Add(JsonKey.GACHA_EFFECT_TYPE, 0);
-		return DeserializeResponse(dic);
 	}
 }
