@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): downloads the asset bundles the server lists and keeps their versions (CRC) on the device.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the base of the asset loads LocalAssetLoader polls each frame.
 using System.Collections;
 
 namespace AssetBundles

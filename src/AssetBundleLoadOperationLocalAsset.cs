@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): one asset read from a bundle LocalAssetLoader loads from local storage.
 using System;
 using UnityEngine;
 

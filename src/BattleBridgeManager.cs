@@ -1,5 +1,3 @@
-// Game class missing from the first commit: the battle scene's hub (cameras, canvases, logos, stage rect, slammer
-// generation, buff formulas) that forwards to the scene's IBattleManager (BattleManager or TutorialManager).
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-// Game class missing from the first commit: the HP and recast panel over a slammer enemy (SlammerEnemy.battleEnemyInfo).
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// The game's coin slammer manager CoinSlammerManager (missing from the first commit), written from its callers: it owns the coins on the board (BaseCoinSlammer / BaseFeverCoinSlammer subclasses), drops them from the wave's rates, converts them, hands flipped coins to PlayerManager's gauge and runs the fever.
 using System;
 using System.Collections;
 using System.Collections.Generic;

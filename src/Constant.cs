@@ -1,4 +1,3 @@
-// Game namespace missing from the first commit: SlotSystem imports `Constant` and uses none of its names.
 namespace Constant
 {
 }

@@ -1,4 +1,3 @@
-// The game's screen argument base ContentsArgument (missing from the first commit), written from its callers: what one screen hands another through ContentsManager.
 /// <summary>
 /// コンテンツ引数の基底クラス
 /// </summary>

@@ -1,4 +1,3 @@
-// The game's screen manager ContentsManager (missing from the first commit), written from its callers: which main-scene screen is shown, the way back, the modal screens over it, the header and the tab bar.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

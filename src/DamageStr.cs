@@ -1,4 +1,3 @@
-// Game class missing from the first commit: the base of the damage popups (DamageStrGood/Bad/Killer/Number).
 using UnityEngine;
 using System.Collections;
 

@@ -1,4 +1,3 @@
-// The game's data manager DataManager (missing from the first commit), written from its callers: the player's data from the server, the master tables and the save files.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-// The game's deck edit screen DeckEditContent (missing from the first commit), written from its callers (Home's long press, QuestDetail's deck edit button) and DataManager's deck members.
 using UnityEngine;
 using UnityEngine.UI;
 

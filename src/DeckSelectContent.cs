@@ -1,4 +1,3 @@
-// The game's deck select screen DeckSelectContent (missing from the first commit), written from DataManager's deck members and DeckSelectListContent.
 using System.Collections.Generic;
 using UnityEngine;
 

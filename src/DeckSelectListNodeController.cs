@@ -1,4 +1,3 @@
-// The game's deck page node DeckSelectListNodeController (missing from the first commit), written from what DeckSelectListContent shows.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// The game's list page data DeckSelectListNodeData (missing from the first commit), written from its callers: one team page of the quest start screen.
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// Game class missing from the first commit: the spin counts (hits to flip) of the effect coins, passed to BaseCoinSlammer.InitSlammer.
 /// <summary>
 /// 効果スラマーの反転に必要な回数
 /// Like every other coin, one hit flips them.

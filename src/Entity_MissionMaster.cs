@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the mission master table (bundle master/mission).
 using System.Collections.Generic;
 using UnityEngine;
 

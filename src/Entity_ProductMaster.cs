@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the product master table (bundle master/product).
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the settings master table (bundle master/setting).
 using System.Collections.Generic;
 using UnityEngine;
 

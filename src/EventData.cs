@@ -1,4 +1,3 @@
-// The game's event record (missing from the first commit), written from its callers: one running event with its quests.
 using System;
 using System.Collections;
 using System.Collections.Generic;

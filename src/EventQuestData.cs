@@ -1,4 +1,3 @@
-// The game's event quest record (missing from the first commit), written from its callers: one quest of an event with the player's progress (clear, achievement).
 using System;
 using System.Collections.Generic;
 

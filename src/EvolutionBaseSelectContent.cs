@@ -1,4 +1,3 @@
-// The game's evolution base-select screen EvolutionBaseSelectContent (missing from the first commit), written from the screens around it: the owned-unit list (SlammerListContent) whose tap opens the evolution screen (EvolutionContent) for that unit.
 using System.Collections.Generic;
 
 /// <summary>

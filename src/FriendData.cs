@@ -1,4 +1,3 @@
-// The game's friend record (missing from the first commit), written from its callers: another player as the friend screens show them (friend, sent or incoming request, search result).
 using System.Collections.Generic;
 
 /// <summary>

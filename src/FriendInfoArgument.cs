@@ -1,4 +1,3 @@
-// The game's screen argument FriendInfoArgument (missing from the first commit), written from its callers: the player the info screen shows and which actions it offers.
 /// <summary>
 /// プレイヤー情報の引数
 /// </summary>

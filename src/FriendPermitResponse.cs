@@ -1,5 +1,3 @@
-// The game's reply class FriendPermitResponse (missing from the first commit), written from its callers and the server stand-in's reply.
-
 /// <summary>
 /// フレンド承認のレスポンスデータ (friend_permit_ok, friend_permit_ng): the new friend when accepted, as a
 /// search answers a player; a rejection carries none.

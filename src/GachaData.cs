@@ -1,4 +1,3 @@
-// The game's gacha record (missing from the first commit), written from its callers: one gacha of the gacha list.
 using System.Collections.Generic;
 using ServerDataDefine;
 

@@ -1,5 +1,3 @@
-// The game's screen argument GachaOpenEffectArgument (missing from the first commit), written from its callers: the new unit revealed.
-
 /// <summary>
 /// ガチャ開封演出の引数
 /// </summary>

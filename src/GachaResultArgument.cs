@@ -1,4 +1,3 @@
-// The game's screen argument GachaResultArgument (missing from the first commit), written from its callers: one draw's units, which of them are new, and its effect.
 using System.Collections.Generic;
 
 /// <summary>

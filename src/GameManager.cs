@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): start-up data loading, version/maintenance checks, recovery after stale-data API errors, and the scene changes.
 using System;
 using System.Collections;
 using System.Collections.Generic;

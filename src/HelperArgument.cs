@@ -1,5 +1,3 @@
-// The game's screen argument HelperArgument (missing from the first commit), written from its callers: the chosen helper's leader unit.
-
 /// <summary>
 /// 助っ人のリーダーのスラマー詳細の引数
 /// </summary>

@@ -1,4 +1,3 @@
-// The game's home carousel image HomeImageController (missing from the first commit), written from its callers: one deck unit's picture on the home's RotationScroll.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// The game's store manager IAPManager (missing from the first commit), written from its caller ProductListContent and the pieces left for it (ReceiptData, BuyDiamondResponse, IAPResultTypes): the diamond products through Unity IAP and the receipt check on the server.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

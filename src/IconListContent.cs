@@ -1,4 +1,3 @@
-// The game's unit-icon list widget IconListContent (missing from the first commit), written from its callers (SlammerList, SellSlammer, MixedSelect): the owned units as icons on top of InfiniteScroll.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-// The game's unit-icon list node IconListNodeController (missing from the first commit), written for IconListContent: one node of the list, holding the IconController that shows its unit.
 using UnityEngine;
 
 /// <summary>

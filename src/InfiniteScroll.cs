@@ -1,4 +1,3 @@
-// The game's scroll list InfiniteScroll (missing from the first commit; the game's modified copy of a public uGUI infinite-scroll sample, written anew from what its callers need).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

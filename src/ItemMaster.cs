@@ -1,4 +1,3 @@
-// Game class missing from the first commit: an item of the item master (BattleResultController looks up the helper's accessory).
 /// <summary>
 /// アイテムマスタ
 /// This game ships no item master (there are no accessories), so no id names an item.

@@ -1,4 +1,3 @@
-// The game's plain list widget ListContent (missing from the first commit), written from its callers (modelled on BannerListContent).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

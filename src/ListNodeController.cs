@@ -1,4 +1,3 @@
-// The game's plain list node ListNodeController (missing from the first commit), written from its callers.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// The game's plain list row ListNodeData (missing from the first commit), written from its callers.
 using System;
 
 /// <summary>

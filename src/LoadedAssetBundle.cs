@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): a bundle LocalAssetLoader holds loaded, with the count of its users.
 using UnityEngine;
 
 namespace AssetBundles

@@ -1,4 +1,3 @@
-// The game's login bonus entry (missing from the first commit), written from its callers: one bonus the daily check granted, with its master rows attached by DataManager.
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,6 +1,3 @@
-// The game's master-data definitions namespace MasterDataDefine (missing from the first commit): its callers
-// (the gacha effects, friend search) only import it; the rarity steps the gacha reveal tells apart.
-
 namespace MasterDataDefine
 {
 	/// <summary>

@@ -1,4 +1,3 @@
-// The game's menu screen MenuContent (missing from the first commit), written from its callers: the menu screens (SlammerMain, ShopMain, FriendMain, OtherMain) and the tab bar, whose buttons each open the screen of their number; the shop's box extension (AddUnitFrameResponse).
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// The game's mission entry (missing from the first commit; src names no class for it), written from the mission list reply: one mission with the player's progress.
 using System;
 using System.Collections.Generic;
 

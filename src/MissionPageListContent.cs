@@ -1,4 +1,3 @@
-// The game's mission list widget MissionPageListContent (missing from the first commit), written from its caller MissionListContent.
 using System.Collections.Generic;
 
 /// <summary>

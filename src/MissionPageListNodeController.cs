@@ -1,4 +1,3 @@
-// The game's mission list row MissionPageListNodeController (missing from the first commit), written from what MissionPageListContent shows.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// The game's mission list row MissionPageListNodeData (missing from the first commit), written from its callers (DataManager.GetMissionNodeList, MissionPageListContent).
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// The game's fusion base-select screen MixedBaseSelectContent (missing from the first commit), written from the screens around it: the owned-unit list (SlammerListContent) whose tap opens the fusion screen (MixedContent) on that unit.
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// The game's fusion screen MixedContent (missing from the first commit), written from the screens around it: opened from MixedBaseSelectContent with the base, given its materials back by MixedSelectContent (SlammerMixedArgument), it sends the fusion (RetryRequestUnitMix) and opens MixedResultContent.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-// The game's fusion effect screen MixedEffectContent (missing from the first commit), written from the screens around it: the modal MixedResultContent opens with its SlammerMixedResultArgument, which plays the merge and hands the argument back (as EvolutionEffectContent does for evolution).
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-// Game class missing from the first commit: the reward model images of the battle result (BattleResultController).
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-// The game's own constants class NLConstant (missing from the first commit; not the JsonKey file NLConstants.cs), written from its callers.
-
 /// <summary>
 /// ゲーム内定数
 /// </summary>

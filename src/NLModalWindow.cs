@@ -1,4 +1,3 @@
-// The game's dialog window NLModalWindow (missing from the first commit), written from its callers.
 using System;
 using System.Collections;
 using UnityEngine;

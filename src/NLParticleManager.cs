@@ -1,4 +1,3 @@
-// The game's battle effect manager NLParticleManager (missing from the first commit), written from its callers: the effects of the battle (copies of the scene's effect prefabs placed where the callers say, with the game's effect scripts on them), the orbs that carry gauge points, the fly texts, and the status icons and bitmap fonts.
 using System.Collections;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// The game's list node base NodeController (missing from the first commit; part of the game's modified copy of a uGUI infinite-scroll sample), written from its callers.
 using UnityEngine;
 
 /// <summary>

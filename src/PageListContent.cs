@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the paged list widget that PresentPageListContent and MissionPageListContent share (modelled on BannerListContent / ListContent).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

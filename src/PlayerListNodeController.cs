@@ -1,4 +1,3 @@
-// The game's player list node PlayerListNodeController (missing from the first commit), written from its callers.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

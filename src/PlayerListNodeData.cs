@@ -1,4 +1,3 @@
-// The game's list-node data PlayerListNodeData (missing from the first commit), written from its callers: one player of a friend or helper list.
 /// <summary>
 /// プレイヤーリストのノードデータ (フレンド・申請・承認・助っ人)
 /// </summary>

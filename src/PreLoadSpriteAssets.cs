@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the sprites read once at start-up from bundle resource/preloadsprites.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// The game's present record (missing from the first commit), written from its callers: one present waiting in the present box.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-// The game's present list widget PresentPageListContent (missing from the first commit), written from its caller PresentListContent.
 using System.Collections.Generic;
 
 /// <summary>

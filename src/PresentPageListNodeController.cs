@@ -1,4 +1,3 @@
-// The game's present list row PresentPageListNodeController (missing from the first commit), written from its caller PresentListContent.
 using UnityEngine;
 using UnityEngine.UI;
 

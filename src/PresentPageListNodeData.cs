@@ -1,4 +1,3 @@
-// The game's present list row PresentPageListNodeData (missing from the first commit), written from its callers (DataManager.GetPresentNodeList, PresentPageListContent).
 using System;
 
 /// <summary>

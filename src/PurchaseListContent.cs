@@ -1,4 +1,3 @@
-// The game's shop list widget PurchaseListContent (missing from the first commit), written from its callers (ProductListContent; modelled on BannerListContent).
 using System.Collections.Generic;
 using UnityEngine;
 

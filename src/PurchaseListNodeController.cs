@@ -1,4 +1,3 @@
-// The game's shop list node PurchaseListNodeController (missing from the first commit), written from its callers: ProductListContent reads Id and Price of the selected node.
 using UnityEngine;
 using UnityEngine.UI;
 

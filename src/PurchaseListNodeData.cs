@@ -1,4 +1,3 @@
-// The game's shop list row PurchaseListNodeData (missing from the first commit), written from its callers: IAPManager.GetPurchaseNodeList builds them for ProductListContent's list.
 using System;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// The game's quest record (missing from the first commit), written from its callers: one quest of a school with the player's progress (release, clear, achievement).
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,3 @@
-// The game's quest helper record (missing from the first commit), written from its callers: a player offered as helper for a quest, with the leader unit lent.
-
 /// <summary>
 /// クエスト助っ人情報 (get_quest_friend): the same record as a friend's, read as a helper.
 /// </summary>

@@ -1,4 +1,3 @@
-// The game's quest list widget QuestIndentListContent (missing from the first commit), written from its callers (modelled on ListContent).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-// The game's quest list node QuestIndentListController (missing from the first commit), written from its callers.
 using UnityEngine;
 using UnityEngine.UI;
 

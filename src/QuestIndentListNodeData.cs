@@ -1,4 +1,3 @@
-// The game's list row QuestIndentListNodeData (missing from the first commit), written from its callers: one quest of the quest list.
 using System;
 
 /// <summary>

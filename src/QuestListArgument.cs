@@ -1,4 +1,3 @@
-// The game's screen argument QuestListArgument (missing from the first commit), written from its callers: the chosen area, school, quest or event quest and helper, carried from the school list to the quest start.
 using UnityEngine;
 
 /// <summary>

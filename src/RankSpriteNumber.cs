@@ -1,4 +1,3 @@
-// The game's rank number RankSpriteNumber (missing from the first commit), written from its callers: the player's rank in the header, drawn with digit sprites.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-// The game's rarity label RareText (missing from the first commit), written from its callers: a unit's rarity shown as stars on the home.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the outcome of GameManager.RecoveryAPIError.
 /// <summary>
 /// APIエラーからの復帰結果
 /// ChangeTitleScene: the data could not be brought up to date, so the caller returns to the title.

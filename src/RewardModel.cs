@@ -1,4 +1,3 @@
-// Game class missing from the first commit: one drop reward of a quest result (QuestResultResponse.RewardModelList, shown by BattleResultController).
 /// <summary>
 /// ドロップ報酬のモデル
 /// </summary>

@@ -1,4 +1,3 @@
-// The game's school record (missing from the first commit), written from its callers (AreaData, the quest screens): one school of an area with its quests.
 using System;
 using System.Collections;
 using System.Collections.Generic;

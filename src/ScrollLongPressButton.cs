@@ -1,4 +1,3 @@
-// The game's ScrollLongPressButton (missing from the first commit), written from its callers: the LongPressButton of an icon inside a scroll list (IconController's base), whose press is dropped once the list scrolls under the finger.
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,5 +1,3 @@
-// The game's server-data definitions namespace ServerDataDefine (missing from the first commit), written from its callers: the cost kinds of a gacha.
-
 namespace ServerDataDefine
 {
 	/// <summary>

@@ -1,4 +1,3 @@
-// Game class missing from the first commit: the damage counter shown over a slammer (SlammerComponent.m_SlammerDamage).
 using UnityEngine;
 using UnityEngine.UI;
 

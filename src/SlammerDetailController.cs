@@ -1,4 +1,3 @@
-// The game's unit detail panel SlammerDetailController (missing from the first commit), written from its caller SlammerDetailContent: one unit's parameters, skill and type, and for an owned unit its lock.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// The game's screen argument SlammerEvolutionArgument (missing from the first commit), written from its callers: the base unit, the evolved unit and the materials' character ids.
 using System.Collections.Generic;
 
 /// <summary>

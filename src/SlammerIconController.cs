@@ -1,4 +1,3 @@
-// The game's single unit icon (missing from the first commit), written from its callers: a LongPressButton that shows one unit (owned, a friend's leader, or a battle unit) and passes its id to the screen's OnItemPress/OnItemLongPress handlers.
 using UnityEngine;
 using UnityEngine.UI;
 

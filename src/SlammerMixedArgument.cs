@@ -1,4 +1,3 @@
-// The game's screen argument SlammerMixedArgument (missing from the first commit), written from its callers: the base unit, the chosen materials and where the material list was scrolled.
 using System.Collections.Generic;
 
 /// <summary>

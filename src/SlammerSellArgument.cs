@@ -1,4 +1,3 @@
-// The game's screen argument SlammerSellArgument (missing from the first commit), written from its callers: the units chosen for sale, kept over a re-sort.
 using System.Collections.Generic;
 
 /// <summary>

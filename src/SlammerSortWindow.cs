@@ -1,4 +1,3 @@
-// The game's sort window SlammerSortWindow (missing from the first commit), written from its callers (SlammerList, SellSlammer, MixedSelect): the choice of the unit lists' order, kept in DataManager.SortType.
 using UnityEngine;
 using UnityEngine.UI;
 

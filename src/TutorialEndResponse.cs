@@ -1,4 +1,3 @@
-// The game's reply class TutorialEndResponse (missing from the first commit), written from its callers and the server stand-in's reply.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-// Game class missing from the first commit: the tutorial battle's message panel (TutorialManager.messageController): the guide's numbered messages, one shown at a time.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// The game's modal layer manager UIModalManager (missing from the first commit), written from its callers.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-// The game's unit parameter holder (missing from the first commit), written from its callers: a unit's battle values (deck members, helpers, friends' leaders, the tutorial party).
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// The game's owned-unit record (missing from the first commit), written from its callers: one unit the player owns (unique id, exp, lock) on top of its parameters.
 using System.Collections.Generic;
 
 /// <summary>

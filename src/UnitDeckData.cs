@@ -1,4 +1,3 @@
-// The game's deck record (missing from the first commit), written from its callers: one deck of up to three owned units, resolved to UnitData by DataManager.
 using System.Collections.Generic;
 
 /// <summary>

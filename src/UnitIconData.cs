@@ -1,5 +1,3 @@
-// The game's unit-icon list data UnitIconData (missing from the first commit), written from its callers: one owned unit of an icon list (IconListContent) with its selection and disable state.
-
 /// <summary>
 /// ユニットアイコン一覧の1件分
 /// Changing SelectNumber, SelectOver or Disable flags the data (IsUpdate), so the icon showing it

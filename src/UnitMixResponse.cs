@@ -1,4 +1,3 @@
-// The game's reply class UnitMixResponse (missing from the first commit), written from its caller (MixedContent, whose result MixedResultContent shows) and the server stand-in's reply.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-// The game's sign-up window UserEntryWindow (missing from the first commit), written from GameStarter, its caller.
 using System;
 using System.Collections;
 using UnityEngine;

@@ -1,4 +1,3 @@
-// The game's terms-of-use window UserTermsWindow (missing from the first commit), written from GameStarter, its caller.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-// Written for the game (missing from the first commit): the outcome of GameManager.VersionMaintenance.
 /// <summary>
 /// バージョン・メンテナンスチェック結果
 /// ChangeTitleScene: the app is out of date or the server is in maintenance (the dialog was shown),
