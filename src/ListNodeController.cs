@@ -35,10 +35,4 @@ public class ListNodeController : NodeController
 			titleText.text = data.Title;
 		}
 	}
-
-	/// <summary>The row's button.</summary>
-	public void NodeTapped()
-	{
-		OnNodeSelected();
-	}
 }

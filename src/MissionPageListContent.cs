@@ -34,15 +34,6 @@ public class MissionPageListContent : PageListContent
 		listNode.UpdateItem(row, nodeDataList.Find(item => item.Index == dataIndex));
 	}
 
-	protected override void TapNode(NodeController node)
-	{
-		MissionPageListNodeController listNode = node as MissionPageListNodeController;
-		if (listNode != null)
-		{
-			listNode.NodeTapped();
-		}
-	}
-
 	protected override void ClearData()
 	{
 		nodeDataList = new List<MissionPageListNodeData>();

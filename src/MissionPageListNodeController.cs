@@ -42,14 +42,6 @@ public class MissionPageListNodeController : NodeController
 		rewardText.text = data.RewardText;
 	}
 
-	/// <summary>
-	/// 行のボタン
-	/// </summary>
-	public void NodeTapped()
-	{
-		OnNodeSelected();
-	}
-
 	private static string StatusText(MissionStatusTypes status)
 	{
 		switch (status)

@@ -39,6 +39,12 @@ public class NodeController : MonoBehaviour
 		}
 	}
 
+	/// <summary>行のボタン</summary>
+	public void NodeTapped()
+	{
+		OnNodeSelected();
+	}
+
 	public void ObjectActivate()
 	{
 		gameObject.SetActive(true);

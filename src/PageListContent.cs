@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,18 +7,12 @@ using UnityEngine.UI;
 /// OnItemSelected with the row number on the page and its node. Leaving the list (Deactive) goes back
 /// to the first page.
 /// </summary>
-public abstract class PageListContent : InfiniteScrollSetup
+public abstract class PageListContent : ScrollListContent
 {
 	/// <summary>
 	/// 1ページの行数
 	/// </summary>
 	public const int ItemsPerPage = 10;
-
-	[SerializeField]
-	protected InfiniteScroll scroll;
-
-	[SerializeField]
-	private RectTransform scrollContentRectTransform;
 
 	[SerializeField]
 	private Text pageText;
@@ -30,10 +23,6 @@ public abstract class PageListContent : InfiniteScrollSetup
 	[SerializeField]
 	private GameObject nextPageButton;
 
-	public delegate void OnItemSelected(int itemNo, NodeController node);
-
-	protected ContentTypes activeContentType = ContentTypes.None;
-	protected OnItemSelected itemSelected = null;
 	private int currentPage;
 
 	/// <summary>
@@ -46,50 +35,20 @@ public abstract class PageListContent : InfiniteScrollSetup
 	/// </summary>
 	public int PageCount { get { return Mathf.Max(1, (ItemCount + ItemsPerPage - 1) / ItemsPerPage); } }
 
-	/// <summary>The number of rows of the whole list.</summary>
-	protected abstract int ItemCount { get; }
-
-	/// <summary>Fills a node with the row of the whole list at dataIndex; row is its number on the page.</summary>
-	protected abstract void UpdateNode(NodeController node, int row, int dataIndex);
-
-	/// <summary>Taps a node of this list, as its button would.</summary>
-	protected abstract void TapNode(NodeController node);
-
-	/// <summary>Forgets the rows (the list is left).</summary>
-	protected abstract void ClearData();
-
-	/// <summary>Shows the list (the subclass has set its rows), on the current page or the last one left.</summary>
-	protected void Show(ContentTypes contentType, OnItemSelected selectedDelegate)
+	protected override int FirstRow
 	{
-		activeContentType = contentType;
-		itemSelected = selectedDelegate;
-		currentPage = Mathf.Clamp(currentPage, 0, PageCount - 1);
-
-		gameObject.SetActive(true);
-
-		Build();
+		get { return currentPage * ItemsPerPage; }
 	}
 
-	public void Deactive()
+	protected override int RowsShown
 	{
-		itemSelected = null;
-		activeContentType = ContentTypes.None;
+		get { return Mathf.Clamp(ItemCount - currentPage * ItemsPerPage, 0, ItemsPerPage); }
+	}
+
+	public override void Deactive()
+	{
 		currentPage = 0;
-		ClearData();
-
-		scroll.ResetNode();
-
-		gameObject.SetActive(false);
-	}
-
-	/// <summary>Selects the row of that number on the current page, as tapping it would (nothing if there is none).</summary>
-	public void ItemTapped(int itemNo)
-	{
-		NodeController node = scroll.GetNode(itemNo);
-		if (node != null)
-		{
-			TapNode(node);
-		}
+		base.Deactive();
 	}
 
 	/// <summary>
@@ -120,60 +79,14 @@ public abstract class PageListContent : InfiniteScrollSetup
 		Build();
 	}
 
-	public override void OnPostSetupItems()
+	/// <summary>Builds the current page (or the last one, when the rows have shrunk) and its buttons and label.</summary>
+	protected override void Build()
 	{
-		// Added on every setup; the scroll's ResetNode (run by each Setup and by Deactive) removes them.
-		scroll.onUpdateItem += this.OnUpdateItem;
-		scroll.onSelectedNode += OnSelectedNode;
-
-		FitContentSize();
-	}
-
-	public override void OnScrollListUpdate()
-	{
-		FitContentSize();
-		scrollContentRectTransform.SetAnchoredPositionY(0);
-	}
-
-	public override void OnUpdateItem(int itemCount, NodeController node)
-	{
-		int dataIndex = currentPage * ItemsPerPage + itemCount;
-		if (itemCount < 0 || itemCount >= ItemsPerPage || dataIndex >= ItemCount)
-		{
-			node.ObjectDeactivate();
-			return;
-		}
-
-		node.ObjectActivate();
-		UpdateNode(node, itemCount, dataIndex);
-	}
-
-	protected void OnSelectedNode(int itemCount, NodeController node)
-	{
-		if (itemSelected != null)
-		{
-			itemSelected(itemCount, node);
-		}
-	}
-
-	private void Build()
-	{
-		scroll.Setup();
+		currentPage = Mathf.Clamp(currentPage, 0, PageCount - 1);
+		base.Build();
 
 		pageText.text = string.Format("{0} / {1}", CurrentPage, PageCount);
 		previousPageButton.SetActive(currentPage > 0);
 		nextPageButton.SetActive(currentPage + 1 < PageCount);
-	}
-
-	private int RowsOnPage()
-	{
-		return Mathf.Clamp(ItemCount - currentPage * ItemsPerPage, 0, ItemsPerPage);
-	}
-
-	private void FitContentSize()
-	{
-		Vector2 contentSize = scrollContentRectTransform.sizeDelta;
-		contentSize.y = scroll.ItemScale * RowsOnPage();
-		scrollContentRectTransform.sizeDelta = contentSize;
 	}
 }

@@ -65,12 +65,6 @@ public class PlayerListNodeController : NodeController
 		}
 	}
 
-	/// <summary>The row's button.</summary>
-	public void NodeTapped()
-	{
-		OnNodeSelected();
-	}
-
 	/// <summary>The leader's icon.</summary>
 	public void IconTapped()
 	{

@@ -35,15 +35,6 @@ public class PresentPageListContent : PageListContent
 		listNode.UpdateItem(row, nodeDataList.Find(item => item.Index == dataIndex));
 	}
 
-	protected override void TapNode(NodeController node)
-	{
-		PresentPageListNodeController listNode = node as PresentPageListNodeController;
-		if (listNode != null)
-		{
-			listNode.NodeTapped();
-		}
-	}
-
 	protected override void ClearData()
 	{
 		nodeDataList = new List<PresentPageListNodeData>();

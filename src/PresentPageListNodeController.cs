@@ -39,14 +39,6 @@ public class PresentPageListNodeController : NodeController
 		dateText.text = data.DateText;
 	}
 
-	/// <summary>
-	/// 行のボタン
-	/// </summary>
-	public void NodeTapped()
-	{
-		OnNodeSelected();
-	}
-
 	private void SetEmpty()
 	{
 		Id = null;

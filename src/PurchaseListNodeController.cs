@@ -52,10 +52,4 @@ public class PurchaseListNodeController : NodeController
 			priceText.text = string.Format("¥{0:#,0}", data.Price);
 		}
 	}
-
-	/// <summary>行のボタン</summary>
-	public void NodeTapped()
-	{
-		OnNodeSelected();
-	}
 }

@@ -45,10 +45,4 @@ public class QuestIndentListController : NodeController
 			clearText.text = data.IsClear ? "CLEAR" : "NEW";
 		}
 	}
-
-	/// <summary>The row's button.</summary>
-	public void NodeTapped()
-	{
-		OnNodeSelected();
-	}
 }
