@@ -307,7 +307,7 @@ public partial class EnemyManager : Singleton<EnemyManager> {
 
         // The extra one-second pause only runs when Counter reports true; the caption below is
         // shown either way.
-        if(attacker.Counter(2))
+        if(attacker.Counter(3))
         {
             yield return new WaitForSeconds(1f);
         }
