@@ -41,4 +41,9 @@ public class AutoDeactive : MonoBehaviour
             isActive = false;
         }
     }
+
+    private void OnDisable()
+    {
+        isActive = false;
+    }
 }
