@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A reused banner row; Id holds the banner id or, after a button tap, that button's draw id, which
+/// A reused banner row; Id holds the banner id or, during a button tap, that button's draw id, which
 /// the selection callback then reads.
 /// </summary>
 public class BannerListNodeController : NodeController
@@ -47,16 +47,20 @@ public class BannerListNodeController : NodeController
 
     public void Button1Tapped()
     {
-        // Id is overwritten before notifying, so the listener sees the tapped button's id and not
-        // the banner id.
+        // Id is set before notifying, so the listener sees the tapped button's id and not
+        // the banner id; the banner id is put back afterwards.
+        int? bannerId = Id;
         Id = button1Id;
         OnNodeSelected();
+        Id = bannerId;
     }
 
     public void Button2Tapped()
     {
+        int? bannerId = Id;
         Id = button2Id;
         OnNodeSelected();
+        Id = bannerId;
     }
 
     public void UpdateItem(int rowCount, BannerListNodeData data)
