@@ -1334,6 +1334,13 @@ public class BattleManager : IBattleManager
 			yield break;
 		}
 
+		//バトル情報なし
+		if (this.questData == null){
+			//Titleへ
+			this.StartCoroutine(Singleton<GameManager>.Instance.ChangeScene("Title"));
+			yield break;
+		}
+
 		//クエストの失敗報告
 		Singleton<UIModalManager>.Instance.StartLoadingAlpha(0.2f);
 		// The failure report sends the continue count but no turn count or drop list.
@@ -1550,8 +1557,6 @@ public class BattleManager : IBattleManager
 			Singleton<PlayerManager>.Instance.AddBetCount();
 		}else{
 			isMaxSlotBetCount = false;
-			// The count is not checked for zero here, so a spin with no bets stored takes it below
-			// zero.
 			this.slotBetCount -= betCount;
 			Singleton<PlayerManager>.Instance.SetSlotBetCount(this.slotBetCount);
 		}
@@ -1559,7 +1564,7 @@ public class BattleManager : IBattleManager
 
 	public void SlotButtonTapped()
 	{
-		if (!IsActive || !PlayerTurn || !Singleton<PlayerManager>.Instance.IsControllerActive || this.IsSlot){
+		if (!IsActive || !PlayerTurn || !Singleton<PlayerManager>.Instance.IsControllerActive || this.IsSlot || !this.CanSlotBet){
 			return;
 		}
 		
