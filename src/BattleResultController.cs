@@ -232,6 +232,11 @@ public class BattleResultController : Singleton<BattleResultController>
 			}
 		}
 		else {
+				while (firstStep == false) {
+						yield return null;
+				}
+				firstStep = false;
+
 				resultPanel.SetActive (false);
 				friendRequestPanel.SetActive (true);
 		}
