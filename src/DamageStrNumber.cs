@@ -125,7 +125,7 @@ public class DamageStrNumber : DamageStr
 			break;
 		}
 		
-		text.font.material = attributeFont[(int)damageAttribute];
+		text.material = attributeFont[(int)damageAttribute];
 		
 		
 		if(isBonus)

@@ -21,6 +21,7 @@ namespace UnityEngine.UI {
 	public abstract class Graphic : UIBehaviour {
 		public virtual Color color { get; set; } = Color.white;
 		public bool raycastTarget { get; set; } = true;
+		public Material material { get; set; }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
