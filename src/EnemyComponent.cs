@@ -1007,12 +1007,20 @@ public class EnemyComponent : MonoBehaviour
         {
             // An existing recast heal is replaced only by a smaller count, or by an equal count
             // with an equal or longer duration. Otherwise the call is ignored. The old entry is
-            // not removed, so both stay in buffList and GetCountHealingValue returns the first one
-            // found.
+            // removed once the new one has been added.
             if (currentCountHeal.CorrectionCount > count
                 || (currentCountHeal.CorrectionCount == count && currentCountHeal.EffectiveTurn <= turn))
             {
-                AddBuff(new SlammerStatus(SlammerStatusTypes.CountHealing, count, turn), false);
+                SlammerStatus newCountHeal = new SlammerStatus(SlammerStatusTypes.CountHealing, count, turn);
+                AddBuff(newCountHeal, false);
+                if (buffList.Contains(newCountHeal))
+                {
+                    buffList.Remove(currentCountHeal);
+                    if (viewController)
+                    {
+                        viewController.UpdateStatus(this);
+                    }
+                }
             }
         }
         else
