@@ -207,7 +207,7 @@ public class EvolutionContent : NLContents {
                     // lowest ambition, are taken first, up to the required count. For example,
                     // with 3 spare copies and a count of 2, the two weakest are chosen.
                     unitList = 
-                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID))
+                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID) && x.UnitUniqueID != this.baseUnit.UnitUniqueID)
                         .OrderBy(x => x.Level)
                         .ThenBy(x => x.Ambition)
                         .ToList()
@@ -235,7 +235,7 @@ public class EvolutionContent : NLContents {
                 } else {
                     list = Singleton<DataManager>.Instance.GetUnitDataOfUnitId(this.evolutionData.character_id2);
                     unitList =
-                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID))
+                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID) && x.UnitUniqueID != this.baseUnit.UnitUniqueID)
                         .OrderBy(x => x.Level)
                         .ThenBy(x => x.Ambition)
                         .ToList()
@@ -257,7 +257,7 @@ public class EvolutionContent : NLContents {
                 } else {
                     list = Singleton<DataManager>.Instance.GetUnitDataOfUnitId(this.evolutionData.character_id3);
                     unitList =
-                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID))
+                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID) && x.UnitUniqueID != this.baseUnit.UnitUniqueID)
                         .OrderBy(x => x.Level)
                         .ThenBy(x => x.Ambition)
                         .ToList()
@@ -279,7 +279,7 @@ public class EvolutionContent : NLContents {
                 } else {
                     list = Singleton<DataManager>.Instance.GetUnitDataOfUnitId(this.evolutionData.character_id4);
                     unitList =
-                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID))
+                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID) && x.UnitUniqueID != this.baseUnit.UnitUniqueID)
                         .OrderBy(x => x.Level)
                         .ThenBy(x => x.Ambition)
                         .ToList()
@@ -301,7 +301,7 @@ public class EvolutionContent : NLContents {
                 } else {
                     list = Singleton<DataManager>.Instance.GetUnitDataOfUnitId(this.evolutionData.character_id5);
                     unitList =
-                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID))
+                        list.Where(x => !x.Locked && !Singleton<DataManager>.Instance.IsDeckMember(x.UnitUniqueID) && x.UnitUniqueID != this.baseUnit.UnitUniqueID)
                         .OrderBy(x => x.Level)
                         .ThenBy(x => x.Ambition)
                         .ToList()
