@@ -41,6 +41,9 @@ public class EvolutionEffectContent : NLContents {
 
         if (effectCoroutine != null) {
             StopCoroutine(effectCoroutine);
+            effectController.Hide();
+            Singleton<UIModalManager>.Instance.StopLoading();
+            Singleton<ContentsManager>.Instance.SetModalBackgroundColor(Color.white);
         }
         effectCoroutine = null;
 
