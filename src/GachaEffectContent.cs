@@ -37,6 +37,8 @@ public class GachaEffectContent : NLContents
         if (effectCoroutine != null)
         {
             StopCoroutine(effectCoroutine);
+            effectController.Hide();
+            Singleton<UIModalManager>.Instance.StopLoading();
         }
         effectCoroutine = null;
 
