@@ -87,9 +87,9 @@ public class IconController : ScrollLongPressButton {
         var charaId = unitData.Unit.UnitCharacter.CharacterParam.character_id;
         iconImage.sprite = NLResourceManager.Instance.GetSlammerIcon(charaId);
 
-        // On setup any SelectOver disables the icon, while Update keeps icons that already have a
-        // select number tappable. The two rules differ.
-        tapDisabled = unitData.Disable || unitData.SelectOver;
+        // On setup, as in Update, SelectOver disables only icons that do not already have a
+        // select number, so selected icons stay tappable.
+        tapDisabled = unitData.Disable || (unitData.SelectOver && !unitData.SelectNumber.HasValue);
         iconImage.color = tapDisabled ? Color.gray : Color.white;
         iconButton.interactable = !tapDisabled;
 
