@@ -220,8 +220,8 @@ public class MixedResultContent : NLContents
 			healText.text = baseUnit.Heal.ToString();
 			hpAddText.text = string.Format( "+{0}", baseUnit.HpAdd );
 			// Red means the bonus has reached its limit, yellow that it can still grow. This line
-			// reads UnitCharacter without the null check used above.
-			if( baseUnit.HpAdd >= baseUnit.UnitCharacter.UnitParam.hp_add_limit )
+			// reads UnitCharacter with the same null check used above.
+			if( baseUnit.UnitCharacter != null && baseUnit.HpAdd >= baseUnit.UnitCharacter.UnitParam.hp_add_limit )
 			{
 				hpAddText.color = Color.red;
 			}
@@ -230,7 +230,7 @@ public class MixedResultContent : NLContents
 				hpAddText.color = Color.yellow;
 			}
 			attackAddText.text = string.Format( "+{0}", baseUnit.AttackAdd );
-			if( baseUnit.AttackAdd >= baseUnit.UnitCharacter.UnitParam.atk_add_limit )
+			if( baseUnit.UnitCharacter != null && baseUnit.AttackAdd >= baseUnit.UnitCharacter.UnitParam.atk_add_limit )
 			{
 				attackAddText.color = Color.red;
 			}
@@ -239,7 +239,7 @@ public class MixedResultContent : NLContents
 				attackAddText.color = Color.yellow;
 			}
 			healAddText.text = string.Format( "+{0}", baseUnit.HealAdd );
-			if( baseUnit.HealAdd >= baseUnit.UnitCharacter.UnitParam.heal_add_limit )
+			if( baseUnit.UnitCharacter != null && baseUnit.HealAdd >= baseUnit.UnitCharacter.UnitParam.heal_add_limit )
 			{
 				healAddText.color = Color.red;
 			}
