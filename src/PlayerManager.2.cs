@@ -451,8 +451,8 @@ public partial class PlayerManager : Singleton<PlayerManager>
         var attackInfo = new List<PlayerAttackDamageInfo>();
         foreach (var player in players)
         {
-            // The list is reused and cleared per player, but within one player it grows with each
-            // enemy, so each call after the first also receives the enemies already hit.
+            // The list is reused and cleared per player and per enemy, so each call receives only
+            // the enemy being hit.
             attackInfo.Clear();
             // Counters are collected before the paralysis check, so a paralysed player's counter
             // is still used up without attacking.
@@ -471,6 +471,7 @@ public partial class PlayerManager : Singleton<PlayerManager>
                     continue;
 
                 // Counter hits use half the player's attack.
+                attackInfo.Clear();
                 attackInfo.Add(new PlayerAttackDamageInfo(enemy, CalculationDamage(player.PlayerAttack, 0.5f, player.PlayerAttribute, player, enemy, true)));
                 yield return this.StartCoroutine(player.AttackDamageAction(attackInfo));
 
