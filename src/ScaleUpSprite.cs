@@ -4,6 +4,7 @@ using System.Collections;
 public class ScaleUpSprite : MonoBehaviour
 {
 	private SpriteRenderer spriteRenderer;
+	private Vector3 initialScale;
 
 	//アクションが始まるまでの時間（スケーリングアクションのdelayだといっしょにalpah値が動いてしまうため）
 	public float delayTime;
@@ -33,6 +34,7 @@ public class ScaleUpSprite : MonoBehaviour
 		disappearHash.Add("oncomplete", "Disable");
 
 		spriteRenderer = GetComponent<SpriteRenderer>();
+		initialScale = transform.localScale;
 	}
 
 	void Start()
@@ -60,6 +62,8 @@ public class ScaleUpSprite : MonoBehaviour
     {
 		isDisappear = false;
 		startTime = Time.time;
+		transform.localScale = initialScale;
+		SetAlpha(1.0f);
 		iTween.ScaleTo(gameObject, appearHash);
 	}
 	private void SetAlpha(float alpha)
