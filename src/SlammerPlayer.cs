@@ -925,8 +925,11 @@ public class SlammerPlayer : MonoBehaviour {
             else
             {
                 // At 0 the count stays put and is only redrawn, so the sealed state shown on the
-                // icon stays current. battleIcon is not null-checked on this path.
-                battleIcon.SetSkillCountNoAnimation(skillTurnCount, IsSkillSealed);
+                // icon stays current.
+                if (battleIcon)
+                {
+                    battleIcon.SetSkillCountNoAnimation(skillTurnCount, IsSkillSealed);
+                }
             }
         }
         
