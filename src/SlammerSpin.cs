@@ -43,7 +43,7 @@ public class SlammerSpin : MonoBehaviour {
 
         // Enlarged for the duration of the countdown; CountDownComplete restores it.
         countText.transform.localScale = new Vector3(1.4f, 1.4f, 1.4f);
-        iTween.ValueTo(gameObject, iTween.Hash("from", old, "to", m_Count, "time", time, "onUpdate", "UpdateSpinCount", "oncomplete", "CountDownComplete", "oncompletetarget", gameObject));
+        iTween.ValueTo(gameObject, iTween.Hash("from", (float)old, "to", (float)m_Count, "time", time, "onUpdate", "UpdateSpinCountValue", "oncomplete", "CountDownComplete", "oncompletetarget", gameObject));
     }
 
     public void SetSpinCount(int count)
@@ -57,6 +57,11 @@ public class SlammerSpin : MonoBehaviour {
     void UpdateSpinCount(int count)
     {
         countText.text = count.ToString("N0");
+    }
+
+    private void UpdateSpinCountValue(float value)
+    {
+        UpdateSpinCount(Mathf.RoundToInt(value));
     }
 
     void CountDownComplete()
