@@ -34,6 +34,9 @@ public class GachaOpenEffectContent : NLContents
         if (effectCoroutine != null)
         {
             StopCoroutine(effectCoroutine);
+            effectController.Hide();
+            Singleton<UIModalManager>.Instance.StopLoading();
+            Singleton<ContentsManager>.Instance.SetModalBackgroundColor(Color.white);
         }
         effectCoroutine = null;
 

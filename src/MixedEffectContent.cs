@@ -47,6 +47,8 @@ public class MixedEffectContent : NLContents
 		if (effectCoroutine != null)
 		{
 			StopCoroutine(effectCoroutine);
+			Singleton<UIModalManager>.Instance.StopLoading();
+			Singleton<ContentsManager>.Instance.SetModalBackgroundColor(Color.white);
 		}
 		effectCoroutine = null;
 
