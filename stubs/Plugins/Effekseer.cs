@@ -1,5 +1,5 @@
 // Stand-in for the Effekseer particle-effect plug-in (namespace Effekseer): called members only. The game's
-// scripts import the namespace (PlayerManager.3.cs) but call none of its members, so the namespace is all
+// scripts import the namespace (PlayerManager.Skills34To80.cs) but call none of its members, so the namespace is all
 // there is here.
 namespace Effekseer {
 
