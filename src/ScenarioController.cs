@@ -110,7 +110,7 @@ public class ScenarioController : MonoBehaviour
 				Sprite sprite = null;
 				bool shown = i < performers.Count && characterDictionary.TryGetValue(performers[i].PerformerId, out sprite);
 				images[i].sprite = sprite;
-				((Behaviour)images[i]).enabled = shown;
+				images[i].enabled = shown;
 			}
 			yield return StartCoroutine(ActiveAnimation());
 			foreach (Serif serif in scene.SerifList ?? new List<Serif>())
@@ -176,11 +176,11 @@ public class ScenarioController : MonoBehaviour
 		rightImage.sprite = null;
 
 		//画像の色を白に戻す処理
-		((UnityEngine.UI.Graphic)leftImage).color = UnityEngine.Color.white;
-		((UnityEngine.UI.Graphic)rightImage).color = UnityEngine.Color.white;
+		leftImage.color = Color.white;
+		rightImage.color = Color.white;
 		//非アクティブ
-		((UnityEngine.Behaviour)leftImage).enabled = false;
-		((UnityEngine.Behaviour)rightImage).enabled = false;
+		leftImage.enabled = false;
+		rightImage.enabled = false;
 	}
 	#endregion
 
