@@ -34,10 +34,10 @@ public partial class PlayerManager : Singleton<PlayerManager> {
 		// entry is present.
 		yield return new WaitForSeconds(1.0f);
 		if (dopingCount > 0) {
-			AddHpDoping(0.1f * (float)dopingCount, 1);
+			AddHpDoping(0.1f * dopingCount, 1);
 			// Each doping stack restores 10% of total HP at once, e.g. 3 stacks on a 2000 HP party
 			// heal round(2000 * 0.3) = 600.
-			int dopingHealValue = Utility.Round(playerTotalHp * (0.1f * (float)dopingCount));
+			int dopingHealValue = Utility.Round(playerTotalHp * (0.1f * dopingCount));
 			HealFixedValue(dopingHealValue, false);
 			yield return new WaitForSeconds(0.1f);
 		}

@@ -90,7 +90,7 @@ public class RotationScroll : MonoBehaviour
 
     private void Start()
     {
-        this.halfScreenWidth = (float)(Screen.width / 2);
+        this.halfScreenWidth = Screen.width / 2;
         this.circleCenterPos = this.ImageCenter.position;
         this.rotationPos[0] = 4.712389f;
         this.rotationPos[1] = 2.6179938f;
@@ -114,18 +114,18 @@ public class RotationScroll : MonoBehaviour
         {
             return;
         }
-        float num = 0f;
+        float swipeAngle = 0f;
         if (!this.isStick)
         {
-            num = (this.swipeFinger.LastScreenPosition.x - this.swipeFinger.StartScreenPosition.x) / this.halfScreenWidth;
-            num *= this.swipeResponse;
-            this.isLeft = (num < 0f);
+            swipeAngle = (this.swipeFinger.LastScreenPosition.x - this.swipeFinger.StartScreenPosition.x) / this.halfScreenWidth;
+            swipeAngle *= this.swipeResponse;
+            this.isLeft = (swipeAngle < 0f);
         }
         for (int i = 0; i < 3; i++)
         {
             if (!this.isStick)
             {
-                this.swipeValues[i] = this.lastSwipeValues[i] + num;
+                this.swipeValues[i] = this.lastSwipeValues[i] + swipeAngle;
                 if (this.isLeft)
                 {
                     if (this.swipeValues[i] < 0f)
@@ -231,7 +231,7 @@ public class RotationScroll : MonoBehaviour
         {
             return;
         }
-        if (Mathf.Abs(finger.TotalDeltaScreenPosition.x) >= (float)Screen.width * 0.02f)
+        if (Mathf.Abs(finger.TotalDeltaScreenPosition.x) >= Screen.width * 0.02f)
         {
             return;
         }

@@ -85,9 +85,8 @@ public class SlotReelController : MonoBehaviour
 		this.reelRotateSpeed = this.reelRotateMaxSpeed;
 		// Each picture takes an equal slice of the reel image, so a 1000-unit reel with 10
 		// pictures gives 100 per picture and a stop line of -50, half a picture below the anchor.
-		float num = this.reelImage.rectTransform.rect.height / (float)this.pictureCount;
-		this.pictureHeight = num;
-		this.reelPictureStopPosY = -num / 2f;
+		this.pictureHeight = this.reelImage.rectTransform.rect.height / this.pictureCount;
+		this.reelPictureStopPosY = -this.pictureHeight / 2f;
 		this.Initialize();
 	}
 
@@ -98,13 +97,12 @@ public class SlotReelController : MonoBehaviour
 
 	public void Initialize()
 	{
-		float pictureHeight = this.pictureHeight;
 		Rect rect = this.reelImage.rectTransform.rect;
 		// Starts on a random picture boundary so the reel never opens on the same symbol; the sub
 		// reel sits exactly one reel height above so the two strips tile without a gap.
-		float num = (float)UnityEngine.Random.Range(0, this.pictureCount) * pictureHeight + this.reelPictureStopPosY - rect.yMax;
-		this.reelImage.rectTransform.SetAnchoredPositionY(num);
-		this.subReelImage.rectTransform.SetAnchoredPositionY(num + this.reelImage.rectTransform.rect.height);
+		float startPosY = UnityEngine.Random.Range(0, this.pictureCount) * this.pictureHeight + this.reelPictureStopPosY - rect.yMax;
+		this.reelImage.rectTransform.SetAnchoredPositionY(startPosY);
+		this.subReelImage.rectTransform.SetAnchoredPositionY(startPosY + this.reelImage.rectTransform.rect.height);
 		this.reelRotateState = SlotReelController.REEL_ROTATE_STATE.ROTATE;
 		this.isSubReelImage = false;
 		this.isDecisionPicture = false;
@@ -173,21 +171,21 @@ public class SlotReelController : MonoBehaviour
 
 	private void StopReelAsInput()
 	{
-		bool flag = false;
+		bool touched = false;
 		if (Input.touchCount > 0)
 		{
 			Touch touch = Input.GetTouch(0);
 			if (touch.phase == TouchPhase.Began)
 			{
-				flag = true;
+				touched = true;
 			}
 		}
 		// Only a fresh touch while freely rotating starts a stop; taps during stopping or after
 		// the stop change nothing.
-		if (flag && this.reelRotateState == SlotReelController.REEL_ROTATE_STATE.ROTATE)
+		if (touched && this.reelRotateState == SlotReelController.REEL_ROTATE_STATE.ROTATE)
 		{
 			this.reelRotateState = SlotReelController.REEL_ROTATE_STATE.STOPPING_ROTATE;
-			float num;
+			float picturePosY;
 			if (this.isSubReelImage)
 			{
 				this.reelPosY = this.subReelImage.rectTransform.anchoredPosition.y;
@@ -200,10 +198,10 @@ public class SlotReelController : MonoBehaviour
 			// the visible strip.
 			for (int i = 0; i < this.pictureCount; i++)
 			{
-				num = this.reelPosY - this.pictureHeight * (float)i;
+				picturePosY = this.reelPosY - this.pictureHeight * i;
 				Rect rect = this.reelImage.rectTransform.rect;
-				float num2 = num + rect.height / 2f;
-				if (num2 >= this.reelPictureStopPosY + this.pictureHeight / 2f && num2 - this.pictureHeight < this.reelPictureStopPosY + this.pictureHeight / 2f)
+				float pictureTopY = picturePosY + rect.height / 2f;
+				if (pictureTopY >= this.reelPictureStopPosY + this.pictureHeight / 2f && pictureTopY - this.pictureHeight < this.reelPictureStopPosY + this.pictureHeight / 2f)
 				{
 					this.adjustPictureIndex = i;
 					if (this.isSubReelImage)
@@ -213,13 +211,13 @@ public class SlotReelController : MonoBehaviour
 						// Distance the strip must still travel so the chosen picture's centre
 						// lands on the stop line; it is kept twice because adjustMoveY is used up
 						// while moving.
-						float num3 = y + rect2.yMax - this.pictureHeight * (float)this.adjustPictureIndex - this.pictureHeight / 2f - this.reelPictureStopPosY;
-						this.adjustMoveY = num3;
-						this.adjustMoveYWork = num3;
+						float moveY = y + rect2.yMax - this.pictureHeight * this.adjustPictureIndex - this.pictureHeight / 2f - this.reelPictureStopPosY;
+						this.adjustMoveY = moveY;
+						this.adjustMoveYWork = moveY;
 					}
 					else
 					{
-						this.adjustMoveYWork = (this.adjustMoveY = this.reelImage.rectTransform.anchoredPosition.y + this.reelImage.rectTransform.rect.yMax - this.pictureHeight * (float)this.adjustPictureIndex - this.pictureHeight / 2f - this.reelPictureStopPosY);
+						this.adjustMoveYWork = (this.adjustMoveY = this.reelImage.rectTransform.anchoredPosition.y + this.reelImage.rectTransform.rect.yMax - this.pictureHeight * this.adjustPictureIndex - this.pictureHeight / 2f - this.reelPictureStopPosY);
 					}
 					// reelPictureTypes must have at least pictureCount entries in reel order, or
 					// this lookup throws.

@@ -106,8 +106,7 @@ public class SlotSystem : MonoBehaviour
 	/// </summary>
 	private bool CheckReverseOnlySameColorSlammer(int[] reverseSlammerCounts, int reverseNum)
 	{
-		int num = Enumerable.Sum(reverseSlammerCounts);
-		if (num == reverseNum)
+		if (reverseSlammerCounts.Sum() == reverseNum)
 		{
 			// Indices 0 to 3 are the attribute colours; index 4 is read as the heal count
 			// elsewhere, so arrays need at least five entries.
@@ -136,8 +135,7 @@ public class SlotSystem : MonoBehaviour
 
 	private SlotSystem.REQUIREMENT_LIGHT_ON_LAMP CheckSameReverseHealSlammer(int[] reverseSlammerCounts, int reverseNum)
 	{
-		int num = Enumerable.Sum(reverseSlammerCounts);
-		if (num == reverseNum && reverseSlammerCounts[4] == reverseNum)
+		if (reverseSlammerCounts.Sum() == reverseNum && reverseSlammerCounts[4] == reverseNum)
 		{
 			return SlotSystem.REQUIREMENT_LIGHT_ON_LAMP.HEAL_ONLY_DOUBLE;
 		}
@@ -169,16 +167,16 @@ public class SlotSystem : MonoBehaviour
 		{
 			requirement = SlotSystem.REQUIREMENT_LIGHT_ON_LAMP.ATTRIBUTE_SAME_MORE_THAN_FIVE;
 		}
-		bool flag = true;
+		bool allFourAttributes = true;
 		for (int i = 0; i < 4; i++)
 		{
 			if (reverseSlammerCounts[i] <= 0)
 			{
-				flag = false;
+				allFourAttributes = false;
 				break;
 			}
 		}
-		if (flag)
+		if (allFourAttributes)
 		{
 			requirement = SlotSystem.REQUIREMENT_LIGHT_ON_LAMP.SAME_FOUR_ATTRIBUTE;
 		}
